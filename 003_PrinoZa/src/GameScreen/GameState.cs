@@ -1,0 +1,14 @@
+namespace PrinoZa.GameScreen
+{
+    public enum GameState
+    {
+        /// <summary>
+        /// Stopped is the enum default, so an uninitialised GameState reads as Stopped.
+        /// </summary>
+        Stopped,
+        Countdown,
+        Playing,
+        Paused,
+        Ended
+    }
+}

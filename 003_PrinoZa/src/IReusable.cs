@@ -1,0 +1,9 @@
+using System;
+
+namespace PrinoZa
+{
+    public interface IReusable
+    {
+        event EventHandler Finished;
+    }
+}
