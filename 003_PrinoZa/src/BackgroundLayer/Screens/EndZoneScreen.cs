@@ -26,6 +26,20 @@ namespace PrinoZa.BackgroundLayer.Screens {
 		private Vector2 previousPosition;
 		private float interpolation;
 
+		public EndZoneScreen(EndZoneController controller, Layer layer) : base(controller, layer) {
+			Background = new PictureBox(ScreenManager);
+			Controls.Add(Background);
+			Interpolation = new Interpolation(ScreenManager.ContentResolution.Width);
+			Controls.Add(HitFeedback = new HitFeedback(this));
+			Controls.Add(DrumFeedback = new DrumFeedback());
+			Controls.Add(MissFeedback = new MissFeedback());
+			Controls.Add(HealthFeedback = new HealthFeedback(this));
+			Controls.Add(StarScoreFeedback = new StarScoreFeedback());
+			Controls.Add(Sweep = new Sweep(HitFeedback));
+			Controller.PropertyChanged += EndZoneController_PropertyChanged;
+			EndZoneController_PropertyChanged(this, EventArgs.Empty);
+		}
+
 		/// <summary>
 		/// Any property change restarts the slide from where the background is now, so a change
 		/// mid-slide continues smoothly without a jump.
