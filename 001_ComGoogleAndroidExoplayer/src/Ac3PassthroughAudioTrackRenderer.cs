@@ -5,11 +5,9 @@ using Android.Views;
 using Com.Google.Android.Exoplayer;
 using Com.Google.Android.Exoplayer.Upstream;
 using Com.Google.Android.Exoplayer.Audio;
-using Com.Google.Android.Exoplayer.Upstream.Cache;
 using Com.Google.Android.Exoplayer.Chunk;
 using Com.Google.Android.Exoplayer.Text;
 using Com.Google.Android.Exoplayer.Util;
-using Com.Google.Android.Exoplayer.Metadata;
 using Android.OS;
 
 namespace Com.Google.Android.Exoplayer

@@ -5,7 +5,6 @@ using Android.Content;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
-using Android.Widget;
 using Microsoft.Xna.Framework;
 
 namespace DalviLia.Framework.Extensions
@@ -16,7 +15,7 @@ namespace DalviLia.Framework.Extensions
 
         private static List<Action<Result, Intent>> intentCallbacks = new List<Action<Result, Intent>>();
 
-        public static void StartActivityForResult(Intent intent, Action<Result, Intent> callback)
+        public static void StartActivityForResult(this Intent intent, Action<Result, Intent> callback)
         {
             // The callback's list index becomes the request code, so entries must never be removed
             // or reordered or later results would reach the wrong callback.
@@ -24,7 +23,7 @@ namespace DalviLia.Framework.Extensions
             ((Activity) Game.Activity).StartActivityForResult(intent, intentCallbacks.Count - 1);
         }
 
-        public static void NotifyActivityResult(int requestCode, Result resultCode, Intent data)
+        public static void NotifyActivityResult(this int requestCode, Result resultCode, Intent data)
         {
             // Codes outside the list, such as ones from other callers, are ignored.
             if (requestCode >= 0 && requestCode < intentCallbacks.Count)

@@ -4,11 +4,6 @@ using System.Linq;
 
 namespace PrinoZa
 {
-	public interface IReusable
-	{
-		event EventHandler Finished;
-	}
-
 	/// <summary>
 	/// Defines a collection of items that add themselves back to the pool when they are no longer needed.
 	/// </summary>

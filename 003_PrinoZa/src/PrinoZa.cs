@@ -12,7 +12,6 @@ using DalviLia.Framework.Graphics;
 using DalviLia.Framework.Info;
 using DalviLia.Framework.Input;
 using DalviLia.Framework.IO;
-using DalviLia.Framework.IO.Compression;
 using DalviLia.Framework.Web;
 using DalviLia.Framework.Store;
 using DalviLia.Framework.Threading;
@@ -177,7 +176,7 @@ namespace PrinoZa
 			settingsEvent.AddParameter("Notification", Menu.SettingsMenuController.NotificationEnabled ? "On" : "Off");
 			settingsEvent.Log();
 
-			FlurryHelper.StartSession();
+			FlurryHelper.EndSession();
 			GoogleAnalytics.EndSession();
 		}
 
@@ -476,10 +475,10 @@ namespace PrinoZa
 
 			// Only one report dialog at a time; errors that arrive while it is open are still
 			// logged and sent to analytics, but get no prompt.
-			if (MessageBox.IsVisible)
+			if (Modal.MessageBoxController.Visible)
 				return;
 
-			int? o = await MessageBox.Show("Ooops... PrinoZa encountered an error...", "We are terribly sorry, we know how inconvenient this is.\r\nYou can help us prevent this error from happening in the future, by sending an error report.", new string[] { "Send", "Cancel" });
+			int? o = await Modal.MessageBoxController.ShowMessageBox("Ooops... PrinoZa encountered an error...", "We are terribly sorry, we know how inconvenient this is.\r\nYou can help us prevent this error from happening in the future, by sending an error report.", new string[] { "Send", "Cancel" });
 			// Index 0 is "Send". A null result, such as a dismissed dialog, and "Cancel" both send
 			// nothing.
 			if (o == 0)

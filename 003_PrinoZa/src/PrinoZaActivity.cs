@@ -6,7 +6,6 @@ using Android.Media;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
-using Android.Widget;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using PrinoZa.Repository;
@@ -28,6 +27,16 @@ namespace PrinoZa
 			private set;
 		}
 		
+		/// <summary>
+		/// While set, the screen keeps its current landscape side; otherwise the sensor picks
+		/// either side, as the activity attribute asks.
+		/// </summary>
+		public bool PreventRotation
+		{
+			get { return RequestedOrientation == Android.Content.PM.ScreenOrientation.Locked; }
+			set { RequestedOrientation = value ? Android.Content.PM.ScreenOrientation.Locked : Android.Content.PM.ScreenOrientation.SensorLandscape; }
+		}
+
 		protected override void OnCreate(Bundle bundle)
 		{
 			base.OnCreate(bundle);

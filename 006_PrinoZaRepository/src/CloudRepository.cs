@@ -190,7 +190,7 @@ namespace PrinoZa.Repository
             {
                 // Products sent back by the service are already settled there, so they are marked
                 // purchased and fulfilled and cannot be fulfilled a second time.
-                var product = new InAppProduct(productId, "", "", "", InAppProductType.ConsumableQuantity);
+                var product = new InAppProduct(productId, "", "", "", InAppProductType.Durable);
                 product.Purchased = true;
                 product.Fulfilled = true;
                 this.Monetization.AddProduct(product);
@@ -290,7 +290,7 @@ namespace PrinoZa.Repository
 
             // Without a finished online load, only the local result is given and the method
             // returns false.
-            if (this.SongRepository.OnlineLoadState != LoadState.FinishedLoading)
+            if (this.SongRepository.OnlineLoadState != LoadState.LoadedOnline)
             {
                 return false;
             }
@@ -322,7 +322,7 @@ namespace PrinoZa.Repository
                     continue;
                 }
 
-                sheet.SheetType = SheetType.Downloaded;
+                sheet.SheetType = SheetType.Remote;
                 sheet.Uploaded = true;
                 lateArrived.Add(sheet);
             }
@@ -352,7 +352,7 @@ namespace PrinoZa.Repository
 
             await this.SongRepository.AssertLoaded(online);
 
-            if (this.SongRepository.OnlineLoadState != LoadState.FinishedLoading)
+            if (this.SongRepository.OnlineLoadState != LoadState.LoadedOnline)
             {
                 return false;
             }
@@ -402,7 +402,7 @@ namespace PrinoZa.Repository
 
                 for (int i = 0; i < remoteResult.Count; i++)
                 {
-                    remoteResult[i].SheetType = SheetType.Downloaded;
+                    remoteResult[i].SheetType = SheetType.Remote;
                     remoteResult[i].Uploaded = true;
                     SheetDescription getSheetDescription;
                     if (descriptions.TryGetValue(remoteResult[i].Id, out getSheetDescription))
@@ -585,7 +585,7 @@ namespace PrinoZa.Repository
             bool sheetAdded;
             using (MemoryStream bytes = new MemoryStream())
             using (GZipOutputStream gzipStream = new GZipOutputStream(bytes))
-            using (Stream stream = Storage.GetStorage(StorageType.Internal).OpenFile(sheetDescription.Id + ".sheet"))
+            using (Stream stream = Storage.GetStorage(StorageType.Local).OpenFile(sheetDescription.Id + ".sheet"))
             {
                 stream.CopyTo(gzipStream);
                 // Finish writes the gzip trailer so the bytes are complete before ToArray. The
@@ -639,7 +639,7 @@ namespace PrinoZa.Repository
         {
             await this.SongRepository.AssertLoaded(online);
 
-            if (this.SongRepository.OnlineLoadState == LoadState.FinishedLoading)
+            if (this.SongRepository.OnlineLoadState == LoadState.LoadedOnline)
             {
                 List<SheetDescription> topSheets = await this.CloudInterface.GetSheetTopListAsync(type);
                 if (topSheets != null)
@@ -648,7 +648,7 @@ namespace PrinoZa.Repository
 
                     foreach (SheetDescription topSheet in topSheets)
                     {
-                        topSheet.SheetType = SheetType.Downloaded;
+                        topSheet.SheetType = SheetType.Remote;
                         topSheet.Uploaded = true;
                     }
 
@@ -752,7 +752,7 @@ namespace PrinoZa.Repository
 
         public async Task<bool> TryFulfillSocialBonus(string productId)
         {
-            InAppProduct product = new InAppProduct(productId, "", "", "", InAppProductType.ConsumableQuantity);
+            InAppProduct product = new InAppProduct(productId, "", "", "", InAppProductType.Durable);
 
             bool fulfilled = await TryFulfillAsync(product);
 
@@ -862,17 +862,17 @@ namespace PrinoZa.Repository
             this.FinishedCallback.Invoke(null);
             switch (response)
             {
-                case ReferralResult.Self:
+                case ReferralResult.Invalid:
                     throw new ArgumentException("You cannot use this referral code.");
                 case ReferralResult.NotFound:
                     throw new ArgumentException("This referral code was not found.");
-                case ReferralResult.Success:
+                case ReferralResult.Ok:
                     this.Monetization.Referred = true;
                     // The bonus is added locally from Settings, which the check-in above has
                     // loaded.
                     this.Monetization.Coins += this.Monetization.Settings.ReferralInvitedBonus;
                     return true;
-                case ReferralResult.Fail:
+                case ReferralResult.ConnectionFailed:
                 default:
                     return false;
             }

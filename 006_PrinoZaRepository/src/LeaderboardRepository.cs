@@ -25,13 +25,13 @@ namespace PrinoZa.Repository
             // No score is sent until the cloud user exists; the cache is left unchanged on
             // failure.
             if (!await this.CloudRepository.AssertUserCreated())
-                return LeaderboardResult.Fail;
+                return LeaderboardResult.ConnectionFailed;
 
             LeaderboardResult result = await this.CloudRepository.CloudInterface.AddScore(sheetDescription.Id, (int)difficulty, score);
 
             // The local best is cached only after the service accepts the score, so a failed
             // submit never shows in the merged list.
-            if (result == LeaderboardResult.Success)
+            if (result == LeaderboardResult.NewHighscore)
                 this.LeaderboardCache.TryAdd(new UserScore(sheetDescription, difficulty, score));
 
             return result;

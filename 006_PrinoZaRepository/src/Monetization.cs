@@ -323,7 +323,7 @@ namespace PrinoZa.Repository
 			try
 			{
 				MonetizationBox box;
-				using (Stream stream = Storage.GetStorage(StorageType.External).OpenFile(FileName))
+				using (Stream stream = Storage.GetStorage(StorageType.Local).OpenFile(FileName))
 					box = Box.ReadBox(stream) as MonetizationBox;
 
 				Coins = box.Coins;
@@ -364,7 +364,7 @@ namespace PrinoZa.Repository
 					box.SubBoxes.Add(productBox);
 			}
 
-			using (Stream stream = Storage.GetStorage(StorageType.External).CreateFile(FileName))
+			using (Stream stream = Storage.GetStorage(StorageType.Local).CreateFile(FileName))
 			{
 				box.WriteBox(stream);
 			}

@@ -22,7 +22,7 @@ namespace PrinoZa.Repository
 
         public CloudRepository CloudRepository { get; private set; }
 
-        Storage storage = Storage.GetStorage(StorageType.LocalAndroid);
+        Storage storage = Storage.GetStorage(StorageType.Local);
 
         public event EventHandler PropertyChanged;
 
@@ -108,7 +108,7 @@ namespace PrinoZa.Repository
 
                     // Every description found on disk is marked as downloaded. Whether its sheet
                     // file really exists is only checked later, in LoadLocalSheet.
-                    sheetDescription.SheetType = SheetType.Downloaded;
+                    sheetDescription.SheetType = SheetType.Local;
                     this.SheetDescriptions.Add(sheetDescription);
                 }
                 catch
@@ -169,7 +169,7 @@ namespace PrinoZa.Repository
             }
 
             sheet.Sheet = null;
-            sheet.SheetType = SheetType.NotAvailable;
+            sheet.SheetType = SheetType.Remote;
 
             try
             {
@@ -233,7 +233,7 @@ namespace PrinoZa.Repository
             // nor their type changes here.
             if (!sheetDescription.IsTutorial && !sheetDescription.Sheet.IsTrial)
             {
-                sheetDescription.SheetType = SheetType.Downloaded;
+                sheetDescription.SheetType = SheetType.Local;
                 // The description is saved before the sheet file. If writing the sheet fails,
                 // LoadLocalSheet will later find the description alone and delete it.
                 await this.SaveSheetDescription(sheetDescription);
@@ -274,7 +274,7 @@ namespace PrinoZa.Repository
                     {
                         sheetDescription.Sheet = Sheet.Load(Box.ReadBox(stream), false);
                     }
-                    sheetDescription.SheetType = SheetType.Downloaded;
+                    sheetDescription.SheetType = SheetType.Local;
                 }
                 catch
                 {
@@ -303,7 +303,7 @@ namespace PrinoZa.Repository
                 }
             }
 
-            sheetDescription.SheetType = SheetType.NotAvailable;
+            sheetDescription.SheetType = SheetType.Remote;
             return false;
         }
 
@@ -313,7 +313,7 @@ namespace PrinoZa.Repository
             {
                 // Only descriptions marked downloaded try the disk first. For any other type, and
                 // whenever the local load fails, the sheet is fetched from the cloud.
-                if (sheetDescription.SheetType == SheetType.Downloaded)
+                if (sheetDescription.SheetType == SheetType.Local)
                 {
                     var isLoaded = this.LoadLocalSheet(sheetDescription);
 

@@ -55,12 +55,13 @@ namespace PrinoZa.Repository
 		{
 			// A completed online load, or a failed one when the caller does not insist on going
 			// online, needs no further work.
-			if (OfflineLoaded && OnlineLoadState == LoadState.Success) return;
-			if (OfflineLoaded && OnlineLoadState == LoadState.Failed && !online) return;
+			if (OfflineLoaded && OnlineLoadState == LoadState.LoadedOnline) return;
+			if (OfflineLoaded && OnlineLoadState == LoadState.LoadFailed && !online) return;
 			
 			// Online is attempted unless the last online load failed; a caller passing online=true
-			// retries even after a failure.
-			Func<Task<LoadState>> loadState = () => Load(online || OnlineLoadState != LoadState.Failed);
+			// retries even after a failure. The state is read here, before it is set to Loading below.
+			bool loadOnline = online || OnlineLoadState != LoadState.LoadFailed;
+			Func<Task<LoadState>> loadState = () => Load(loadOnline);
 			// The lock lets only one Load run at a time; concurrent callers await the same task
 			// instead of starting another.
 			lock (lockObject)
@@ -128,7 +129,7 @@ namespace PrinoZa.Repository
 				{
 					CloudRepository.FinishedCallback("Connection failed");
 				}
-				return LoadState.Failed;
+				return LoadState.LoadFailed;
 			}
 
 			// When offline data was already loaded, matchmaking still reruns against the freshly
@@ -147,7 +148,7 @@ namespace PrinoZa.Repository
 			await SaveCache();
 			UnloadCache();
 
-			CloudRepository.FinishedCallback(state == LoadState.Failed ? "Connection failed" : null);
+			CloudRepository.FinishedCallback(state == LoadState.LoadFailed ? "Connection failed" : null);
 
 			return state;
 		}
@@ -167,8 +168,10 @@ namespace PrinoZa.Repository
 
 				// Library albums are sorted, then built-in albums are appended after the sort, so
 				// built-ins always come last.
-				Entities.Album.CheckAlbumLimit(mediaLibrary.Albums.Count);
-				for (int i = 0; i < mediaLibrary.Albums.Count; ++i)
+				// A platform without a music library (DesktopGL) has no Albums: only the built-in
+				// albums follow.
+				Entities.Album.CheckAlbumLimit(mediaLibrary.Albums != null ? mediaLibrary.Albums.Count : 0);
+				for (int i = 0; mediaLibrary.Albums != null && i < mediaLibrary.Albums.Count; ++i)
 				{
 					var album = new Entities.Album(mediaLibrary.Albums[i]);
 					Albums.Add(album);
@@ -340,7 +343,7 @@ namespace PrinoZa.Repository
 				CloudRepository.ProgressCallback("Connecting...", 0, true);
 				var checkedIn = await CloudRepository.CheckIn();
 				if (!checkedIn)
-					return LoadState.Failed;
+					return LoadState.LoadFailed;
 			}
 
 			// The time is captured before the first request, so songs added on the server during
@@ -353,12 +356,13 @@ namespace PrinoZa.Repository
 			var songPage = await CloudRepository.GetAllSongs(RemoteCache.TimeStamp, 0);
 
 			if (songPage == null)
-				return LoadState.Failed;
+				return LoadState.LoadFailed;
 
 			if (songPage.Date == DateTime.MinValue)
 				CloudRepository.LongCallback();
 
-			Task matchMake = null;
+			// The songs of the first page are matched like those of every later page.
+			Task matchMake = Task.Factory.StartNew(() => OnlineMatchmaking(songPage.Songs));
 
 			// The next page is requested before waiting for the previous page's matchmaking, so
 			// download and matching overlap, but only one matchmaking runs at a time.
@@ -374,7 +378,7 @@ namespace PrinoZa.Repository
 				songPage = await songPageTask;
 
 				if (songPage == null)
-					return LoadState.Failed;
+					return LoadState.LoadFailed;
 
 				if (songPage.TotalPages > 0)
 				{
@@ -395,7 +399,7 @@ namespace PrinoZa.Repository
 			RemoteCache.TimeStamp = time;
 
 			// done
-			return LoadState.Success;
+			return LoadState.LoadedOnline;
 		}
 
 		private void OnlineMatchmaking(List<SongBase> newRemoteSongs)

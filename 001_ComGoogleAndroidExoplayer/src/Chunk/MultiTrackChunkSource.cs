@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Android.Runtime;
 using Com.Google.Android.Exoplayer;
 using Java.Lang;
-using Java.Lang.Annotation;
 
 namespace Com.Google.Android.Exoplayer.Chunk
 {

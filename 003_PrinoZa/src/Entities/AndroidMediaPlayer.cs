@@ -77,14 +77,14 @@ namespace PrinoZa.Entities
             else
             {
                 // Note:
-                // Providing "file://Dummy" as uri prefix, because Uri.LocalPath requires
-                // host information to be supplied. This host Dummy is never parsed by
-                // Android as it just uses the path below.
+                // Providing "file://Dummy" as uri prefix, because an absolute Uri requires
+                // host information to be supplied. This host Dummy is never used: only the
+                // unescaped path below is (Uri.LocalPath would give a UNC path \\dummy\... here).
 
                 var uri = new  Uri("file://Dummy/" + Content.RootDirectory + '/' + Uri.EscapeUriString(songDescription.AssetName.Replace('\\', '/')) + ".m4a");
-                // Substring(1) drops the leading slash of the local path, since asset paths are
+                // Substring(1) drops the leading slash of the path, since asset paths are
                 // relative.
-                var resource = Game.Activity.Assets.OpenFd(uri.LocalPath.Substring(1));
+                var resource = Game.Activity.Assets.OpenFd(Uri.UnescapeDataString(uri.AbsolutePath).Substring(1));
                 sampleSource = new FrameworkSampleSource(resource.FileDescriptor, resource.StartOffset, resource.Length, 1);
             }
 

@@ -346,10 +346,10 @@ namespace PrinoZa.GameLayer
             PauseMenuScreen.Layer.Clear ( );
             break;
           case GameState.Paused:
-            // Tutorial sheets only show the pause menu while the current tutorial section is a
-            // PauseSection; otherwise pausing leaves the tutorial overlay in charge.
+            // Tutorial sheets show the pause menu only when the player pauses; the pauses of a
+            // PauseSection leave the tutorial overlay in charge.
             if ( GameMode == GameMode.Playing )
-              if ( !SheetDescription.IsTutorial || ( ( TutorialController.CurrentSection is PauseSection ) ) )
+              if ( !SheetDescription.IsTutorial || !( TutorialController.CurrentSection is PauseSection ) )
                 PauseMenuScreen.Show ( );
             break;
           case GameState.Stopped:
@@ -370,7 +370,7 @@ namespace PrinoZa.GameLayer
 
       // Rotation is locked only while actually playing, so countdown, pause and result screens may
       // still rotate.
-      Microsoft.Xna.Framework.Game.Activity.PreventRotation = ( GameState == GameState.Playing );
+      ( ( PrinoZaActivity ) Microsoft.Xna.Framework.Game.Activity ).PreventRotation = ( GameState == GameState.Playing );
 
       // Reaching here without a player means a state change arrived after Release or before the
       // first Play; the debugger break flags that during development, and the method returns
@@ -513,6 +513,7 @@ namespace PrinoZa.GameLayer
       ScoreSystemController.Reset ( );
       EditorController.Reset ( );
       PauseMenuScreen.Layer.Clear ( );
+      GameState = GameState.Loading;
 
       // A sheet without note data gets an empty one, which is what a new sheet in the editor
       // starts from.
@@ -536,14 +537,12 @@ namespace PrinoZa.GameLayer
       // A collection here, before playback, keeps its pause out of the song.
       GC.Collect ( );
 
-      // Setting the state to Playing resumes the player from the state handler, so Play starts the
-      // song and Pause right after holds it. Playback then waits for the first state change that
-      // resumes it.
+      // Play starts the song and the state handler pauses it again: a run starts in Countdown,
+      // whose Finished handler switches to Playing and resumes the player; the editor starts
+      // paused and its play button resumes it.
       MediaPlayer = androidMediaPlayer;
       MediaPlayer.Play ( SongDescription );
-      // In Editing mode the state handler has no case for Editing, so the player stays paused
-      // after the next line.
-      GameState = GameMode == GameMode.Playing ? GameState.Playing : GameState.Editing;
+      GameState = GameMode == GameMode.Playing ? GameState.Countdown : GameState.Paused;
       MediaPlayer.Pause ( );
 
       EmitterScreen.ParticleSeeker.Collection = SheetDescription.Sheet.Points;

@@ -41,7 +41,7 @@ namespace PrinoZa.GameScreen
 		{
 			base.Start();
 			// Meow notes are hidden when the accelerometer is on, since shaking plays those.
-			base.Visible = ((Note.Type != NoteType.CatMeow) || !base.CursorManager.GameScreen.Menu.SettingsMenuController.AccelerometerEnabled);
+			base.Visible = ((Note.Type != NoteType.Drum) || !base.CursorManager.GameScreen.Menu.SettingsMenuController.AccelerometerEnabled);
 		}
 
 		public override void Update(GameTime gameTime)

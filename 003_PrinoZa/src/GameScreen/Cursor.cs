@@ -102,7 +102,7 @@ namespace PrinoZa.GameScreen
 			}
 			if (animation1.AnimationInstance.State == AnimationState.Stopped && animation2.AnimationInstance.State == AnimationState.Stopped)
 			{
-				base.Dispatcher.BeginInvoke(DispatcherType.UI, finished);
+				base.Dispatcher.BeginInvoke(DispatcherType.Update, finished);
 				// Still white means no Hit arrived during the whole animation, which counts as a
 				// miss.
 				if (base.TintColor == Color.White)

@@ -21,7 +21,7 @@ namespace PrinoZa.GameScreen
 
 		private Pool<RecorderCursor> recorderCursorPool;
 
-		public PrinoZa.GameLayer.Game GameScreen
+		public global::PrinoZa.GameLayer.Game GameScreen
 		{
 			get;
 			private set;
@@ -33,7 +33,7 @@ namespace PrinoZa.GameScreen
 			private set;
 		}
 
-		public CursorManager(PrinoZa.GameLayer.Game gameScreen)
+		public CursorManager(global::PrinoZa.GameLayer.Game gameScreen)
 		{
 			GameScreen = gameScreen;
 			GameScreen.GameStateChanged += GameScreen_GameStateChanged;
@@ -138,7 +138,7 @@ namespace PrinoZa.GameScreen
 
 		private void AutoPlaySelect(Particle particle)
 		{
-			if (particle.State == ParticleState.Created)
+			if (particle.State == ParticleState.None)
 			{
 				TimeSpan currentTime = GameScreen.EmitterScreen.CurrentTime;
 				// Same 100 ms window as AutoCursor, so a cursor is not created only to be released

@@ -57,18 +57,18 @@ namespace PrinoZa.GameScreen
             // cursor miss, the same five for star score, then multiplier, star length and speed.
             // The shared constants are used here as health values, so changing them also changes
             // health.
-            difficulties.Add(Difficulty.Easy, new DifficultySettings(NoteHitStarScoreIncrease, SwipeHitStarScoreIncrease, 
+            difficulties.Add(Difficulty.Beginner, new DifficultySettings(NoteHitStarScoreIncrease, SwipeHitStarScoreIncrease, 
                 SwipeHitStarScoreIncrease, 0.00f, 0.00f, 0.1f, 0.00f, 0.02f, 0.00f, 0, 4, 8, TimeSpan.FromSeconds(2.0)));
-            difficulties.Add(Difficulty.Normal, new DifficultySettings(0.03f, 0.03f, 0.005f, 0.000f, 0.000f, 0.06f, 0.00f,
+            difficulties.Add(Difficulty.Easy, new DifficultySettings(0.03f, 0.03f, 0.005f, 0.000f, 0.000f, 0.06f, 0.00f,
                 SwipeHitStarScoreIncrease, 0.00f, 0.00f, 4, 8, TimeSpan.FromSeconds(1.75)));
-            difficulties.Add(Difficulty.Hard, new DifficultySettings(0.02f, NoteHitStarScoreIncrease, 0.005f, 0.000f, 0.000f,
+            difficulties.Add(Difficulty.Medium, new DifficultySettings(0.02f, NoteHitStarScoreIncrease, 0.005f, 0.000f, 0.000f,
                 0.04f, 0.00f, SwipeHitStarScoreIncrease, 0.00f, 0.00f, 4, 8, TimeSpan.FromSeconds(1.5)));
-            // Expert is the first level whose cursor misses cost health, and its max multiplier
+            // Hard is the first level whose cursor misses cost health, and its max multiplier
             // rises to 6.
-            difficulties.Add(Difficulty.Expert, new DifficultySettings(0.015f, NoteHitStarScoreIncrease, 0.0025f, 0.000f, 0.025f,
+            difficulties.Add(Difficulty.Hard, new DifficultySettings(0.015f, NoteHitStarScoreIncrease, 0.0025f, 0.000f, 0.025f,
                 0.03f, 0.00f, 0.005f, 0.00f, 0.000f, 6, 6, TimeSpan.FromSeconds(1.25)));
-            // Chaos has the shortest window, one second, and the highest max multiplier, 8.
-            difficulties.Add(Difficulty.Chaos, new DifficultySettings(SwipeHitStarScoreIncrease, 0.07f, 0.000f, 0.001f, 0.04f,
+            // Expert has the shortest window, one second, and the highest max multiplier, 8.
+            difficulties.Add(Difficulty.Expert, new DifficultySettings(SwipeHitStarScoreIncrease, 0.07f, 0.000f, 0.001f, 0.04f,
                 0.02f, 0.00f, 0.000f, 0.00f, 0.000f, 8, 4, TimeSpan.FromSeconds(1.0)));
         }
 

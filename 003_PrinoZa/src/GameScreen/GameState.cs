@@ -9,6 +9,10 @@ namespace PrinoZa.GameScreen
         Countdown,
         Playing,
         Paused,
-        Ended
+        Ended,
+        /// <summary>
+        /// A sheet is being set up for a new run or edit.
+        /// </summary>
+        Loading
     }
 }

@@ -59,7 +59,7 @@ namespace PrinoZa.GameScreen
             Moving = 0;
             // The note is added to the sheet at once, so later points go into a note that is
             // already in play.
-            Note = new Note(Owner.GameScreen.Sheet, NoteType.Polygon, false);
+            Note = new Note(Owner.GameScreen.Sheet, NoteType.Guitar, false);
             Owner.GameScreen.Sheet.Notes.Add(Note);
             New(Owner.Pitch, SynchronizeStartTime(Owner.GameScreen.EmitterScreen.CurrentTime));
         }

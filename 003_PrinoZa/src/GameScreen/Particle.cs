@@ -92,8 +92,8 @@ namespace PrinoZa.GameScreen
 			Enabled = false;
 			Visible = false;
 
-			HorizontalAlignment = HorizontalAlignment.Middle;
-			VerticalAlignment = VerticalAlignment.Middle;
+			HorizontalAlignment = HorizontalAlignment.Center;
+			VerticalAlignment = VerticalAlignment.Center;
 
 			AnimationInstanceChanged += Particle_AnimationInstanceChanged;
 
@@ -191,7 +191,7 @@ namespace PrinoZa.GameScreen
 				bool first = Point == Point.Note.Points [0];
 				bool last = Point == Point.Note.Points [Point.Note.Points.Count - 1];
 
-				if (Point.Note.Type == NoteType.Simple)
+				if (Point.Note.Type == NoteType.Guitar)
 				{
 					if (first || last)
 					{
@@ -239,7 +239,7 @@ namespace PrinoZa.GameScreen
 
 		void AnimationInstance_StateChanged (object sender, EventArgs e)
 		{
-			if ((sender as AnimationInstance).State == AnimationState.Finished && State == ParticleState.Destroy)
+			if ((sender as AnimationInstance).State == AnimationState.Stopped && State == ParticleState.Destroy)
 			{
 				State = ParticleState.Finished;
 			}
@@ -275,13 +275,13 @@ namespace PrinoZa.GameScreen
 			{
 				case ParticleState.Hit:
 				{
-					if (Point.Note.Type == NoteType.Single)
+					if (Point.Note.Type == NoteType.Drum)
 					{
 						EndZone.DrumFeedback.Play ();
 					}
 					else
 					{
-						EndZone.HitFeedback.Play (Point.Pitch, Point.Note.Points.Count > 0);
+						EndZone.HitFeedback.Play (Point.Pitch, Point.Note.Points.Count > 1);
 					}
 
 					if (ParticleSeeker.GameScreen.GameMode == GameMode.Playing && ParticleSeeker.GameScreen.GameState == GameState.Playing)

@@ -38,7 +38,7 @@ namespace PrinoZa.GameScreen
         }
         private void RecorderCursor_Selected(object sender, EventArgs e)
         {
-            note = new Note(GameScreen.Sheet, NoteType.Polygon, false, RecorderColor, NoteProcessor.Note.Subtype, 0);
+            note = new Note(GameScreen.Sheet, NoteType.Guitar, false, RecorderColor, NoteProcessor.Note.Subtype, 0);
             point = new Point(note, true, GameScreen.EmitterScreen.CurrentTime, Pitch);
         }
         private void RecorderCursor_Moved(object sender, EventArgs e)

@@ -231,7 +231,7 @@ namespace PrinoZa.GameScreen
         {
             switch (type)
             {
-                case NoteType.Polygon:
+                case NoteType.Guitar:
                     // Types other than Polygon and Drum give null, and Emit would then fail on it.
                     return polygonPool.Get();
                 case NoteType.Drum:
@@ -299,7 +299,7 @@ namespace PrinoZa.GameScreen
             float cos = Microsoft.Xna.Framework.Vector2.Dot(Microsoft.Xna.Framework.Vector2.Normalize(particle.Position),
                 Microsoft.Xna.Framework.Vector2.Normalize(position - particle.Position));
 
-            bool isCursorSwipe = particle.Point.Note.Type == NoteType.Polygon && Math.Abs(cos) < 0.707;
+            bool isCursorSwipe = particle.Point.Note.Type == NoteType.Guitar && Math.Abs(cos) < 0.707;
 
             if (!isCursorSwipe)
                 return Microsoft.Xna.Framework.Input.Touch.GestureType.PinchComplete;

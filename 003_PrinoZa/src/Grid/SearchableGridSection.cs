@@ -1,4 +1,3 @@
-using Android.Preferences;
 using Microsoft.Xna.Framework.Input;
 
 using System;

@@ -155,7 +155,7 @@ namespace PrinoZa.MenuLayer
 			this.ExploreMenuFeaturedController = new ExploreMenuController( this, "Featured", TopListType.Featured );
 			this.ExploreMenuBestRatedController = new ExploreMenuController( this, "Best rated", TopListType.BestRated );
 			this.ExploreMenuMostPlayedController = new ExploreMenuController( this, "Most played", TopListType.MostPlayed );
-			this.ExploreMenuLatestController = new ExploreMenuController( this, "Latest", TopListType.Latest );
+			this.ExploreMenuLatestController = new ExploreMenuController( this, "Latest", TopListType.Recent );
 
 			this.ExploreMenuScreen = new ExploreMenuScreen( new []
 			{
@@ -263,7 +263,7 @@ namespace PrinoZa.MenuLayer
 		private void ProgressCallback( string text, int progress, bool cancellable )
 		{
 			// update the loading screen
-			ScreenManager.Dispatcher.BeginInvoke( DispatcherType.Render, () =>
+			ScreenManager.Dispatcher.BeginInvoke( DispatcherType.Draw, () =>
 			{
 				this.PrinoZaGame.Modal.LoadingScreenController.Show( text );
 				this.PrinoZaGame.Modal.LoadingScreenController.Progress = progress;
@@ -276,7 +276,7 @@ namespace PrinoZa.MenuLayer
 
 		private void FinishedCallback( string text )
 		{
-			ScreenManager.Dispatcher.BeginInvoke( DispatcherType.Render, () =>
+			ScreenManager.Dispatcher.BeginInvoke( DispatcherType.Draw, () =>
 			{
 				// A null or empty message hides the loading screen at once. Any other text stays
 				// visible as a timed message before it goes away.

@@ -1,6 +1,7 @@
 using PrinoZa.ModalLayer.Controllers;
 using PrinoZa.ModalLayer.Screens;
 using DalviLia.Framework.Forms;
+using LoadingScreen = PrinoZa.ModalLayer.Screens.LoadingScreen;
 
 namespace PrinoZa.ModalLayer
 {

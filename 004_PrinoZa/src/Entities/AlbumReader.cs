@@ -43,7 +43,7 @@ namespace PrinoZa.Entities
                 existingInstance.Artist = artist;
                 existingInstance.Name = name;
                 // This path assumes the existing instance already has a thumbnail.
-                existingInstance.Thumbnail.Reload(thumbnailTexture);
+                existingInstance.Thumbnail.Reload(thumbnailTexture, null);
                 existingInstance.Songs = songs;
             }
 

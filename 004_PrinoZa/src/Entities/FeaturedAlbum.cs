@@ -19,6 +19,11 @@ namespace PrinoZa.Entities
     {
         #region Public Properties
 
+        /// <summary>
+        /// The image proxy that resizes pictures; PRINOZA_IMAGE_PROXY_URL overrides it.
+        /// </summary>
+        public static readonly string ImageProxyUrl = Environment.GetEnvironmentVariable("PRINOZA_IMAGE_PROXY_URL") ?? "http://images1-focus-opensocial.googleusercontent.com/gadgets/proxy/";
+
         public Guid Id { get; set; }
         public string AlbumArtUrl { get; set; }
 
@@ -29,7 +34,7 @@ namespace PrinoZa.Entities
         public string AlbumArtResizedUrl
         {
             //From documentation this url stops being fetchable on the 1st of August 2013
-            get { return string.Format("http://images1-focus-opensocial.googleusercontent.com/gadgets/proxy/?container=focus&resize_w={0}&refresh=31536000&url={1}", AlbumArtWidth, Uri.EscapeDataString(AlbumArtUrl)); }
+            get { return string.Format(ImageProxyUrl + "?container=focus&resize_w={0}&refresh=31536000&url={1}", AlbumArtWidth, Uri.EscapeDataString(AlbumArtUrl)); }
         }
 
         public List<FeaturedSong> FeaturedSongs { get; set; }
@@ -61,7 +66,7 @@ namespace PrinoZa.Entities
                 {
                     using (MemoryStream image = new MemoryStream())
                     {
-                        await Download.ToStream(this.AlbumArtResizedUrl, image);
+                        await Download.ToStream(this.AlbumArtResizedUrl, image, System.Threading.CancellationToken.None, null);
                         // Rewind after the download so decoding starts at the first byte.
                         image.Seek(0, SeekOrigin.Begin);
                         // The first load creates and crops a sprite. Later loads reload the

@@ -40,7 +40,7 @@ namespace PrinoZa.Entities
         /// </summary>
         public bool Downloaded
         {
-            get { return Storage.GetStorage().FileExists(this.FileName); }
+            get { return Storage.GetStorage(StorageType.Local).FileExists(this.FileName); }
         }
 
         /// <summary>
@@ -57,17 +57,25 @@ namespace PrinoZa.Entities
         
         public Stream CreateFileStream()
         {
-            return Storage.GetStorage().CreateFile(this.FileName);
+            return Storage.GetStorage(StorageType.Local).CreateFile(this.FileName);
         }
 
         public Stream GetFileStream()
         {
-            return Storage.GetStorage().OpenFile(this.FileName);
+            return Storage.GetStorage(StorageType.Local).OpenFile(this.FileName);
+        }
+
+        /// <summary>
+        /// The full path of the downloaded audio file, for players that open it by path.
+        /// </summary>
+        public string GetFilePath()
+        {
+            return ((XamarinStorage)Storage.GetStorage(StorageType.Local)).GetFullPath(this.FileName);
         }
 
         public void RemoveFile()
         {
-            Storage.GetStorage().DeleteFile(this.FileName);
+            Storage.GetStorage(StorageType.Local).DeleteFile(this.FileName);
         }
 
         /// <summary>
@@ -75,12 +83,12 @@ namespace PrinoZa.Entities
         /// </summary>
         public static string[] GetDownloadedFiles()
         {
-            return Storage.GetStorage().GetFileNames("", "*.m4a");
+            return Storage.GetStorage(StorageType.Local).GetFileNames("", "*.m4a");
         }
 
         public static void RemoveSong(string path)
         {
-            Storage.GetStorage().DeleteFile(path);
+            Storage.GetStorage(StorageType.Local).DeleteFile(path);
         }
 
         #endregion

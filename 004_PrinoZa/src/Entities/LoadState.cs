@@ -5,9 +5,13 @@ namespace PrinoZa.Entities
 	/// </summary>
 	public enum LoadState
 	{
+		/// <summary>No load has started (or the content was invalidated).</summary>
 		NotLoaded,
+		/// <summary>A load is running.</summary>
 		Loading,
+		/// <summary>The load ended without the online part: offline data at most; retried when online is asked for.</summary>
 		LoadFailed,
+		/// <summary>The load, online part included, completed.</summary>
 		LoadedOnline
 	}
 }

@@ -5,7 +5,9 @@ namespace PrinoZa.Entities
 	/// </summary>
 	public enum SheetType
 	{
+		/// <summary>Stored on this device (made here or saved after download).</summary>
 		Local,
+		/// <summary>Known from the server only; its notes have to be downloaded.</summary>
 		Remote
 	}
 }

@@ -11,7 +11,7 @@ namespace PrinoZa.Entities
     /// Song identity and metadata, plus match scores against other songs by id. Equality and
     /// hashing use only Id.
     /// </summary>
-    public class SongBase : INotifyPropertyChanged
+    public class SongBase : INotifyPropertyChanged, global::PrinoZa.Entities.Save.ISerializable
     {
         #region Public Properties
 
@@ -155,6 +155,24 @@ namespace PrinoZa.Entities
             return song;
         }
 
+        /// <summary>
+        /// Reads a song written by Serialize into this instance (for readers that create the
+        /// instance first, such as the remote cache).
+        /// </summary>
+        void global::PrinoZa.Entities.Save.ISerializable.Deserialize(BinaryReader stream)
+        {
+            SongBase song = Deserialize(stream);
+
+            this.Id = song.Id;
+            this.Artist = song.Artist;
+            this.Album = song.Album;
+            this.Title = song.Title;
+            this.Duration = song.Duration;
+            this.ArtistMetaphone = song.ArtistMetaphone;
+            this.TitleMetaphone = song.TitleMetaphone;
+            this.LowQuality = song.LowQuality;
+            this.MatchingSongs = song.MatchingSongs;
+        }
 
         /// <summary>
         /// Null strings are written as empty strings, so a round trip turns null into "".

@@ -153,7 +153,7 @@ namespace PrinoZa.Entities
             try
             {
                 UserBox box;
-                using (Stream f = Storage.GetStorage(StorageType.Private).OpenFile(FileName))
+                using (Stream f = Storage.GetStorage(StorageType.Local).OpenFile(FileName))
                 {
                     box = Box.ReadBox(f) as UserBox;
                 }
@@ -201,7 +201,7 @@ namespace PrinoZa.Entities
             box.FacebookConnectAsked = FacebookConnectAsked;
 
             // Replaces the whole file with every field each time.
-            using (Stream f = Storage.GetStorage(StorageType.Private).CreateFile(FileName))
+            using (Stream f = Storage.GetStorage(StorageType.Local).CreateFile(FileName))
             {
                 box.WriteBox(f);
             }

@@ -39,7 +39,7 @@ namespace PrinoZa.Repository.Cache
         {
             SongRepository = songRepository;
             Albums = new List<FeaturedAlbum>();
-            storage = Storage.GetStorage(StorageType.Internal);
+            storage = Storage.GetStorage(StorageType.Local);
         }
 
 

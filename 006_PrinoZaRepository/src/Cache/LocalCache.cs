@@ -34,7 +34,7 @@ namespace PrinoZa.Repository.Cache
         public LocalCache(SongRepository songRepository)
         {
             SongRepository = songRepository;
-            storage = Storage.GetStorage(StorageType.Internal);
+            storage = Storage.GetStorage(StorageType.Local);
             Albums = new Dictionary<string, List<SongBase>>();
         }
 
@@ -82,8 +82,7 @@ namespace PrinoZa.Repository.Cache
                     // read so far kept.
                     while (file.Position < file.Length)
                     {
-                        SongBase song = new SongBase();
-                        song.Deserialize(br);
+                        SongBase song = SongBase.Deserialize(br);
 
                         if (!Albums.ContainsKey(song.Album))
                         {

@@ -10,7 +10,7 @@ namespace PrinoZa.Repository.Cache
         /// <summary>
         /// Items are indexed by their Id, in the internal storage.
         /// </summary>
-        public RemoteCache() : base(DalviLia.Framework.Storage.Storage.GetStorage(DalviLia.Framework.Storage.StorageType.Internal), RemoteLookupFileName, RemoteDataFileName, sb => sb.Id)
+        public RemoteCache() : base(DalviLia.Framework.Storage.Storage.GetStorage(DalviLia.Framework.Storage.StorageType.Local), RemoteLookupFileName, RemoteDataFileName, sb => sb.Id)
         {
         }
     }

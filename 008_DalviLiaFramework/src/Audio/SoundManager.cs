@@ -171,7 +171,7 @@ namespace DalviLia.Framework.Audio
                 }
                 catch (InvalidOperationException exception)
                 {
-                    System.Diagnostics.Debug.WriteLine("Can't play song. Message: {0}".F(exception.Message));
+                    System.Diagnostics.Debug.WriteLine(string.Format("Can't play song. Message: {0}", exception.Message));
                 }
             }
         }

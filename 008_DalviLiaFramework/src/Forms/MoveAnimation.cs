@@ -17,7 +17,7 @@ namespace DalviLia.Framework.Forms
     /// Creates a new instance of the <see cref="MoveAnimation" />
     /// class.
     /// </summary>
-    public MoveAnimation(Screen screen, Direction direction, bool symmetric, bool backstack)
+    public MoveAnimation(Screen screen, Direction direction, bool symmetric, bool backstack = false)
       : base(screen, backstack)
     {
       InPosition    = Vector2.Zero;

@@ -220,12 +220,12 @@ namespace DalviLia.Framework.Forms
 
         private void HorizontalAlignmentChangedHandler(object sender, EventArgs e)
         {
-            if (HorizontalAlignment != HorizontalAlignment.None) throw new InvalidOperationException();
+            if (HorizontalAlignment != HorizontalAlignment.Custom) throw new InvalidOperationException();
         }
 
         private void VerticalAlignmentChangedHandler(object sender, EventArgs e)
         {
-            if (VerticalAlignment != VerticalAlignment.None) throw new InvalidOperationException();
+            if (VerticalAlignment != VerticalAlignment.Custom) throw new InvalidOperationException();
         }
 
         private void OriginChangedHandler(object sender, EventArgs e)

@@ -32,6 +32,37 @@ namespace DalviLia.Framework.Forms
             }
         }
 
+        private Orientation orientation;
+        public Orientation Orientation
+        {
+            get { return this.orientation; }
+            set
+            {
+                this.orientation = value;
+                this.Size = this.Resize();
+            }
+        }
+
+        /// <summary>
+        /// Mirrors the image in its own frame, before a vertical orientation turns it.
+        /// </summary>
+        public class FlipSettings
+        {
+            public bool FlipHorizontal;
+            public bool FlipVertical;
+        }
+
+        public FlipSettings Flip { get; } = new FlipSettings();
+
+        public Color BackgroundColor
+        {
+            get { return this.TintColor; }
+            set { this.TintColor = value; }
+        }
+
+        public PictureBox()
+            : this(UIElement.screenManager) { }
+
         public PictureBox(ScreenManager screenManager)
             : base(screenManager)
         {
@@ -52,7 +83,7 @@ namespace DalviLia.Framework.Forms
                 if (this.BackgroundImage != null)
                 {
                     // For example, a 64x32 sprite with a margin of 4 on every side gives 72x40.
-                    return new Size(this.BackgroundImage.Width, this.BackgroundImage.Height) + new Size(this.Margin.Horizontal, this.Margin.Vertical);
+                    return (this.Orientation == Orientation.Vertical ? new Size(this.BackgroundImage.Height, this.BackgroundImage.Width) : new Size(this.BackgroundImage.Width, this.BackgroundImage.Height)) + new Size(this.Margin.Horizontal, this.Margin.Vertical);
                 }
                 else
                 {
@@ -73,7 +104,19 @@ namespace DalviLia.Framework.Forms
             {
                 // Moving the origin back by the left and top margin draws the image inside the
                 // margin.
-                this.SpriteBatch.Draw(this.GlobalTransform, this.BackgroundImage, this.Position, null, this.Color, this.Rotation, this.Origin - new Vector2(this.Margin.Left, this.Margin.Top), this.Scale, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0);
+                Vector2 origin = this.Origin - new Vector2(this.Margin.Left, this.Margin.Top);
+                float rotation = this.Rotation;
+                var effects = (this.Flip.FlipHorizontal ? Microsoft.Xna.Framework.Graphics.SpriteEffects.FlipHorizontally : 0) | (this.Flip.FlipVertical ? Microsoft.Xna.Framework.Graphics.SpriteEffects.FlipVertically : 0);
+                if (this.Orientation == Orientation.Vertical)
+                {
+                    // The image turns about its centre, so the origin is taken back into the
+                    // unturned image's frame: (x, y) there lies at (-y, x) from the centre.
+                    Vector2 half = new Vector2(this.BackgroundImage.Width, this.BackgroundImage.Height) / 2f;
+                    Vector2 d = origin - new Vector2(half.Y, half.X);
+                    origin = half + new Vector2(d.Y, -d.X);
+                    rotation += MathHelper.PiOver2;
+                }
+                this.SpriteBatch.Draw(this.GlobalTransform, this.BackgroundImage, this.Position, null, this.Color, rotation, origin, this.Scale, effects, 0);
             }
         }
     }

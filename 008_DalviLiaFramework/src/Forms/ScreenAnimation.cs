@@ -11,7 +11,7 @@ namespace DalviLia.Framework.Forms
     /// Creates a new instance of the <see cref="ScreenAnimation" />
     /// class.
     /// </summary>
-    public ScreenAnimation(Screen screen, bool backstack)
+    public ScreenAnimation(Screen screen, bool backstack = false)
       : base(backstack)
     {
       // Subclasses drive this screen from the interpolation computed by the base Update.

@@ -380,6 +380,15 @@ namespace DalviLia.Framework.Forms
 		}
 		
 		/// <summary>
+		/// Selects one <see cref="Control"/> for both touch and gesture events of this id, as a
+		/// press on a control that can drag itself does.
+		/// </summary>
+		public void Select(int id, Control control)
+		{
+			this.Select(id, control, null);
+		}
+		
+		/// <summary>
 		/// Deselect the specified gesture.
 		/// </summary>
 		/// <param name="id">The consumable identifier used for gestures and tappable

@@ -5,7 +5,6 @@ namespace DalviLia.Framework.Forms
 
   using Microsoft.Xna.Framework;
 
-  using DalviLia.Framework.Drawing;
 
   /// <summary>
   /// An object to provide view instances as a pooled resource among controllers.

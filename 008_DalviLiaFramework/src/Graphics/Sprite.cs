@@ -35,6 +35,8 @@ namespace DalviLia.Framework.Graphics
 
         public void Reload(Stream stream)
         {
+            // The decoded image becomes this sprite's texture; the source rectangle is kept.
+            Reload(Texture2D.FromStream(Texture.GraphicsDevice, stream), SourceRectangle);
         }
 
         public void Reload(Bitmap bitmap)

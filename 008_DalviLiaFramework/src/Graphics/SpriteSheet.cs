@@ -22,7 +22,7 @@ namespace DalviLia.Framework.Graphics
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            return sprites.GetEnumerator();
+            return sprites.Keys.GetEnumerator();
         }
 
         IEnumerator<string> IEnumerable<string>.GetEnumerator()

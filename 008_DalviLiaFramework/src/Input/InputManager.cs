@@ -348,6 +348,11 @@ namespace DalviLia.Framework.Input
 			// Stored before polling, so gesture timing in this frame reads this frame's time.
 			TotalGameTime = gameTime.TotalGameTime;
 
+			// Reset events that will be reused
+			TouchEventArgs.Clear();
+			// Returns the previous frame's event args to their pools before new events are raised.
+			GestureEventArgs.Clear();
+
 			if (IsGamePadEnabled)
 			{
 				UpdateGamePadState();
@@ -381,7 +386,7 @@ namespace DalviLia.Framework.Input
 				// If it was released, remove it from the list and invoke event
 				if (state.IsButtonUp(button))
 				{
-					pressedButtons.Remove(button);
+					pressedButtons.RemoveAt(i--);
 					
 					if(ButtonReleased != null)
 					{
@@ -420,7 +425,7 @@ namespace DalviLia.Framework.Input
 				// If it was released, remove it from the list
 				if (state.IsKeyUp(key))
 				{
-					pressedKeys.Remove(key);
+					pressedKeys.RemoveAt(i--);
 
 					if(KeyReleased != null)
 					{
@@ -460,10 +465,6 @@ namespace DalviLia.Framework.Input
 
 		private void UpdateTouchPanelState()
 		{
-			// Reset events that will be reused
-			TouchEventArgs.Clear();
-			// Returns the previous frame's event args to their pools before new events are raised.
-			GestureEventArgs.Clear();
 			var state = TouchPanel.GetState();
 
 			// Pass all touches to the top event method

@@ -32,10 +32,10 @@ namespace DalviLia.Framework.Store
         {
             InAppProductBox iapBox = box as InAppProductBox;
 
-            // Loaded products get an empty price because formatted prices are not saved; Receipt
-            // is also not restored.
+            // Loaded products get an empty price because formatted prices are not saved.
             return new InAppProduct(iapBox.ProductId, iapBox.Name, iapBox.Description, "", iapBox.Consumable ? InAppProductType.Consumable : InAppProductType.Durable)
             {
+                Receipt = iapBox.Receipt,
                 Purchased = iapBox.Purchased,
                 Fulfilled = iapBox.Fulfilled
             };
@@ -50,6 +50,7 @@ namespace DalviLia.Framework.Store
                 Fulfilled = Fulfilled,
                 Name = Name,
                 ProductId = ProductId,
+                Receipt = Receipt,
                 Purchased = Purchased
             };
         }

@@ -23,11 +23,10 @@ namespace DalviLia.Framework.Threading {
 
 
         /// <summary>
-        /// Runs the action on a thread pool thread via the delegate's asynchronous call; nothing
-        /// waits for it or sees its exceptions.
+        /// Runs the action on a thread pool thread; nothing waits for it or sees its exceptions.
         /// </summary>
         public static void RunAsync(Action action) {
-            action.BeginInvoke(null, null);
+            System.Threading.Tasks.Task.Run(action);
         }
 
 

@@ -10,7 +10,7 @@ namespace DalviLia.Framework.Web {
         /// Copies the response at url into output. Progress is reported as a fraction from 0 to 1,
         /// and only when the server sends a positive Content-Length.
         /// </summary>
-        public static async Task ToStream(string url, Stream output, CancellationToken token, Action<float> progress) {
+        public static async Task ToStream(string url, Stream output, CancellationToken token = default(CancellationToken), Action<float> progress = null) {
             var client = new WebClient();
             // Cancellation stops the connect phase through CancelAsync; once the stream is open,
             // the token is passed to each read instead.

@@ -12,14 +12,12 @@ namespace DalviLia.Framework.Web {
 
 
         /// <summary>
-        /// Starts the intent twice, once directly and once through StartActivityForResult. The task
-        /// completes true when the result equals -1.
+        /// Starts the intent through StartActivityForResult. The task completes true when the result
+        /// equals -1.
         /// </summary>
         public static Task<bool> ShowAsync(string url) {
             var uri = Uri.Parse(url);
             var intent = new Intent(Intent.ActionView, uri);
-
-            Game.Activity.StartActivity(intent);
 
             var tcs = new TaskCompletionSource<bool>();
 

@@ -3,31 +3,6 @@ using Android.Runtime;
 
 namespace Com.Google.Android.Exoplayer.Parser.Webm {
 	[global::Android.Runtime.Register ("com/google/android/exoplayer/parser/webm/EbmlReader", DoNotGenerateAcw=true)]
-	public partial interface IEbmlReader : global::Android.Runtime.IJavaObject {
-		/// <summary>
-		/// Members of the Java interface com.google.android.exoplayer.parser.webm.EbmlReader. The
-		/// parameter names p0, p1 and p2 follow the positions of the Java arguments.
-		/// </summary>
-		void Reset ();
-
-		void SkipBytes (global::Com.Google.Android.Exoplayer.Upstream.INonBlockingInputStream p0, int p1);
-
-		void ReadBytes (global::Com.Google.Android.Exoplayer.Upstream.INonBlockingInputStream p0, byte[] p1, int p2);
-
-		void ReadBytes (global::Com.Google.Android.Exoplayer.Upstream.INonBlockingInputStream p0, global::Java.Nio.ByteBuffer p1, int p2);
-
-		long ReadVarint (global::Com.Google.Android.Exoplayer.Upstream.INonBlockingInputStream p0);
-
-		int Read (global::Com.Google.Android.Exoplayer.Upstream.INonBlockingInputStream p0);
-
-		/// <summary>
-		/// Maps to the Java getBytesRead() method, which returns a long.
-		/// </summary>
-		long BytesRead { get; }
-
-	}
-
-	[global::Android.Runtime.Register ("com/google/android/exoplayer/parser/webm/EbmlReader", DoNotGenerateAcw=true)]
 	internal class IEbmlReaderInvoker : global::Java.Lang.Object, global::Com.Google.Android.Exoplayer.Parser.Webm.IEbmlReader {
 
 		/// <summary>

@@ -27,6 +27,8 @@ namespace PrinoZa.BackgroundLayer.Screens {
 		private float interpolation;
 
 		public EndZoneScreen(EndZoneController controller, Layer layer) : base(controller, layer) {
+			NormalAnimation = new ScreenAnimation(this, false);
+			BackstackAnimation = new ScreenAnimation(this, true);
 			Background = new PictureBox(ScreenManager);
 			Controls.Add(Background);
 			Interpolation = new Interpolation(ScreenManager.ContentResolution.Width);
@@ -37,7 +39,9 @@ namespace PrinoZa.BackgroundLayer.Screens {
 			Controls.Add(StarScoreFeedback = new StarScoreFeedback());
 			Controls.Add(Sweep = new Sweep(HitFeedback));
 			Controller.PropertyChanged += EndZoneController_PropertyChanged;
-			EndZoneController_PropertyChanged(this, EventArgs.Empty);
+			// The controller picked its first backdrop before this screen listened; it is loaded
+			// once the screen is initialized.
+			InitializedChanged += EndZoneController_PropertyChanged;
 		}
 
 		/// <summary>
@@ -73,9 +77,9 @@ namespace PrinoZa.BackgroundLayer.Screens {
 				var fade = 1f;
 				// Fades in step with whichever animation of the given screen is appearing or
 				// closing; otherwise drawn at full strength.
-				if (screen.BackstackAnimation.State == State.Appearing || screen.BackstackAnimation.State == State.Closing)
+				if (screen.BackstackAnimation.State == State.Appearing || screen.BackstackAnimation.State == State.Disappearing)
 					fade = screen.BackstackAnimation.Interpolation;
-				else if (screen.NormalAnimation.State == State.Appearing || screen.NormalAnimation.State == State.Closing)
+				else if (screen.NormalAnimation.State == State.Appearing || screen.NormalAnimation.State == State.Disappearing)
 					fade = screen.NormalAnimation.Interpolation;
 				var normalPositionOrigin = (Background.Origin - new Vector2(Background.Margin.Left, Background.Margin.Top));
 				SpriteBatch.Draw(Background.GlobalTransform, Background.BackgroundImage, Background.Position, null, Background.Color * 0.65f * fade, Background.Rotation, normalPositionOrigin, Background.Scale, SpriteEffects.None, 0f);

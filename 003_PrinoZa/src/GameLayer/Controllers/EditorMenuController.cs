@@ -4,7 +4,7 @@ using PrinoZa.Entities;
 using PrinoZa.GameLayer.Screens;
 using PrinoZa.MenuLayer.Controllers;
 using PrinoZa.MenuLayer.Screens;
-using Game = PrinoZa.GameLayer.Screens.Game;
+using Game = PrinoZa.GameLayer.Game;
 
 #endregion
 
@@ -15,9 +15,8 @@ namespace PrinoZa.GameLayer.Controllers
     using System.Globalization;
     using System.Threading.Tasks;
 
-    using PrinoZa.Flurry;
-    using PrinoZa.MenuLayer.Controllers;
-    using PrinoZa.WebServices;
+    using global::PrinoZa.Flurry;
+    using global::PrinoZa.WebServices;
 
     #endregion
 

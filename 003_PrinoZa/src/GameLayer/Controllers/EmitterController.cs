@@ -1,13 +1,13 @@
 namespace PrinoZa.GameLayer.Controllers
 {
-    using PrinoZa.MenuLayer.Controllers;
+    using global::PrinoZa.MenuLayer.Controllers;
 
     /// <summary>
     /// Adds nothing to the base controller; it only binds it to the game screen.
     /// </summary>
-    public class EmitterController : InterfaceController<global::PrinoZa.GameLayer.Screens.Game>
+    public class EmitterController : InterfaceController<global::PrinoZa.GameLayer.Game>
     {
-        public EmitterController(global::PrinoZa.GameLayer.Screens.Game game)
+        public EmitterController(global::PrinoZa.GameLayer.Game game)
             : base(game)
         {
         }

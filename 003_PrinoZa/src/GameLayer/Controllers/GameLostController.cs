@@ -14,15 +14,12 @@ namespace PrinoZa.GameLayer.Controllers
 
     using Microsoft.Xna.Framework;
 
-    using PrinoZa.Entities;
-    using PrinoZa.Flurry;
-    using PrinoZa.WebServices;
+    using global::PrinoZa.Entities;
+    using global::PrinoZa.Flurry;
+    using global::PrinoZa.WebServices;
 
     using DalviLia.Framework.Forms;
     using DalviLia.Framework.Graphics;
-    using DalviLia.Framework.Network;
-    using DalviLia.Framework.Resources;
-    using DalviLia.Framework.Services;
     using DalviLia.Framework.Social;
 
     #endregion
@@ -31,7 +28,7 @@ namespace PrinoZa.GameLayer.Controllers
     {
         #region Constructors and Destructors
 
-        public GameLostController(global::PrinoZa.GameLayer.Screens.Game game)
+        public GameLostController(global::PrinoZa.GameLayer.Game game)
             : base(game)
         {
         }
@@ -85,7 +82,7 @@ namespace PrinoZa.GameLayer.Controllers
         protected override void BeforeResults()
         {
             this.LeaderboardResult = this.LeaderboardAvailable
-                                         ? LeaderboardResult.Submitted
+                                         ? LeaderboardResult.PreviousHighscore
                                          : LeaderboardResult.NotAvailable;
 
             var playEvent = FlurryHelper.GetTimedEvent("Play");

@@ -5,15 +5,13 @@ namespace PrinoZa.GameLayer.Controllers
     using System;
     using System.Threading.Tasks;
 
-    using PrinoZa.Entities;
-    using PrinoZa.GameLayer.Screens;
-    using PrinoZa.GameScreen;
-    using PrinoZa.MenuLayer.Controllers;
+    using global::PrinoZa.Entities;
+    using global::PrinoZa.GameLayer.Screens;
+    using global::PrinoZa.GameScreen;
+    using global::PrinoZa.MenuLayer.Controllers;
 
     using DalviLia.Framework.Forms;
     using DalviLia.Framework.Graphics;
-    using DalviLia.Framework.Network;
-    using DalviLia.Framework.Services;
     using DalviLia.Framework.Social;
 
     #endregion
@@ -22,7 +20,7 @@ namespace PrinoZa.GameLayer.Controllers
     /// Shared game-over flow: ShowResults snapshots score values, then subclasses hook in before
     /// and after the results screen.
     /// </summary>
-    public abstract class GameOverController : InterfaceController<global::PrinoZa.GameLayer.Screens.Game>
+    public abstract class GameOverController : InterfaceController<global::PrinoZa.GameLayer.Game>
     {
         #region Fields
 

@@ -4,9 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using PrinoZa.Entities;
 using PrinoZa.Flurry;
-using PrinoZa.GameScreen.Screens;
 using PrinoZa.MenuLayer.Controllers;
-using PrinoZa.Tutorials.Controllers;
 using PrinoZa.WebServices;
 using DalviLia.Framework.Forms;
 using DalviLia.Framework.Graphics;
@@ -38,9 +36,9 @@ namespace PrinoZa.GameLayer.Controllers
         {
             if (LeaderboardAvailable)
             {
-                // A score already added is resubmitted on tap; any other state opens the
-                // leaderboard screen for this sheet.
-                if (LeaderboardResult == LeaderboardResult.Added && LeaderboardSubmittable)
+                // A score whose submission failed is resubmitted on tap; any other state opens
+                // the leaderboard screen for this sheet.
+                if (LeaderboardResult == LeaderboardResult.ConnectionFailed && LeaderboardSubmittable)
                     await SubmitScore();
                 else
                 {
@@ -76,25 +74,25 @@ namespace PrinoZa.GameLayer.Controllers
             // Sets LeaderboardResult before every return, so the UI never keeps a stale state.
             if (!LeaderboardAvailable)
             {
-                LeaderboardResult = LeaderboardResult.NotAdded;
+                LeaderboardResult = LeaderboardResult.NotAvailable;
                 return;
             }
             if (!LeaderboardSubmittable)
             {
-                LeaderboardResult = LeaderboardResult.NoChange;
+                LeaderboardResult = LeaderboardResult.PreviousHighscore;
                 return;
             }
             // Submitting is shown while AddHighscore runs; the final result is only assigned after
             // the entry lookup below completes.
-            LeaderboardResult = LeaderboardResult.Submitting;
+            LeaderboardResult = LeaderboardResult.Connecting;
             LeaderboardResult result =
                 await
                     Game.Menu.Repository.LeaderboardRepository.AddHighscore(SheetDescription, Difficulty,
                                                                                Score);
             switch (result)
             {
-                case LeaderboardResult.Improved:
-                case LeaderboardResult.NoChange:
+                case LeaderboardResult.NewHighscore:
+                case LeaderboardResult.PreviousHighscore:
                     // Clearing first forces a change notification even when the same sheet is
                     // already selected, so the leaderboard reloads.
                     Game.Menu.LeaderboardMenuController.SheetDescription = null;
@@ -149,9 +147,9 @@ namespace PrinoZa.GameLayer.Controllers
 
             SheetDescription.PlayCount++;
             UserEntry = null;
-            // Starts as NoChange rather than Added, so the leaderboard button navigates until a
-            // submission result arrives.
-            LeaderboardResult = LeaderboardAvailable ? LeaderboardResult.NoChange : LeaderboardResult.NotAdded;
+            // Starts as PreviousHighscore rather than ConnectionFailed, so the leaderboard button
+            // navigates until a submission result arrives.
+            LeaderboardResult = LeaderboardAvailable ? LeaderboardResult.PreviousHighscore : LeaderboardResult.NotAvailable;
 
             // Ends the timed "Play" event, so its duration covers the whole run.
             var flurryEvent = FlurryHelper.GetTimedEvent("Play");

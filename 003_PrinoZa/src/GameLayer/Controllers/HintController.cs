@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PrinoZa.GameScreen;
-using PrinoZa.Menu.Controllers;
 using PrinoZa.MenuLayer.Controllers;
 
 namespace PrinoZa.GameLayer.Controllers

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using PrinoZa.GameLayer.Overlay;
 using PrinoZa.MenuLayer.Controllers;
 
 namespace PrinoZa.GameLayer.Controllers

@@ -1,9 +1,7 @@
 using System;
 using Microsoft.Xna.Framework;
 using PrinoZa.GameScreen;
-using PrinoZa.Menu.Controllers;
 using PrinoZa.MenuLayer.Controllers;
-using PrinoZa.Tutorials.Controllers;
 using PrinoZa.Tutorials.Section;
 
 namespace PrinoZa.GameLayer.Controllers

@@ -1,5 +1,6 @@
 #region Using Directives
 
+using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using DalviLia.Framework.Forms;
@@ -11,7 +12,6 @@ using PrinoZa.Entities;
 using PrinoZa.Flurry;
 using PrinoZa.GameLayer.Controllers;
 using PrinoZa.Repository;
-using PrinoZa.Web.Requests;
 
 #endregion
 
@@ -147,6 +147,7 @@ namespace PrinoZa.GameLayer.Screens
             upButton.VerticalAlignment = VerticalAlignment.Center;
             // Multiplying a colour by a scalar scales every channel, alpha included.
             upButton.BackgroundColor = 255 * Color.Black;
+            upButton.Selectable = true;
             upButton.Tap += Up_Tap;
             Controls.Add(upButton);
             //downButton
@@ -155,18 +156,21 @@ namespace PrinoZa.GameLayer.Screens
             downButton.HorizontalAlignment = HorizontalAlignment.Center;
             downButton.VerticalAlignment = VerticalAlignment.Center;
             downButton.BackgroundColor = 255 * Color.Black;
+            downButton.Selectable = true;
             downButton.Tap += Down_Tap;
             Controls.Add(downButton);
             //hintTextBox
             hintTextBox = new TextBox(ScreenManager);
-            hintTextBox.String.Append(TextConstants.DragHintNote);
+            hintTextBox.Text = TextConstants.DragHintNote;
             hintTextBox.HorizontalAlignment = HorizontalAlignment.Center;
             hintTextBox.VerticalAlignment = VerticalAlignment.Center;
             Controls.Add(hintTextBox);
+            //fine-tuning by a vertical drag anywhere on the screen
+            FreeDrag += Calibrate_FreeDrag;
 
             // Controller changes are marshalled onto the dispatcher so the text is rebuilt on the
             // screen's own update path and not inside the event.
-            Controller.PropertyChanged += delegate { this.Dispatcher.BeginInvoke(DispatcherType.Asynchronous, Controller_PropertyChanged); };
+            Controller.PropertyChanged += delegate { this.Dispatcher.BeginInvoke(DispatcherType.Update, Controller_PropertyChanged); };
         }
         #endregion
     }

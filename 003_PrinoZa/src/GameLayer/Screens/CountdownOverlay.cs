@@ -39,13 +39,13 @@ namespace PrinoZa.GameLayer.Screens
         {
             switch (countdownControl.State)
             {
-                case State.On:
+                case State.In:
                     //play the sound for the current count
                     if (count > 0)
                         sounds[count - 1].Play();
                     break;
 
-                case State.Off:
+                case State.Out:
                     // When a number finishes fading out, the next lower one is shown; after 1 the
                     // countdown ends.
                     if (count > 1)

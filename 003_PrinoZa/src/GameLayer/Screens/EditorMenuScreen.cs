@@ -67,7 +67,7 @@ namespace PrinoZa.GameLayer.Screens
             completeTextBox.Tap += delegate { Controller.OnResumeSelected(); };
             Controls.Add(completeTextBox);
 
-            Controller.PropertyChanged += delegate { this.Dispatcher.BeginInvoke(DispatcherType.Asynchronous, Controller_PropertyChanged); };
+            Controller.PropertyChanged += delegate { this.Dispatcher.BeginInvoke(DispatcherType.Update, Controller_PropertyChanged); };
         }
 
         #region Loading

@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using PrinoZa.GameLayer.Controllers;
-using PrinoZa.GameLayer.Properties;
 using PrinoZa.GameLayer.Screens.Editor;
 using PrinoZa.GameScreen;
 using System;

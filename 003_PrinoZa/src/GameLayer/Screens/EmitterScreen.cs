@@ -228,7 +228,7 @@ namespace PrinoZa.GameLayer.Screens
 
       // more coins dialog
       if (result == 0)
-        await Controller.Menu.CoinMenuController.OnProductSelected(new InAppProduct("coins100", "", "", "", InAppProductType.Coins));
+        await Controller.Menu.CoinMenuController.OnProductSelected(new InAppProduct("coins100", "", "", "", InAppProductType.Consumable));
 
       // The coin balance is checked again after the store, whether or not the player went there,
       // since it may now cover the price.

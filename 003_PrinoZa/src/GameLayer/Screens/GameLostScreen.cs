@@ -10,7 +10,6 @@ using PrinoZa.GameLayer.Controllers;
 using DalviLia.Framework.Forms;
 using DalviLia.Framework.Graphics;
 using DalviLia.Framework.Threading;
-using DalviLia.Framework.Utilities;
 
 namespace PrinoZa.GameLayer.Screens
 {

@@ -14,22 +14,6 @@ using PrinoZa.Entities;
 namespace PrinoZa.GameLayer.Screens
 {
   /// <summary>
-  /// An interface for screens that are displayed when a game is over.
-  /// </summary>
-  public interface IGameOverScreen
-  {
-    /// <summary>
-    /// Enables ui for sharing
-    /// </summary>
-    void DisplayShareUI();
-
-    /// <summary>
-    /// Hides ui for sharing
-    /// </summary>
-    void HideShareUI();
-  }
-
-  /// <summary>
   /// A base <see cref="Screen"/> class for a session complete page.
   /// </summary>
   /// <typeparam name="T"></typeparam>
@@ -56,6 +40,64 @@ namespace PrinoZa.GameLayer.Screens
     /// </summary>
     protected SoundEffectInstance SoundEffect { get; set; }
 
+    protected GameOverScreen(T controller, Layer layer)
+      : base(controller, layer)
+    {
+      button1Model = new OneLineItemModel(null, "Back", ColorCollection.GetBackgroundColor(0));
+      Button1Controller.Model = button1Model;
+      Button1Controller.Selected += Button1Controller_Tap;
+
+      button2Model = new OneLineItemModel(null, "Restart", ColorCollection.GetBackgroundColor(1));
+      Button2Controller.Model = button2Model;
+      Button2Controller.Selected += Button2Controller_Tap;
+
+      button3Model = new OneLineItemModel(null, "Rate", ColorCollection.GetBackgroundColor(10));
+      Button3Controller.Model = button3Model;
+      Button3Controller.Selected += Button3Controller_Tap;
+
+      button4Model = new OneLineItemModel(null, "Share", ColorCollection.GetBackgroundColor(5));
+      Button4Controller.Model = button4Model;
+      Button4Controller.Selected += Button4Controller_Tap;
+
+      sheetItem = new SheetItem();
+      sheetItem.HorizontalAlignment = HorizontalAlignment.Left;
+      sheetItem.VerticalAlignment = VerticalAlignment.Center;
+      Controls.Add(sheetItem);
+      sheetController = new SheetItemController();
+      sheetController.View = sheetItem;
+
+      leaderboardItem = new GameOverLeaderboardItem();
+      leaderboardItem.HorizontalAlignment = HorizontalAlignment.Right;
+      leaderboardItem.VerticalAlignment = VerticalAlignment.Center;
+      Controls.Add(leaderboardItem);
+      leaderboardModel = new FourLineItemModel(null, "Leaderboard", null, null, null, ColorCollection.GetBackgroundColor(3));
+      leaderboardController = new GameOverLeaderboardItemController();
+      leaderboardController.Model = leaderboardModel;
+      leaderboardController.View = leaderboardItem;
+      leaderboardController.Selected += LeaderboardItemController_Tap;
+
+      logo = new PictureBox(ScreenManager);
+      logo.HorizontalAlignment = HorizontalAlignment.Center;
+      logo.VerticalAlignment = VerticalAlignment.Center;
+      Controls.Add(logo);
+
+      // The marketing content is shown only while a share screenshot is taken.
+      beatMeTextBox = new TextBox(ScreenManager);
+      beatMeTextBox.HorizontalAlignment = HorizontalAlignment.Left;
+      beatMeTextBox.VerticalAlignment = VerticalAlignment.Center;
+      beatMeTextBox.Text = "Beat me!";
+      beatMeTextBox.Visible = false;
+      Controls.Add(beatMeTextBox);
+
+      storeBadge = new PictureBox(ScreenManager);
+      storeBadge.HorizontalAlignment = HorizontalAlignment.Right;
+      storeBadge.VerticalAlignment = VerticalAlignment.Center;
+      storeBadge.Visible = false;
+      Controls.Add(storeBadge);
+
+      Controller.PropertyChanged += Controller_PropertyChanging;
+    }
+
     /// <summary>
     /// Rebuilds the sheet and leaderboard display from the controller. It does nothing until a
     /// sheet description is set.
@@ -76,23 +118,23 @@ namespace PrinoZa.GameLayer.Screens
       leaderboardModel.TapEffect = Controller.LeaderboardAvailable;
 
       // timeout
-      if (Controller.LeaderboardResult == LeaderboardResult.Timeout)
+      if (Controller.LeaderboardResult == LeaderboardResult.NotAvailable)
       {
         leaderboardModel.Description1 = "Not available";
       }
       // not done
-      else if (Controller.LeaderboardResult == LeaderboardResult.Nothing)
+      else if (Controller.LeaderboardResult == LeaderboardResult.Connecting)
       {
         leaderboardModel.Description1 = "Submitting...";
       }
       // error
-      else if (Controller.LeaderboardResult == LeaderboardResult.Error)
+      else if (Controller.LeaderboardResult == LeaderboardResult.ConnectionFailed)
       {
         leaderboardModel.Description1 = "Connection failed";
         leaderboardModel.Line2 = "Try again?";
       }
       // none
-      else if (Controller.LeaderboardResult == LeaderboardResult.NoScore)
+      else if (Controller.LeaderboardResult == LeaderboardResult.PreviousHighscore)
       {
         if (Controller.UserEntry == null)
         {
@@ -254,7 +296,7 @@ namespace PrinoZa.GameLayer.Screens
     {
       // Changing events are queued on the dispatcher, so the refresh runs later, after the change
       // has been applied.
-      Dispatcher.BeginInvoke(Controller_PropertyChanged);
+      Dispatcher.BeginInvoke(DalviLia.Framework.Threading.DispatcherType.Update, Controller_PropertyChanged);
     }
   }
 }

@@ -10,7 +10,6 @@ using PrinoZa.GameLayer.Screens.GameWon;
 using DalviLia.Framework.Forms;
 using DalviLia.Framework.Graphics;
 using DalviLia.Framework.Threading;
-using DalviLia.Framework.Utilities;
 
 namespace PrinoZa.GameLayer.Screens
 {
@@ -65,6 +64,7 @@ namespace PrinoZa.GameLayer.Screens
             // Resetting before the base call restarts the count-up from zero and clears stars from
             // any earlier result each time the screen is shown.
             lastPercent = 0;
+            maxComboTextBox.Opacity = 0;
             starDisplay.Hide();
 
             await base.ShowResults();

@@ -2,8 +2,10 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using PrinoZa.Entities;
 using PrinoZa.Grid.Controllers;
+using PrinoZa.Grid.Models;
 using PrinoZa.Grid.Views;
 using PrinoZa.MenuLayer;
+using PrinoZa.MenuLayer.Controllers;
 using PrinoZa.MenuLayer.Screens;
 using System;
 using DalviLia.Framework;
@@ -15,6 +17,21 @@ namespace PrinoZa.GameLayer.Screens
     {
 		private ButtonItem button1Item;
 		private GameButtonController button1Controller;
+
+		public LeaderboardScreen(LeaderboardMenuController controller, LeaderboardController[] controllers, Layer layer)
+			: base(controller, controllers, layer)
+		{
+			button1Item = new ButtonItem();
+			button1Item.VerticalAlignment = VerticalAlignment.Bottom;
+			Controls.Add(button1Item);
+
+			button1Controller = new GameButtonController();
+			button1Controller.Model = new OneLineItemModel(null, "Back", ColorCollection.GetBackgroundColor(0));
+			button1Controller.View = button1Item;
+			button1Controller.Selected += button1Controller_Clicked;
+
+			Tooltip.VisibleChanged += Tooltip_VisibleChanged;
+		}
 
 		protected override void OnResolutionChanged()
 		{

@@ -54,7 +54,7 @@ namespace PrinoZa.GameLayer.Screens
 			this.pausedTextBox = new TextBox (ScreenManager);
 			this.pausedTextBox.Selectable = true;
 			this.pausedTextBox.HorizontalAlignment = HorizontalAlignment.Center;
-			this.pausedTextBox.VerticalAlignment = VerticalAlignment.Middle;
+			this.pausedTextBox.VerticalAlignment = VerticalAlignment.Center;
 			this.pausedTextBox.Text = "Paused";
 			// Tapping the "Paused" label resumes, the same as the Resume button; Selectable must
 			// be true for the tap to be delivered.

@@ -27,7 +27,7 @@ namespace PrinoZa.GameLayer.Screens
 		{
 			// Only starts when the popup is inactive, so a message that is showing is never
 			// replaced mid-display.
-			if (popupControl.State == State.Inactive && Controller.HasText)
+			if (popupControl.State == State.Out && Controller.HasText)
 			{
 				popupControl.Show (Controller.GetText ());
 			}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using PrinoZa.DataLayer.Entities;
 using PrinoZa.GameLayer.Controllers;
 using PrinoZa.Grid.Views;
 using PrinoZa.MenuLayer;
@@ -28,6 +27,72 @@ namespace PrinoZa.GameLayer.Screens
 		private TextBox hintTextBox;
 		private ButtonItem submitButton;
 		private ButtonItem closeButton;
+
+		public RateMenuScreen(RateMenuController controller, Layer layer) : base(controller, layer)
+		{
+			NormalAnimation = new FadeAnimation(this, false);
+			BackstackAnimation = new FadeAnimation(this, true);
+
+			// Tapping beside the dialog closes it, the same as Back.
+			Tap += Background_Tap;
+
+			background = new Bar(ScreenManager);
+			background.TintColor = Color.Black;
+			background.Opacity = 0.85f;
+			background.HorizontalAlignment = HorizontalAlignment.Center;
+			background.VerticalAlignment = VerticalAlignment.Center;
+			Controls.Add(background);
+
+			titleBackground = new Bar(ScreenManager);
+			titleBackground.TintColor = ColorCollection.GetBackgroundColor(10);
+			background.Controls.Add(titleBackground);
+
+			titleTextBox = new TextBox(ScreenManager);
+			titleTextBox.Text = "Rate sheet";
+			background.Controls.Add(titleTextBox);
+
+			ratingBacks = new List<PictureBox>();
+			ratingFronts = new List<PictureBox>();
+			for (int i = 0; i < 5; i++)
+			{
+				var ratingBack = new PictureBox(ScreenManager);
+				ratingBack.TintColor = Color.Gray;
+				ratingBack.Selectable = true;
+				ratingBack.Tap += RatingBack_Tap;
+				ratingBacks.Add(ratingBack);
+				background.Controls.Add(ratingBack);
+
+				var ratingFront = new PictureBox(ScreenManager);
+				ratingFront.Visible = false;
+				ratingFronts.Add(ratingFront);
+				background.Controls.Add(ratingFront);
+			}
+
+			hintTextBox = new TextBox(ScreenManager);
+			hintTextBox.HorizontalAlignment = HorizontalAlignment.Center;
+			hintTextBox.VerticalAlignment = VerticalAlignment.Center;
+			hintTextBox.Text = "Tap a star to rate";
+			background.Controls.Add(hintTextBox);
+
+			closeButton = new ButtonItem();
+			closeButton.VerticalAlignment = VerticalAlignment.Bottom;
+			closeButton.FillColor = ColorCollection.GetBackgroundColor(0);
+			closeButton.Label = "Close";
+			closeButton.Tap += CloseButton_Tap;
+			background.Controls.Add(closeButton);
+
+			submitButton = new ButtonItem();
+			submitButton.VerticalAlignment = VerticalAlignment.Bottom;
+			submitButton.FillColor = ColorCollection.GetBackgroundColor(5);
+			submitButton.Label = "Submit";
+			submitButton.Visible = false;
+			submitButton.Tap += SubmitButton_Tap;
+			background.Controls.Add(submitButton);
+
+			Controller.PropertyChanged += Controller_PropertyChanged;
+			InitializedChanged += Screen_InitializedChanged;
+			BackPressed += delegate { OnBackPressed(); };
+		}
 
 		/// <summary>
 		/// Shows the front stars up to the chosen rating, e.g. rating 3 shows fronts 0..2 over the

@@ -1,19 +1,15 @@
 namespace PrinoZa.GameLayer.Screens
 {
-	using PrinoZa.GameLayer.Screens.ScoreSystem;
+	using global::PrinoZa.GameLayer.Screens.ScoreSystem;
 	using System;
 	using System.Linq;
-	using DalviLia.Framework.Content;
 	using DalviLia.Framework.Forms;
 	using DalviLia.Framework.Graphics;
 	using DalviLia.Framework.Input;
 	using DalviLia.Framework.Input.Touch;
-	using DalviLia.Framework.Input.Touch.Gestures;
-	using DalviLia.Framework.Math;
-	using DalviLia.Framework.Utility;
 	using Microsoft.Xna.Framework;
 	using Microsoft.Xna.Framework.Graphics;
-	using PrinoZa.GameLayer.Controllers;
+	using global::PrinoZa.GameLayer.Controllers;
 	using Microsoft.Xna.Framework.Content;
 
 	/// <summary>
@@ -231,7 +227,7 @@ namespace PrinoZa.GameLayer.Screens
 			// exactly 40 shows all segments instead of wrapping to 0.
 			if (Controller.Consecutive <= 10 * Controller.DifficultySettings.MaxMultiplier)
 			{
-				int part = Controller.Consecutive == 10 * Controller.DifficultySettings.MaxMultiplier ? 10 : Controller.Consecutive % 10;
+				int part = Controller.Consecutive == 10 * Controller.DifficultySettings.MaxMultiplier ? 9 : Controller.Consecutive % 10;
 				comboBar.BackgroundImage = new Sprite(top, new Rectangle(0, 0, top.Width / 10 * (part + 1), top.Height));
 			}
 		}

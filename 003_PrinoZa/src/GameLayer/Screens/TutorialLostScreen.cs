@@ -3,12 +3,10 @@ namespace PrinoZa.GameLayer.Screens
 	using Microsoft.Xna.Framework;
 	using Microsoft.Xna.Framework.Audio;
 	using Microsoft.Xna.Framework.Graphics;
-	using PrinoZa.GameLayer.Controllers;
+	using global::PrinoZa.GameLayer.Controllers;
 	using DalviLia.Framework.Forms;
 	using DalviLia.Framework.Graphics;
-	using DalviLia.Framework.Input.Keys;
 	using DalviLia.Framework.Input.Touch;
-	using DalviLia.Framework.Input.Touch.Gestures;
 
 	/// <summary>
 	/// Game-over screen shown when the player fails the tutorial, with a centered "Tutorial ended"

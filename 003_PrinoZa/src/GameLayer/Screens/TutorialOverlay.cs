@@ -46,7 +46,7 @@ namespace PrinoZa.GameLayer.Screens
 		{
 			// Only swap content once fully hidden, so old textures are not unloaded while still
 			// drawn.
-			if (movingBehavior.State == State.Hidden && nextSection != null)
+			if (movingBehavior.State == State.Out && nextSection != null)
 			{
 				ShowNext();
 			}
@@ -56,11 +56,11 @@ namespace PrinoZa.GameLayer.Screens
 		{
 			nextSection = base.Controller.CurrentSection;
 			// While visible or mid-slide, hide first; the Hidden state change then calls ShowNext.
-			if (movingBehavior.State == State.Showing || movingBehavior.State == State.Hiding)
+			if (movingBehavior.State == State.In || movingBehavior.State == State.Appearing)
 			{
 				movingBehavior.Hide();
 			}
-			else if (movingBehavior.State == State.Hidden)
+			else if (movingBehavior.State == State.Out)
 			{
 				ShowNext();
 			}

@@ -4,16 +4,9 @@ using System.IO;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using DalviLia.Framework;
-using DalviLia.Framework.Fonts;
 using DalviLia.Framework.Graphics;
-using DalviLia.Framework.Graphics.Primitives;
-using DalviLia.Framework.Localization;
-using DalviLia.Framework.Logging;
 using DalviLia.Framework.Forms;
-using DalviLia.Framework.Graphics.Primitives.ColorMaps;
 using DalviLia.Framework.Input.Touch;
-using DalviLia.Framework.Lifetime;
-using DalviLia.Framework.StateManagement;
 using DalviLia.Framework.Threading;
 using DalviLia.Framework.Web;
 

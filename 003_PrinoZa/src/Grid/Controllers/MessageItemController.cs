@@ -2,8 +2,6 @@ using System;
 
 using DalviLia.Framework;
 using DalviLia.Framework.Graphics;
-using DalviLia.Framework.Graphics.Primitives;
-using DalviLia.Framework.Graphics.Primitives.ColorMaps;
 using DalviLia.Framework.Forms;
 using DalviLia.Framework.Input.Touch;
 

@@ -3,9 +3,6 @@ using System;
 using Microsoft.Xna.Framework;
 
 using DalviLia.Framework.Graphics;
-using DalviLia.Framework.Graphics.Primitives.ColorMaps;
-using DalviLia.Framework.Localization;
-using DalviLia.Framework.Logging;
 using DalviLia.Framework.Forms;
 using DalviLia.Framework.Input.Touch;
 

@@ -2,14 +2,9 @@ using System;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using DalviLia.Framework.Draw;
-using DalviLia.Framework.Fonts;
 using DalviLia.Framework.Graphics;
-using DalviLia.Framework.Localization;
-using DalviLia.Framework.Logging;
 using DalviLia.Framework.Forms;
 using DalviLia.Framework.Input.Touch;
-using DalviLia.Framework.StateManagement;
 using DalviLia.Framework.Threading;
 
 using PrinoZa.Entities;
@@ -54,7 +49,7 @@ namespace PrinoZa.Grid.Controllers
             Selected += OnlineMenuDefaultController_Selected;
             // State changes can arrive from any thread; the model is swapped on the screen
             // manager's dispatcher so binding happens there.
-            Controller.PropertyChanged += (sender, args) => controller.Menu.ScreenManager.Dispatcher.BeginInvoke(DispatcherType.Elapsing, Controller_PropertyChanged);
+            Controller.PropertyChanged += (sender, args) => controller.Menu.ScreenManager.Dispatcher.BeginInvoke(DispatcherType.Update, Controller_PropertyChanged);
 
             // initial binding
             Controller_PropertyChanged();
@@ -106,10 +101,10 @@ namespace PrinoZa.Grid.Controllers
                 case LoadState.Loading:
                     Model = loadingModel;
                     break;
-                case LoadState.Error:
+                case LoadState.LoadFailed:
                     Model = connectionFailedModel;
                     break;
-                case LoadState.Empty:
+                case LoadState.LoadedOnline:
                     Model = nothingFoundModel;
                     break;
                 // Any other state has no placeholder tile and throws; this controller should only
@@ -122,9 +117,9 @@ namespace PrinoZa.Grid.Controllers
         async void OnlineMenuDefaultController_Selected(object sender, EventArgs e)
         {
             // Only the failed tile retries; taps on loading or empty tiles do nothing.
-            if (Controller.LoadState == LoadState.Error)
+            if (Controller.LoadState == LoadState.LoadFailed)
             {
-                await Controller.AssertLoaded(forcedLoad: true);
+                await Controller.AssertLoaded(online: true);
             }
         }
 

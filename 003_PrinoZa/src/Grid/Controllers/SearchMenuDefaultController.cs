@@ -2,14 +2,9 @@ using System;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using DalviLia.Framework.Draw;
-using DalviLia.Framework.Fonts;
 using DalviLia.Framework.Graphics;
-using DalviLia.Framework.Localization;
-using DalviLia.Framework.Logging;
 using DalviLia.Framework.Forms;
 using DalviLia.Framework.Input.Touch;
-using DalviLia.Framework.StateManagement;
 using DalviLia.Framework.Threading;
 
 using PrinoZa.Entities;
@@ -49,7 +44,7 @@ namespace PrinoZa.Grid.Controllers
             Selected += SearchMenuDefaultController_Selected;
             // State changes can arrive from any thread; the model is swapped on the screen
             // manager's dispatcher so binding happens there.
-            Controller.PropertyChanged += (sender, args) => controller.Menu.ScreenManager.Dispatcher.BeginInvoke(DispatcherType.Elapsing, Controller_PropertyChanged);
+            Controller.PropertyChanged += (sender, args) => controller.Menu.ScreenManager.Dispatcher.BeginInvoke(DispatcherType.Update, Controller_PropertyChanged);
 
             // initial binding
             Controller_PropertyChanged();
@@ -83,10 +78,10 @@ namespace PrinoZa.Grid.Controllers
                 case LoadState.Loading:
                     Model = loadingModel;
                     break;
-                case LoadState.Error:
+                case LoadState.LoadFailed:
                     Model = connectionFailedModel;
                     break;
-                case LoadState.Empty:
+                case LoadState.LoadedOnline:
                     Model = nothingFoundModel;
                     break;
                 default:
@@ -99,9 +94,9 @@ namespace PrinoZa.Grid.Controllers
         {
             // Both the first search and a retry after failure start a forced load; the call is not
             // awaited.
-            if (Controller.LoadState == LoadState.NotLoaded || Controller.LoadState == LoadState.Error)
+            if (Controller.LoadState == LoadState.NotLoaded || Controller.LoadState == LoadState.LoadFailed)
             {
-                Controller.AssertLoaded(forcedLoad: true);
+                Controller.AssertLoaded(online: true);
             }
         }
     }

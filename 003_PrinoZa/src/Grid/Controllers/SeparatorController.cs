@@ -1,13 +1,8 @@
 using System;
 
 using DalviLia.Framework;
-using DalviLia.Framework.Graphics.Primitives;
-using DalviLia.Framework.Localization;
-using DalviLia.Framework.Logging;
 using DalviLia.Framework.Forms;
-using DalviLia.Framework.Graphics.Primitives.ColorMaps;
 using DalviLia.Framework.Input.Touch;
-using DalviLia.Framework.Lifetime;
 
 using PrinoZa.Grid.Models;
 using PrinoZa.Grid.Views;

@@ -3,15 +3,11 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using DalviLia.Framework.Graphics;
-using DalviLia.Framework.Graphics.Primitives;
-using DalviLia.Framework.Graphics.Primitives.ColorMaps;
 using DalviLia.Framework.Forms;
 using DalviLia.Framework.Input.Touch;
-using DalviLia.Framework.StateManagement;
 
 using PrinoZa.Entities;
 using PrinoZa.Grid.Models;
-using PrinoZa.Grid.Screens;
 using PrinoZa.Grid.Views;
 
 namespace PrinoZa.Grid.Controllers

@@ -129,10 +129,9 @@ namespace PrinoZa.Grid.Views
         {
             Selectable = true;
 
-            // Scale factor against an 800-wide design; Width / 800 is division on Width's type, so
-            // with integer widths a 1280 screen gives 1, not 1.6. At f = 1 the button is 200 by
-            // 50.
-            float f = ScreenManager.ContentResolution.Width / 800;
+            // Scale factor against an 800-wide design, so a 1280 screen gives 1.6. At f = 1 the
+            // button is 200 by 50.
+            float f = ScreenManager.ContentResolution.Width / 800f;
 
             Size = new Vector2(200 * f, 50 * f);
 

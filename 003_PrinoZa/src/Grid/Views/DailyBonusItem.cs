@@ -1,4 +1,3 @@
-using Android.Media;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -31,7 +30,7 @@ namespace PrinoZa.Grid.Views
         #region Methods
         public override void Update(GameTime gameTime)
         {
-            base.Draw(gameTime);
+            base.Update(gameTime);
 
             if (Active)
             {

@@ -77,7 +77,7 @@ namespace PrinoZa.Grid.Views
 
         private void Description2_TextChanged(object sender, EventArgs e)
         {
-            float f = ScreenManager.ContentResolution.Width / 800;
+            float f = ScreenManager.ContentResolution.Width / 800f;
 
             // The band is 20 units high for one line and 36 units when the second description is
             // present.
@@ -87,7 +87,7 @@ namespace PrinoZa.Grid.Views
         public override void Initialize()
         {
             base.Initialize();
-            float ratio = ScreenManager.ContentResolution.Width / 800;
+            float ratio = ScreenManager.ContentResolution.Width / 800f;
 
             detailBackground.Size = new Vector2(Size.Width - 2 * Menu.MarginPixels, 20 * ratio);
             detailBackground.Position = new Vector2(Menu.MarginPixels, Menu.MarginPixels);

@@ -3,8 +3,8 @@ namespace PrinoZa.Grid.Views
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
     using DalviLia.Framework.Forms;
-    using PrinoZa.MenuLayer;
-    using PrinoZa.MenuLayer.Screens.Common;
+    using global::PrinoZa.MenuLayer;
+    using global::PrinoZa.MenuLayer.Screens.Common;
 
     /// <summary>
     /// Tile that shows a rank string centred in the icon area, above the text provided by the base

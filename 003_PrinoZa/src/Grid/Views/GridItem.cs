@@ -58,7 +58,7 @@ namespace PrinoZa.Grid.Views
         {
             Selectable = true;
 
-            float f = ScreenManager.ContentResolution.Width / 800;
+            float f = ScreenManager.ContentResolution.Width / 800f;
 
             // At f = 1 the tile is 128 by 145.
             Size = new Vector2(128 * f, 145 * f);
@@ -113,7 +113,7 @@ namespace PrinoZa.Grid.Views
         public override void Initialize()
         {
             base.Initialize();
-            float f = ScreenManager.ContentResolution.Width / 800;
+            float f = ScreenManager.ContentResolution.Width / 800f;
 
             background.Size = Size;
             // The text strip is 36 scaled units high; the icon gets whatever height remains above

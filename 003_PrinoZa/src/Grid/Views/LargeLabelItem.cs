@@ -2,9 +2,9 @@ namespace PrinoZa.Grid.Views
 {
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
-    using PrinoZa.ModalLayer;
-    using PrinoZa.MenuLayer;
-    using PrinoZa.MenuLayer.Screens.Common;
+    using global::PrinoZa.ModalLayer;
+    using global::PrinoZa.MenuLayer;
+    using global::PrinoZa.MenuLayer.Screens.Common;
     using DalviLia.Framework.Forms;
 
     /// <summary>

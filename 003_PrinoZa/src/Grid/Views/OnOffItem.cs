@@ -69,7 +69,7 @@ namespace PrinoZa.Grid.Views
         {
             var res = this.ScreenManager.ContentResolution;
             var resFactor = res.Width / 800f;
-            this.button.Position = new Vector2(PrinoZa.MenuLayer.Menu.SpacingPixels + 40 * resFactor, this.WideTileIcon.Size.Height / 2);
+            this.button.Position = new Vector2(global::PrinoZa.MenuLayer.Menu.SpacingPixels + 40 * resFactor, this.WideTileIcon.Size.Height / 2);
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace PrinoZa.Grid.Views
         #region Methods
         public override void Update(GameTime gameTime)
         {
-            base.Draw(gameTime);
+            base.Update(gameTime);
             if (this.Rotating)
             {
                 // Accumulates elapsed time as a fraction of the rotate duration; each time it

@@ -2,8 +2,8 @@ namespace PrinoZa.Grid.Views
 {
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
-    using PrinoZa.MenuLayer;
-    using PrinoZa.MenuLayer.Screens.Common;
+    using global::PrinoZa.MenuLayer;
+    using global::PrinoZa.MenuLayer.Screens.Common;
     using DalviLia.Framework.Forms;
 
     /// <summary>

@@ -5,9 +5,9 @@ namespace PrinoZa.Grid.Views
     using Microsoft.Xna.Framework.Content;
     using Microsoft.Xna.Framework.Graphics;
     using DalviLia.Framework.Forms;
-    using PrinoZa.Entities;
-    using PrinoZa.MenuLayer;
-    using PrinoZa.MenuLayer.Screens.Common;
+    using global::PrinoZa.Entities;
+    using global::PrinoZa.MenuLayer;
+    using global::PrinoZa.MenuLayer.Screens.Common;
 
     /// <summary>
     /// Menu tile: a translucent black bar behind an icon, with a centred caption drawn inside the

@@ -9,10 +9,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using DalviLia.Framework.Android;
 using DalviLia.Framework.Social;
 using DalviLia.Framework.Store;
-using DalviLia.Framework.Sync;
 using DalviLia.Framework.Threading;
 using DalviLia.Framework.Web;
 
@@ -100,13 +98,13 @@ namespace PrinoZa.MenuLayer.Controllers
 
             Dictionary<string, InAppProductType> productIds = new Dictionary<string, InAppProductType>
             {
-                { "difficulty", InAppProductType.Subscription },
-                { "doubler", InAppProductType.Subscription },
-                { "fanpack", InAppProductType.Subscription },
+                { "difficulty", InAppProductType.Durable },
+                { "doubler", InAppProductType.Durable },
+                { "fanpack", InAppProductType.Durable },
                 { "coins100", InAppProductType.Consumable },
                 { "coins300", InAppProductType.Consumable },
                 { "coins500", InAppProductType.Consumable },
-                { "Coins1000", InAppProductType.Consumable },
+                { "coins1000", InAppProductType.Consumable },
             };
 
             IAPManager.SetProducts(productIds, "PrinoZa");
@@ -133,7 +131,7 @@ namespace PrinoZa.MenuLayer.Controllers
 
             // An empty product list counts as a failed load, even though the list is still stored
             // and published above.
-            return products.Count > 0 ? LoadState.Loaded : LoadState.Failed;
+            return products.Count > 0 ? LoadState.LoadedOnline : LoadState.LoadFailed;
         }
 
         private class ProductComparer : IComparer<InAppProduct>
@@ -177,7 +175,7 @@ namespace PrinoZa.MenuLayer.Controllers
                 Notification.Builder builder = new Notification.Builder(context)
                 .SetContentTitle("PrinoZa")
                 .SetContentText("Your daily bonus is ready!")
-                .SetSmallIcon(Resource.Drawable.Icon)
+                .SetSmallIcon(Resource.Drawable.appicon)
                 .SetAutoCancel(true)
                 .SetContentIntent(pendingIntent);
 

@@ -1,12 +1,9 @@
-using PrinoZa.Controllers;
 using PrinoZa.Entities;
 using PrinoZa.Tutorials;
 using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using DalviLia.Framework.Diagnostics;
-using DalviLia.Framework.Validation;
 using DalviLia.Framework.Web;
 
 namespace PrinoZa.MenuLayer.Controllers
@@ -86,7 +83,7 @@ namespace PrinoZa.MenuLayer.Controllers
 
                 // A new sheet is built from the remote song and opened in editing mode at the
                 // hardest difficulty.
-                await this.Game.Play(new SheetDescription(song), songDescription, GameScreen.GameMode.Editing, Difficulty.Impossible);
+                await this.Game.Play(new SheetDescription(song), songDescription, GameScreen.GameMode.Editing, Difficulty.Expert);
             }
         }
     }

@@ -8,7 +8,7 @@ using DalviLia.Framework.Store;
 namespace PrinoZa.MenuLayer.Controllers
 {
 	/// <summary>
-	/// Menu controller for choosing a difficulty; Hard and Legend need the "difficulty" unlock or
+	/// Menu controller for choosing a difficulty; Hard and Expert need the "difficulty" unlock or
 	/// the "fanpack" bundle.
 	/// </summary>
 	public class DifficultyMenuController : MenuController
@@ -53,7 +53,7 @@ namespace PrinoZa.MenuLayer.Controllers
 		{
 			Tooltip = "Pick a difficulty to start playing!";
 			
-			difficulty = new InAppProduct("difficulty", "", "", "", DalviLia.Framework.Store.InAppProductType.Unlock);
+			difficulty = new InAppProduct("difficulty", "", "", "", DalviLia.Framework.Store.InAppProductType.Durable);
 			
 			// Re-raises change notification whenever monetization state changes, so
 			// DifficultyUnlocked is re-read after a purchase.
@@ -64,9 +64,9 @@ namespace PrinoZa.MenuLayer.Controllers
 		{
 			if (SongDescription != null && SheetDescription != null)
 			{
-				// A locked Hard or Legend pick goes to the unlock flow instead of starting play;
+				// A locked Hard or Expert pick goes to the unlock flow instead of starting play;
 				// it does not retry play afterwards.
-				if (!DifficultyUnlocked && (difficulty == Difficulty.Hard || difficulty == Difficulty.Legend))
+				if (!DifficultyUnlocked && (difficulty == Difficulty.Hard || difficulty == Difficulty.Expert))
 					await UnlockDifficultySelected();
 				else
 				{
@@ -115,7 +115,7 @@ namespace PrinoZa.MenuLayer.Controllers
 		
 		protected override async Task<LoadState> Load(bool online)
 		{
-			return LoadState.LoadedSuccessfully;
+			return LoadState.LoadedOnline;
 		}
 	}
 }

@@ -48,11 +48,11 @@ namespace PrinoZa.MenuLayer.Controllers
 			// A null result keeps the previous list and reports errors; an empty list still counts
 			// as success.
 			if (sheetDescriptions == null)
-				return LoadState.LoadedWithErrors;
+				return LoadState.LoadFailed;
 
 			SheetDescriptions = sheetDescriptions;
 
-			return LoadState.LoadedSuccessfully;
+			return LoadState.LoadedOnline;
 		}
 		
 		public async Task OnSheetSelected(SheetDescription sheetDescription)

@@ -77,7 +77,7 @@ namespace PrinoZa.MenuLayer.Controllers
 			
 			Modal.LoadingScreenController.Show("Loading...");
 
-			string url = "http://images1-focus-opensocial.googleusercontent.com/gadgets/proxy/?container=focus&resize_w={0}&refresh=31536000&url={1}";
+			string url = FeaturedAlbum.ImageProxyUrl + "?container=focus&resize_w={0}&refresh=31536000&url={1}";
 			
 			// Image is requested resized to the screen width, with the ad URL escaped as a query
 			// value.
@@ -124,7 +124,7 @@ namespace PrinoZa.MenuLayer.Controllers
 			
 			Modal.LoadingScreenController.Hide();
 			
-			return Advertisement == null ? LoadState.LoadedWithErrors : LoadState.LoadedSuccessfully;
+			return Advertisement == null ? LoadState.LoadFailed : LoadState.LoadedOnline;
 		}
 		
 		public void OnAdSelected()

@@ -2,10 +2,8 @@ namespace PrinoZa.MenuLayer.Controllers
 {
     using System.Collections.Generic;
     using System.Threading.Tasks;
-    using PrinoZa.Controls;
-    using PrinoZa.Entities;
-    using PrinoZa.Graphics;
-    using PrinoZa.Repository;
+    using global::PrinoZa.Entities;
+    using global::PrinoZa.Repository;
 
     /// <summary>
     /// Lists the high scores for one difficulty of the sheet chosen on the parent leaderboard menu.
@@ -13,6 +11,7 @@ namespace PrinoZa.MenuLayer.Controllers
     public class LeaderboardController : MenuController
     {
         private List<LeaderboardEntry> leaderboardEntries;
+        private SheetDescription sheetDescription;
 
         public LeaderboardMenuController LeaderboardMenuController { get; private set; }
 
@@ -40,11 +39,15 @@ namespace PrinoZa.MenuLayer.Controllers
 
             this.LeaderboardEntries = new List<LeaderboardEntry>();
 
-            // Any change on the parent, such as picking another sheet, drops the shown entries and
-            // forces a reload.
+            // Picking another sheet on the parent drops the shown entries and forces a reload; the
+            // parent's other changes (its load state, its tooltip) keep them.
             this.LeaderboardMenuController.PropertyChanged += (sender, args) =>
                                                                   {
-                                                                      this.Clear();
+                                                                      if ((object)this.sheetDescription != (object)this.LeaderboardMenuController.SheetDescription)
+                                                                      {
+                                                                          this.sheetDescription = this.LeaderboardMenuController.SheetDescription;
+                                                                          this.Clear();
+                                                                      }
                                                                   };
         }
 
@@ -61,7 +64,7 @@ namespace PrinoZa.MenuLayer.Controllers
             // Without a chosen sheet there is nothing to query, so loading fails.
             if (this.LeaderboardMenuController.SheetDescription == null)
             {
-                return LoadState.Failed;
+                return LoadState.LoadFailed;
             }
 
             var leaderboardEntries = await this.Menu.Repository.LeaderboardRepository.GetHighscores(this.LeaderboardMenuController.SheetDescription, this.Difficulty);
@@ -72,7 +75,7 @@ namespace PrinoZa.MenuLayer.Controllers
             }
             this.LeaderboardEntries = leaderboardEntries;
 
-            return LoadState.Loaded;
+            return LoadState.LoadedOnline;
         }
     }
 }

@@ -1,8 +1,7 @@
 namespace PrinoZa.MenuLayer.Controllers
 {
     using System.Threading.Tasks;
-    using PrinoZa.Entities;
-    using PrinoZa.Graphics;
+    using global::PrinoZa.Entities;
 
     /// <summary>
     /// Holds the sheet whose leaderboards are shown; its own load always fails.
@@ -35,7 +34,7 @@ namespace PrinoZa.MenuLayer.Controllers
 
         protected override async Task<LoadState> Load(bool online)
         {
-            return LoadState.Failed;
+            return LoadState.LoadFailed;
         }
     }
 }

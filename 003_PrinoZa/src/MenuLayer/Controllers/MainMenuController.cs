@@ -3,11 +3,10 @@ namespace PrinoZa.MenuLayer.Controllers
     using System;
     using System.Threading.Tasks;
     using Microsoft.Xna.Framework;
-    using PrinoZa.Entities;
-    using PrinoZa.Flurry;
-    using PrinoZa.Graphics;
-    using PrinoZa.Matchmaker;
-    using PrinoZa.Repository;
+    using global::PrinoZa.Entities;
+    using global::PrinoZa.Flurry;
+    using global::PrinoZa.Matchmaker;
+    using global::PrinoZa.Repository;
 
     /// <summary>
     /// Greets the player, opens menu sections, and offers the tutorial or account linking once per
@@ -137,7 +136,7 @@ namespace PrinoZa.MenuLayer.Controllers
 
         protected override async Task<LoadState> Load(bool online)
         {
-            return LoadState.Loaded;
+            return LoadState.LoadedOnline;
         }
     }
 }

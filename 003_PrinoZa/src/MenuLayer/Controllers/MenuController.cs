@@ -3,7 +3,7 @@ namespace PrinoZa.MenuLayer.Controllers
     using System;
     using System.Threading.Tasks;
 
-    using PrinoZa.Entities;
+    using global::PrinoZa.Entities;
 
     /// <summary>
     /// Base for menu sections whose content loads once; later calls reuse the result or join a load
@@ -54,10 +54,10 @@ namespace PrinoZa.MenuLayer.Controllers
         {
             // A previous attempt counts as done unless an online load is requested; a finished
             // load is never repeated.
-            if (LoadState == LoadState.Attempted && !online)
+            if (LoadState == LoadState.LoadFailed && !online)
                 return;
 
-            if (LoadState == LoadState.Loaded)
+            if (LoadState == LoadState.LoadedOnline)
                 return;
 
             // The lock makes concurrent callers share one running Load task rather than each
@@ -66,7 +66,7 @@ namespace PrinoZa.MenuLayer.Controllers
             {
                 if (assertAwaiter == null || assertAwaiter.IsCompleted)
                 {
-                    LoadState = LoadState.Attempting;
+                    LoadState = LoadState.Loading;
                     assertAwaiter = Load(online);
                 }
             }
@@ -83,7 +83,7 @@ namespace PrinoZa.MenuLayer.Controllers
         /// </summary>
         public void Invalidate()
         {
-            LoadState = LoadState.NotStarted;
+            LoadState = LoadState.NotLoaded;
 
             if (Invalidated != null)
                 Invalidated(this, EventArgs.Empty);

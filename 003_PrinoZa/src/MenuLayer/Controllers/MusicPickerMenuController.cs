@@ -91,7 +91,7 @@ namespace PrinoZa.MenuLayer.Controllers
         {
             // Without a sheet there is nothing to match, so the menu stays passive.
             if (this.SheetDescription == null)
-                return LoadState.Passive;
+                return LoadState.NotLoaded;
 
             await this.LoadLocal(online);
             this.Tooltip = LocalSongs.Count > 0
@@ -104,10 +104,10 @@ namespace PrinoZa.MenuLayer.Controllers
             if (LocalSongs.Count == 0 || online)
             {
                 bool loadedOnline = await this.LoadStoreSongs();
-                return loadedOnline ? LoadState.ActiveCore : LoadState.ActivePeripherals;
+                return loadedOnline ? LoadState.LoadedOnline : LoadState.LoadFailed;
             }
 
-            return LoadState.Passive;
+            return LoadState.NotLoaded;
         }
 
         async Task LoadLocal(bool online = false)

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using PrinoZa.Entities;
-using PrinoZa.MenuLayer.Views;
-using PrinoZa.MenuLayer.Data;
 using Microsoft.Xna.Framework.Input;
 using PrinoZa.WebServices;
 
@@ -66,7 +64,7 @@ namespace PrinoZa.MenuLayer.Controllers
 
             bool facebookConnectFailed = await Menu.Repository.GetDownloadedSheetDescriptions(online, LocalSheetDescriptions.AddRange, OnlineSheetDescriptions.AddRange);
 
-            return facebookConnectFailed ? LoadState.LoadSucceeded : LoadState.ReconnectRequired;
+            return facebookConnectFailed ? LoadState.LoadedOnline : LoadState.LoadFailed;
         }
 
         public void OrderLocalSheets()

@@ -134,7 +134,7 @@ namespace PrinoZa.MenuLayer.Controllers
 
             // A null list means the fetch failed. An empty list still completes.
             if (messages == null)
-                return LoadState.Failed;
+                return LoadState.LoadFailed;
 
             // The newest message is expected at index 0 after sorting, because it is compared with
             // the last read time below.
@@ -155,7 +155,7 @@ namespace PrinoZa.MenuLayer.Controllers
                 }
             }
 
-            return LoadState.Completed;
+            return LoadState.LoadedOnline;
         }
 
         #endregion
@@ -242,7 +242,7 @@ namespace PrinoZa.MenuLayer.Controllers
                 // Any failure here, such as a missing file, a bad read or a box that is not a
                 // SettingsBox (null, then dereferenced), ends in the catch and returns false, so
                 // the caller falls back to defaults.
-                using (Stream stream = Storage.GetStorage(StorageType.User).OpenFile(FileName))
+                using (Stream stream = Storage.GetStorage(StorageType.Local).OpenFile(FileName))
                     box = Box.ReadBox(stream) as SettingsBox;
 
                 // A saved "on" is dropped when the device has no accelerometer, checked silently
@@ -262,7 +262,7 @@ namespace PrinoZa.MenuLayer.Controllers
             SettingsBox box = new SettingsBox();
             box.Accelerometer = AccelerometerEnabled;
             box.Notification = NotificationEnabled;
-            using (Stream stream = Storage.GetStorage(StorageType.User).CreateFile(FileName))
+            using (Stream stream = Storage.GetStorage(StorageType.Local).CreateFile(FileName))
                 box.WriteBox(stream);
         }
 

@@ -29,7 +29,7 @@ namespace PrinoZa.MenuLayer.Controllers
 
         protected async override Task<LoadState> Load(bool online)
         {
-            return LoadState.Loaded;
+            return LoadState.LoadedOnline;
         }
 
         #endregion
@@ -229,8 +229,8 @@ namespace PrinoZa.MenuLayer.Controllers
 
                     if (openSheet)
                     {
-                        // Editing always opens at Difficulty.Extreme.
-                        await Game.Play(SheetDescription, songDescription, GameScreen.GameMode.Editing, Difficulty.Extreme);
+                        // Editing always opens at Difficulty.Expert.
+                        await Game.Play(SheetDescription, songDescription, GameScreen.GameMode.Editing, Difficulty.Expert);
                     }
                 }
             }

@@ -119,6 +119,11 @@ namespace PrinoZa.MenuLayer.Controllers
 
         public event EventHandler SongDescriptionChanged;
 
+        /// <summary>
+        /// Raised when a load of the sheet lists has finished, whatever its result.
+        /// </summary>
+        public event EventHandler RefreshSheetsCompleted;
+
         public SheetListMenuController(Menu menu) : base(menu)
         {
             Tooltip = "Pick a sheet for your song!";
@@ -159,7 +164,7 @@ namespace PrinoZa.MenuLayer.Controllers
         {
             if (SongDescription == null)
             {
-                return LoadState.None;
+                return LoadState.NotLoaded;
             }
 
             // Clearing resets the running vote totals; without it a reload would add the same
@@ -171,12 +176,19 @@ namespace PrinoZa.MenuLayer.Controllers
             Menu.Repository.AbortAll();
 
             requestId = Guid.NewGuid();
-            if (await Menu.Repository.GetSheetDescriptions(SongDescription, requestId, online, OfflineCallback, OnlineCallback))
+            bool loadedOnline = await Menu.Repository.GetSheetDescriptions(SongDescription, requestId, online, OfflineCallback, OnlineCallback);
+
+            if (RefreshSheetsCompleted != null)
             {
-                return LoadState.Completed;
+                RefreshSheetsCompleted(this, EventArgs.Empty);
             }
 
-            return LoadState.Failed;
+            if (loadedOnline)
+            {
+                return LoadState.LoadedOnline;
+            }
+
+            return LoadState.LoadFailed;
         }
 
         private void OfflineCallback(Guid callbackId, List<SheetDescription> result)
@@ -246,7 +258,7 @@ namespace PrinoZa.MenuLayer.Controllers
 
                 // Original sheets are listed as local regardless of match or rating, and are not
                 // sorted.
-                if (sheets[i].SheetType == SheetType.Original)
+                if (sheets[i].SheetType == SheetType.Local)
                 {
                     LocalSheets.Add(sheets[i]);
                     continue;

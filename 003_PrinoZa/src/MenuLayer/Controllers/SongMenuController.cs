@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Threading.Tasks;
 using PrinoZa.Entities;
 using PrinoZa.Flurry;
-using PrinoZa.MenuLayer.UI;
 using PrinoZa.Repository;
 using PrinoZa.Tutorials;
 using PrinoZa.Tutorials.Sheet;
@@ -141,11 +140,12 @@ namespace PrinoZa.MenuLayer.Controllers
 			SongDescriptions = songDescriptions;
 			FeaturedSongs = featuredSongs;
 
-			new FlurryEvent("Matchmaking")
-				.AddParameter("Songs on phone",
-					Menu.Repository.SongRepository.LocalSongs.Count.ToString(CultureInfo.InvariantCulture))
-				.AddParameter(
-					"Playable songs", SongDescriptions.Count.ToString(CultureInfo.InvariantCulture)).Log();
+			var flurryEvent = new FlurryEvent("Matchmaking");
+			flurryEvent.AddParameter("Songs on phone",
+				Menu.Repository.SongRepository.LocalSongs.Count.ToString(CultureInfo.InvariantCulture));
+			flurryEvent.AddParameter(
+				"Playable songs", SongDescriptions.Count.ToString(CultureInfo.InvariantCulture));
+			flurryEvent.Log();
 
 			// The returned state comes from the song repository, so an offline-only load reports
 			// whatever online state that repository holds.

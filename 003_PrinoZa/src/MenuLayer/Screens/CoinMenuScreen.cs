@@ -71,6 +71,61 @@ namespace PrinoZa.MenuLayer.Screens
 
         private const string DefaultIcon = "coins1000";
 
+        public CoinMenuScreen(CoinMenuController controller, Layer layer)
+            : base(controller, layer)
+        {
+            // Each bonus item has an active and an inactive model; CoinMenuController_PropertyChanged
+            // fills in the amounts and picks one of the two. Icons are set in LoadContent, the daily
+            // bonus icon in CoinMenuController_PropertyChanged.
+            dailyBonusActiveModel = new DailyBonusItemModel(null, "Daily bonus", null, "Ready!", null, ColorCollection.GetBackgroundColor(11), true);
+            dailyBonusInactiveModel = new DailyBonusItemModel(null, "Daily bonus", null, "Next bonus in", null, ColorCollection.GetBackgroundColor(11), false);
+            dailyBonusInactiveModel.TapEffect = false;
+            doublerPurchaseActiveModel = new TwoLineItemModel(null, null, null, Colors["doubler"]);
+            doublerPurchaseInactiveModel = new TwoLineItemModel(null, null, null, Colors["doubler"]);
+            doublerPurchaseInactiveModel.TapEffect = false;
+            facebookBonusActiveModel = new TwoLineItemModel(null, "Like us", null, ColorCollection.GetBackgroundColor(0));
+            facebookBonusInactiveModel = new TwoLineItemModel(null, "Liked", null, ColorCollection.GetBackgroundColor(0));
+            twitterBonusActiveModel = new TwoLineItemModel(null, "Follow us", null, ColorCollection.GetBackgroundColor(1));
+            twitterBonusInactiveModel = new TwoLineItemModel(null, "Followed", null, ColorCollection.GetBackgroundColor(1));
+            shareReferralModel = new TwoLineItemModel(null, "Invite friends", null, ColorCollection.GetBackgroundColor(5));
+            enterReferralActiveModel = new TwoLineItemModel(null, "Enter referral code", null, ColorCollection.GetBackgroundColor(6));
+            enterReferralInactiveModel = new TwoLineItemModel(null, "Referral code", "Entered", ColorCollection.GetBackgroundColor(6));
+            enterReferralInactiveModel.TapEffect = false;
+
+            dailyBonusController = new DailyBonusItemController();
+            dailyBonusController.Selected += DailyBonusController_Selected;
+            doublerPurchaseController = new TwoLineItemController();
+            doublerPurchaseController.Selected += DoublerPurchaseController_Selected;
+            facebookBonusController = new TwoLineItemController();
+            facebookBonusController.Selected += FacebookBonusController_Selected;
+            twitterBonusController = new TwoLineItemController();
+            twitterBonusController.Selected += TwitterBonusController_Selected;
+            shareReferralController = new TwoLineItemController();
+            shareReferralController.Selected += ShareReferralController_Selected;
+            enterReferralController = new TwoLineItemController();
+            enterReferralController.Selected += EnterReferralController_Selected;
+            // Its model is made in Initialize, once the content can be loaded.
+            restoreController = new InAppProductController();
+            restoreController.Selected += RestoreController_Selected;
+
+            dailyBonusStringBuilder = new DalviLia.Framework.Text.String();
+
+            // Sections[0] holds the bonus items, Sections[1] the products of the store.
+            Grid.Sections.Add(new GridSection("Free coins", new List<Controller>
+            {
+                dailyBonusController,
+                doublerPurchaseController,
+                facebookBonusController,
+                twitterBonusController,
+                shareReferralController,
+                enterReferralController
+            }));
+            Grid.Sections.Add(new GridSection("Buy coins", new List<Controller>(),
+                new OnlineMenuDefaultController(Controller, OnlineMenuDefaultController.ControllerType.InAppPurchase)));
+
+            Controller.PropertyChanged += Controller_ChangedFromBackground;
+        }
+
 
         private async void DailyBonusController_Selected(object sender, EventArgs e)
         {

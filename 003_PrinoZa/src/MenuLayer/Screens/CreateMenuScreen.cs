@@ -9,7 +9,7 @@ using System;
 using System.Collections.Generic;
 using DalviLia.Framework.Forms;
 using DalviLia.Framework.Graphics;
-using DalviLia.Framework.Screens;
+using DalviLia.Framework.Threading;
 
 namespace PrinoZa.MenuLayer.Screens
 {
@@ -30,6 +30,24 @@ namespace PrinoZa.MenuLayer.Screens
 
         private TwoLineItemModel searchClearModel;
         private TwoLineItemController searchClearController;
+
+        public CreateMenuScreen(CreateMenuController controller, Layer layer)
+            : base(controller, layer)
+        {
+            // The search items head the song section, which is Sections[2]; their icons are set
+            // in LoadContent.
+            searchModel = new TwoLineItemModel(null, "Search", "Artist or title", ColorCollection.GetBackgroundColor(0));
+            searchController = new TwoLineItemController();
+            searchController.Model = searchModel;
+            searchController.Selected += (o, args) => (Grid.Sections[2] as SearchableGridSection).Search();
+
+            searchClearModel = new TwoLineItemModel(null, "Clear search", "Show all songs", ColorCollection.GetBackgroundColor(0));
+            searchClearController = new TwoLineItemController();
+            searchClearController.Model = searchClearModel;
+            searchClearController.Selected += (o, args) => (Grid.Sections[2] as SearchableGridSection).ClearSearch();
+
+            Controller.PropertyChanged += (sender, args) => Dispatcher.BeginInvoke(DispatcherType.Update, SongMenuController_PropertyChanged);
+        }
         
         /// <summary>
         /// Rebuilds every section from scratch on each controller change, clearing the grid first

@@ -3,17 +3,13 @@ using Microsoft.Xna.Framework.Graphics;
 using PrinoZa.Entities;
 using PrinoZa.MenuLayer.Controllers;
 using PrinoZa.MenuLayer.Screens.Common;
-using DalviLia.Framework.Extensions.Drawing;
-using DalviLia.Framework.Extensions.SpriteFont;
 using DalviLia.Framework.Forms;
 using DalviLia.Framework.Graphics;
 using DalviLia.Framework.Input.Touch;
+using DalviLia.Framework.Threading;
 using PrinoZa.Grid.Controllers;
 using PrinoZa.Grid.Models;
 using PrinoZa.Grid.Views;
-using DalviLia.Framework.Graphics.Effects;
-using DalviLia.Framework.Screens;
-using PrinoZa.ResourceMemory;
 
 namespace PrinoZa.MenuLayer.Screens
 {
@@ -46,6 +42,71 @@ namespace PrinoZa.MenuLayer.Screens
         private ButtonItem hardButton;
         private ButtonItem expertButton;
         private ButtonItem unlockButton;
+
+        public DifficultyMenuScreen(DifficultyMenuController controller, Layer layer)
+            : base(controller, layer)
+        {
+            // Everything sits in one container, so it can be scaled down on wide screens.
+            container = new Control(ScreenManager);
+            Controls.Add(container);
+
+            // song: a caption above the song's tile
+            songLabelItem = CreateLabelItem("Song");
+            songItem = new GridItem();
+            songItem.HorizontalAlignment = HorizontalAlignment.Center;
+            container.Controls.Add(songItem);
+            songController = new SongItemController();
+            songController.View = songItem;
+
+            // sheet: a caption above the sheet's tile
+            sheetLabelItem = CreateLabelItem("Sheet");
+            sheetItem = new SheetItem();
+            sheetItem.HorizontalAlignment = HorizontalAlignment.Center;
+            container.Controls.Add(sheetItem);
+            sheetController = new SheetItemController();
+            sheetController.View = sheetItem;
+
+            // difficulty: one button per level, from the easiest down to the hardest
+            begineerButton = CreateDifficultyButton(Difficulty.Beginner, 0);
+            easyButton = CreateDifficultyButton(Difficulty.Easy, 1);
+            mediumButton = CreateDifficultyButton(Difficulty.Medium, 2);
+            hardButton = CreateDifficultyButton(Difficulty.Hard, 3);
+            expertButton = CreateDifficultyButton(Difficulty.Expert, 4);
+
+            // Added last, so it is drawn over the expert slot while the top levels are locked.
+            unlockButton = new ButtonItem();
+            unlockButton.HorizontalAlignment = HorizontalAlignment.Center;
+            unlockButton.Label = "Unlock";
+            unlockButton.FillColor = ColorCollection.GetBackgroundColor(11);
+            unlockButton.Tap += (sender, args) => Controller.UnlockDifficultySelected();
+            container.Controls.Add(unlockButton);
+
+            Controller.PropertyChanged += (sender, args) => Dispatcher.BeginInvoke(DispatcherType.Update, DifficultyMenuController_PropertyChanged);
+        }
+
+        private ButtonItem CreateLabelItem(string label)
+        {
+            var item = new ButtonItem();
+            item.HorizontalAlignment = HorizontalAlignment.Center;
+            item.Label = label;
+            item.FillColor = ColorCollection.GetBackgroundColor(0);
+            // A caption only: it takes no taps.
+            item.Selectable = false;
+            item.TapBehavior.Enabled = false;
+            container.Controls.Add(item);
+            return item;
+        }
+
+        private ButtonItem CreateDifficultyButton(Difficulty difficulty, int colorIndex)
+        {
+            var button = new ButtonItem();
+            button.HorizontalAlignment = HorizontalAlignment.Center;
+            button.Label = difficulty.GetName();
+            button.FillColor = ColorCollection.GetBackgroundColor(colorIndex);
+            button.Tap += (sender, args) => Controller.DifficultySelected(difficulty);
+            container.Controls.Add(button);
+            return button;
+        }
 
         private void DifficultyMenuController_PropertyChanged()
         {

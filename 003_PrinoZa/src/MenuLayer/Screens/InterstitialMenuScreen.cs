@@ -71,7 +71,7 @@ namespace PrinoZa.MenuLayer.Screens
                 // An advert that failed or was dropped closes this screen.
                 NavigatePrevious();
             }
-            else if (Controller.LoadState == Entities.LoadState.Loaded)
+            else if (Controller.LoadState == Entities.LoadState.LoadedOnline)
             {
                 bar1.Visible = true;
                 bar2.Visible = true;

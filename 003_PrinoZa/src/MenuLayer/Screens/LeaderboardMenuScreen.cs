@@ -42,12 +42,12 @@ namespace PrinoZa.MenuLayer.Screens
 					controller2, prev,
 					3, 2
 				));
-				this.controllers[i].PropertyChanged += (sender, args) => Dispatcher.BeginInvoke(DispatcherType.Normal, () => LeaderboardMenuController_PropertyChanged(index));
+				this.controllers[i].PropertyChanged += (sender, args) => Dispatcher.BeginInvoke(DispatcherType.Update, () => LeaderboardMenuController_PropertyChanged(index));
 			}
 
 			// Any menu controller change scrolls back to the first section, which requires at
 			// least one controller.
-			Controller.PropertyChanged += (sender, e) => Dispatcher.BeginInvoke(DispatcherType.Normal, () => Grid.Navigate(Grid.Sections[0], false));
+			Controller.PropertyChanged += (sender, e) => Dispatcher.BeginInvoke(DispatcherType.Update, () => Grid.Navigate(Grid.Sections[0], false));
 		}
 
 		void LeaderboardMenuController_PropertyChanged(int index)

@@ -13,7 +13,6 @@ using DalviLia.Framework.Threading;
 using PrinoZa.MenuLayer.Controllers;
 using PrinoZa.MenuLayer.Screens.Common;
 using PrinoZa.Flurry;
-using PrinoZa.StoreLayer;
 using PrinoZa.Grid;
 
 namespace PrinoZa.MenuLayer.Screens
@@ -31,6 +30,41 @@ namespace PrinoZa.MenuLayer.Screens
         public TileControl SettingsTile { get; private set; }
 
         private PictureBox logo;
+
+        public MainMenuScreen(MainMenuController controller, Layer layer)
+            : base(controller, layer)
+        {
+            // The logo is centred on its X position; its height comes from the image.
+            logo = new PictureBox(ScreenManager);
+            logo.HorizontalAlignment = HorizontalAlignment.Center;
+            Controls.Add(logo);
+
+            ExploreTile = new TileControl();
+            ExploreTile.Tap += ExploreTile_Tap;
+            Controls.Add(ExploreTile);
+
+            CreateTile = new TileControl();
+            CreateTile.Tap += CreateTile_Tap;
+            Controls.Add(CreateTile);
+
+            PlayTile = new TileControl();
+            PlayTile.Tap += PlayTile_Tap;
+            Controls.Add(PlayTile);
+
+            ProfileTile = new TileControl();
+            ProfileTile.Tap += ProfileTile_Tap;
+            Controls.Add(ProfileTile);
+
+            SettingsTile = new TileControl();
+            SettingsTile.Tap += SettingsTile_Tap;
+            Controls.Add(SettingsTile);
+
+            Controller.PropertyChanged += Controller_PropertyChanged;
+            Tooltip.TooltipChanged += Tooltip_TooltipChanged;
+
+            // The titles are set once now; later controller changes set them again.
+            MainMenuController_PropertyChanged();
+        }
 
         private void MainMenuController_PropertyChanged()
         {

@@ -31,8 +31,8 @@ namespace PrinoZa.MenuLayer.Screens
 
 			// Controller events are marshalled through the dispatcher so controls are only touched
 			// on the dispatcher thread.
-			Controller.PropertyChanged += (sender, args) => Dispatcher.BeginInvoke(DispatcherType.Normal, Controller_PropertyChanged);
-			Controller.Invalidated += (sender, args) => Dispatcher.BeginInvoke(DispatcherType.Normal, Controller_Invalidated);
+			Controller.PropertyChanged += (sender, args) => Dispatcher.BeginInvoke(DispatcherType.Update, Controller_PropertyChanged);
+			Controller.Invalidated += (sender, args) => Dispatcher.BeginInvoke(DispatcherType.Update, Controller_Invalidated);
 			BackPressed += (sender, args) => OnBackPressed();
 		}
 
@@ -117,7 +117,7 @@ namespace PrinoZa.MenuLayer.Screens
 			Grid = new DalviLia.Framework.Forms.Grid();
 			// Title is abstract and is read during base construction, so overrides must not depend
 			// on fields set in their own constructors.
-			Grid.Title = new PrinoZa.Grid.Controllers.TitleController(Title);
+			Grid.Title = new global::PrinoZa.Grid.Controllers.TitleController(Title);
 			Controls.Add(Grid);
 			ScreenManager.ResolutionChanged += ScreenManager_ResolutionChanged;
 		}

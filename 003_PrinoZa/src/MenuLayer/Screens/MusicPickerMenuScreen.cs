@@ -33,6 +33,18 @@ namespace PrinoZa.MenuLayer.Screens
             get { return "Select a song"; }
         }
 
+        public MusicPickerMenuScreen(MusicPickerMenuController controller, Layer layer)
+            : base(controller, layer)
+        {
+            // Shown in "Your songs" when no song on the device matches; its icon is set in
+            // LoadContent.
+            noSongModel = new TwoLineItemModel(null, "No matching song", "Get it from the store", ColorCollection.NothingFoundColor);
+            noSongModel.TapEffect = false;
+
+            Controller.PropertyChanged += Controller_PropertyChanged1;
+            Controller.SheetDescriptionChanged += Controller_PropertyChanged2;
+        }
+
         /// <summary>
         /// Drops album art on device reset, since the textures become invalid.
         /// </summary>

@@ -28,6 +28,41 @@ namespace PrinoZa.MenuLayer.Screens
             }
         }
 
+        public ProfileMenuScreen(ProfileMenuController controller, Layer layer)
+            : base(controller, layer)
+        {
+            // The models are kept in fields; ProfileMenuController_PropertyChanged fills in the
+            // values and LoadContent the icons.
+            this.nameModel = new ThreeLineItemModel(null, "Name", "Tap to change", null, ColorCollection.GetBackgroundColor(6));
+            var nameController = new LabelItemController();
+            nameController.Model = this.nameModel;
+            nameController.Selected += this.TapToStartController_Selected;
+
+            this.coinsModel = new ThreeLineItemModel(null, "Coins", "Get more", null, ColorCollection.GetBackgroundColor(11));
+            var coinsController = new LargeLabelItemController();
+            coinsController.Model = this.coinsModel;
+            coinsController.Selected += this.CoinsController_Selected;
+
+            this.facebookLoginModel = new TwoLineItemModel(null, "Facebook", null, ColorCollection.GetBackgroundColor(0));
+            var facebookLoginController = new TwoLineItemController();
+            facebookLoginController.Model = this.facebookLoginModel;
+            facebookLoginController.Selected += this.FacebookLoginController_Selected;
+
+            // Sections[1] and Sections[2] are refilled from the controller's sheet lists.
+            this.Grid.Sections.Add(new GridSection("Account", new System.Collections.Generic.List<Controller>
+            {
+                nameController,
+                coinsController,
+                facebookLoginController
+            }));
+            this.Grid.Sections.Add(new GridSection("My sheets", new System.Collections.Generic.List<Controller>(),
+                new OnlineMenuDefaultController(this.Controller, OnlineMenuDefaultController.ControllerType.Sheet)));
+            this.Grid.Sections.Add(new GridSection("Bought sheets", new System.Collections.Generic.List<Controller>(),
+                new OnlineMenuDefaultController(this.Controller, OnlineMenuDefaultController.ControllerType.Sheet)));
+
+            this.Controller.PropertyChanged += this.ProfileMenuController_PropertyChanged_1;
+        }
+
         /// <summary>
         /// Rebuilds every bound value from the controller, so it must run on the dispatcher; grid
         /// sections 1 and 2 are assumed to be GridSections for local and online sheets.
@@ -125,7 +160,7 @@ namespace PrinoZa.MenuLayer.Screens
         /// </summary>
         private void ProfileMenuController_PropertyChanged_1(object sender, EventArgs args)
         {
-            this.Dispatcher.BeginInvoke(DispatcherType.Low, new Action(this.ProfileMenuController_PropertyChanged));
+            this.Dispatcher.BeginInvoke(DispatcherType.Update, new Action(this.ProfileMenuController_PropertyChanged));
         }
     }
 }

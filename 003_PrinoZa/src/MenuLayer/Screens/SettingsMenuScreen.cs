@@ -32,6 +32,60 @@ namespace PrinoZa.MenuLayer.Screens
             }
         }
 
+        public SettingsMenuScreen(SettingsMenuController controller, Layer layer)
+            : base(controller, layer)
+        {
+            // The models are kept in fields; SettingsMenuController_PropertyChanged fills in the
+            // values and LoadContent the icons.
+            this.drumModel = new OnOffModel("Drums", null, ColorCollection.GetBackgroundColor(11), ColorCollection.GetColor(11), this.DrumCheckRequirementsFunction);
+            this.drumModel.ValueChanged += this.DrumController_ValueChanged;
+            var drumController = new OnOffController();
+            drumController.Model = this.drumModel;
+
+            this.notificationModel = new OnOffModel("Notifications", "Daily bonus reminder", ColorCollection.GetBackgroundColor(5), ColorCollection.GetColor(5), () => true);
+            this.notificationModel.ValueChanged += this.NotificationController_ValueChanged;
+            var notificationController = new OnOffController();
+            notificationController.Model = this.notificationModel;
+
+            this.cacheModel = new ThreeLineItemModel(null, "Clear cache", null, null, ColorCollection.GetBackgroundColor(2));
+            var cacheController = new LabelItemController();
+            cacheController.Model = this.cacheModel;
+            cacheController.Selected += this.CachController_Selected;
+
+            this.reloadMusicModel = new ThreeLineItemModel(null, "Reload music", null, null, ColorCollection.GetBackgroundColor(6));
+            var musicController = new LabelItemController();
+            musicController.Model = this.reloadMusicModel;
+            musicController.Selected += this.MusicController_Selected;
+
+            this.contactUsModel = new TwoLineItemModel(null, "Contact us", "Send feedback", ColorCollection.GetBackgroundColor(0));
+            var contactUsController = new TwoLineItemController();
+            contactUsController.Model = this.contactUsModel;
+            contactUsController.Selected += this.ContactUsController_Selected;
+
+            this.websiteModel = new TwoLineItemModel(null, "Website", "Visit us", ColorCollection.GetBackgroundColor(1));
+            var websiteController = new TwoLineItemController();
+            websiteController.Model = this.websiteModel;
+            websiteController.Selected += this.WebsiteController_Selected;
+
+            // Sections[2] is refilled with the messages of the day.
+            this.Grid.Sections.Add(new GridSection("Settings", new System.Collections.Generic.List<Controller>
+            {
+                drumController,
+                notificationController
+            }));
+            this.Grid.Sections.Add(new GridSection("Support", new System.Collections.Generic.List<Controller>
+            {
+                cacheController,
+                musicController,
+                contactUsController,
+                websiteController
+            }));
+            this.Grid.Sections.Add(new GridSection("Messages", new System.Collections.Generic.List<Controller>(),
+                new OnlineMenuDefaultController(this.Controller, OnlineMenuDefaultController.ControllerType.Message)));
+
+            this.Controller.PropertyChanged += this.SettingsMenuController_PropertyChanged_1;
+        }
+
         /// <summary>
         /// Refreshes all bound models from the controller; grid section 2 is assumed to be a
         /// GridSection holding the messages.
@@ -140,7 +194,7 @@ namespace PrinoZa.MenuLayer.Screens
         /// </summary>
         private void SettingsMenuController_PropertyChanged_1(object sender, EventArgs args)
         {
-            this.Dispatcher.BeginInvoke(DispatcherType.Low, new Action(this.SettingsMenuController_PropertyChanged));
+            this.Dispatcher.BeginInvoke(DispatcherType.Update, new Action(this.SettingsMenuController_PropertyChanged));
         }
     }
 }

@@ -6,10 +6,8 @@ using PrinoZa.Grid.Models;
 using DalviLia.Framework.Forms;
 using DalviLia.Framework.Graphics;
 using PrinoZa.MenuLayer.Controllers;
-using DalviLia.Framework.Messaging;
 using Microsoft.Xna.Framework;
 using DalviLia.Framework.Threading;
-using DalviLia.Framework.Messaging.Messages;
 
 namespace PrinoZa.MenuLayer.Screens
 {
@@ -38,6 +36,47 @@ namespace PrinoZa.MenuLayer.Screens
         public override string Title
         {
             get { return "Sheet details"; }
+        }
+        #endregion
+
+        #region Constructor
+        public SheetDetailsMenuScreen(SheetDetailsMenuController controller, Layer layer)
+            : base(controller, layer)
+        {
+            // Every item keeps its own model; the icons are set in LoadContent and the rating and
+            // author values in Controller_PropertyChanged.
+            playController = new TwoLineItemController();
+            playController.Model = new TwoLineItemModel(null, "Play", "Pick a song", ColorCollection.GetBackgroundColor(11));
+            playController.Selected += PlayController_Selected;
+
+            editController = new TwoLineItemController();
+            editController.Model = new TwoLineItemModel(null, "Edit", "Open the editor", ColorCollection.GetBackgroundColor(5));
+            editController.Selected += EditController_Selected;
+
+            ratingModel = new FourLineItemModel(null, "Rating", null, null, null, ColorCollection.GetBackgroundColor(1));
+            ratingModel.TapEffect = false;
+            ratingController = new SheetDetailRatingItemController();
+            ratingController.Model = ratingModel;
+
+            leaderboardController = new TwoLineItemController();
+            leaderboardController.Model = new TwoLineItemModel(null, "Leaderboard", "Best scores", ColorCollection.GetBackgroundColor(6));
+            leaderboardController.Selected += LeaderboardController_Selected;
+
+            authorModel = new ThreeLineItemModel(null, "Author", null, null, ColorCollection.GetBackgroundColor(0));
+            authorModel.TapEffect = false;
+            authorController = new LabelItemController();
+            authorController.Model = authorModel;
+            authorController.Selected += AuthorController_Selected;
+
+            deleteController = new TwoLineItemController();
+            deleteController.Model = new TwoLineItemModel(null, "Delete", "Remove from device", ColorCollection.GetBackgroundColor(2));
+            deleteController.Selected += DeleteController_Selected;
+
+            uploadController = new TwoLineItemController();
+            uploadController.Model = new TwoLineItemModel(null, "Upload", "Share with others", ColorCollection.GetBackgroundColor(10));
+            uploadController.Selected += UploadController_Selected;
+
+            Controller.PropertyChanged += Controller_PropertyChanged;
         }
         #endregion
 

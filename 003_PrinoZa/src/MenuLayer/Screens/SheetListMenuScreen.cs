@@ -6,10 +6,8 @@ using PrinoZa.Grid.Models;
 using PrinoZa.MenuLayer.Controllers;
 using DalviLia.Framework.Forms;
 using DalviLia.Framework.Graphics;
-using DalviLia.Framework.Messaging;
 using Microsoft.Xna.Framework;
 using DalviLia.Framework.Threading;
-using DalviLia.Framework.Messaging.Messages;
 
 namespace PrinoZa.MenuLayer.Screens
 {
@@ -27,6 +25,20 @@ namespace PrinoZa.MenuLayer.Screens
         public override string Title
         {
             get { return "Select a sheet"; }
+        }
+        #endregion
+
+        #region Constructor
+        public SheetListMenuScreen(SheetListMenuController controller, Layer layer)
+            : base(controller, layer)
+        {
+            // The record item leads the "Local" section; its icon is set in LoadContent.
+            createController = new TwoLineItemController();
+            createController.Model = new TwoLineItemModel(null, "Record", "Create a new sheet", ColorCollection.GetBackgroundColor(5));
+            createController.Selected += CreateController_Selected;
+
+            Controller.PropertyChanged += Controller_PropertyChanged;
+            Controller.RefreshSheetsCompleted += SheetListMenuController_RefreshSheetsCompleted;
         }
         #endregion
 

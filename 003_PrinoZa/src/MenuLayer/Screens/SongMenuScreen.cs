@@ -33,6 +33,33 @@ namespace PrinoZa.MenuLayer.Screens
 			}
 		}
 
+		public SongMenuScreen(SongMenuController controller, Layer layer)
+			: base(controller, layer)
+		{
+			// The models are kept in fields because their icons are set in LoadContent.
+			searchModel = new TwoLineItemModel(null, "Search", "Artist or title", ColorCollection.GetBackgroundColor(0));
+			searchController = new TwoLineItemController();
+			searchController.Model = searchModel;
+			searchController.Selected += SearchController_Selected;
+
+			searchClearModel = new TwoLineItemModel(null, "Clear search", "Show all songs", ColorCollection.GetBackgroundColor(0));
+			searchClearController = new TwoLineItemController();
+			searchClearController.Model = searchClearModel;
+			searchClearController.Selected += SearchClearController_Selected;
+
+			randomSongModel = new TwoLineItemModel(null, "Random song", "Surprise me", ColorCollection.GetBackgroundColor(11));
+			randomSongController = new TwoLineItemController();
+			randomSongController.Model = randomSongModel;
+			randomSongController.Selected += RandomSongController_Selected;
+
+			moreSongsModel = new TwoLineItemModel(null, "More songs", "How to get them", ColorCollection.GetBackgroundColor(5));
+			moreSongsController = new TwoLineItemController();
+			moreSongsController.Model = moreSongsModel;
+			moreSongsController.Selected += MoreSongsController_Selected;
+
+			Controller.PropertyChanged += Controller_PropertyChangedDispatched;
+		}
+
 		private void SongMenuController_PropertyChanged()
 		{
 			var tutorialControllers = new List<Controller>();

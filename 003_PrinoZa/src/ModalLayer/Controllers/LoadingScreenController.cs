@@ -17,6 +17,7 @@ namespace PrinoZa.ModalLayer.Controllers
 		private int progress;
 		private bool longLoad;
 		private Action cancelCallback;
+		private Action timedHide;
 
 		public bool Visible
 		{
@@ -90,19 +91,30 @@ namespace PrinoZa.ModalLayer.Controllers
 		
 		public void Show(string text)
 		{
+			// A newer message outlives the timer of an earlier timed one.
+			this.timedHide = null;
 			this.Text = text;
 			this.Progress = 0;
 			this.Visible = true;
 		}
 
 		/// <summary>
-		/// The overlay hides itself after DefaultTime (1.5 s). It cannot be cancelled and shows no
-		/// long-load note.
+		/// The overlay hides itself after DefaultTime (1.5 s), unless it was shown or hidden again
+		/// in the meantime. It cannot be cancelled and shows no long-load note.
 		/// </summary>
 		public void ShowTimed(string text)
 		{
 			Show(text);
-			Menu.ScreenManager.Timer.Add(DefaultTime, Hide);
+			Action hide = null;
+			hide = () =>
+			{
+				if (this.timedHide == hide)
+				{
+					Hide();
+				}
+			};
+			this.timedHide = hide;
+			Menu.ScreenManager.Timer.Add(DefaultTime, hide);
 			CancelCallback = null;
 			LongLoad = false;
 		}

@@ -42,7 +42,7 @@ namespace PrinoZa.ModalLayer.Controllers
 		/// press. Throws if a box is already showing, or if there are zero or more than three
 		/// buttons.
 		/// </summary>
-		public async Task<int?> ShowMessageBox(string title, string description, IEnumerable<string> buttons)
+		public async Task<int?> ShowMessageBox(string title, string description, params string[] buttons)
 		{
 			if (Visible)
 			{

@@ -24,6 +24,57 @@ namespace PrinoZa.ModalLayer.Screens
 		private ButtonItem cancelButton;
 		private Label longLoadTextBox;
 
+		public LoadingScreen(LoadingScreenController controller, Layer layer)
+			: base(controller, layer)
+		{
+			NormalAnimation = new FadeAnimation(this, false);
+			BackstackAnimation = new FadeAnimation(this, true);
+
+			// The panel is centred horizontally; its top edge is placed in OnResolutionChanged.
+			// Everything else sits on the panel.
+			background = new Bar(ScreenManager);
+			background.TintColor = Color.Black;
+			background.HorizontalAlignment = HorizontalAlignment.Center;
+			Controls.Add(background);
+
+			titleBackground = new Bar(ScreenManager);
+			titleBackground.TintColor = ColorCollection.LoadingColor;
+			background.Controls.Add(titleBackground);
+
+			textBox = new TextBox(ScreenManager);
+			background.Controls.Add(textBox);
+
+			// The spinner and the percentage are both centred on the same point.
+			pictureBox = new PictureBox(ScreenManager);
+			pictureBox.HorizontalAlignment = HorizontalAlignment.Center;
+			pictureBox.VerticalAlignment = VerticalAlignment.Center;
+			background.Controls.Add(pictureBox);
+
+			progressBox = new StringBox(ScreenManager);
+			progressBox.HorizontalAlignment = HorizontalAlignment.Center;
+			progressBox.VerticalAlignment = VerticalAlignment.Center;
+			background.Controls.Add(progressBox);
+
+			// The cancel button and the long-load note share the bottom slot of the panel.
+			cancelButton = new ButtonItem();
+			cancelButton.VerticalAlignment = VerticalAlignment.Bottom;
+			cancelButton.Label = "Cancel";
+			cancelButton.FillColor = ColorCollection.ConnectionFailedColor;
+			cancelButton.Visible = false;
+			cancelButton.Tap += CancelTextBox_Tap;
+			background.Controls.Add(cancelButton);
+
+			longLoadTextBox = new Label();
+			longLoadTextBox.HorizontalAlignment = HorizontalAlignment.Center;
+			longLoadTextBox.VerticalAlignment = VerticalAlignment.Center;
+			longLoadTextBox.MaxLines = 2;
+			longLoadTextBox.Text = "This may take a while. Please keep the game open.";
+			longLoadTextBox.Visible = false;
+			background.Controls.Add(longLoadTextBox);
+
+			Controller.PropertyChanged += Controller_PropertyChangedDispatched;
+		}
+
 		private void CancelTextBox_Tap(object sender, EventArgs e)
 		{
 			Controller.OnCancel();

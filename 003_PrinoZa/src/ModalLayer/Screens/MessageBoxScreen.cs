@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 using DalviLia.Framework.Forms;
-using DalviLia.Framework.Forms.Layouts;
 using DalviLia.Framework.Threading;
 using PrinoZa.MenuLayer;
 using PrinoZa.Grid.Views;
@@ -30,6 +29,47 @@ namespace PrinoZa.ModalLayer.Screens
         private TextBox titleTextBox;
         private Label descriptionTextBox;
         private List<ButtonItem> buttons;
+
+        public MessageBoxScreen(MessageBoxController controller, Layer layer)
+            : base(controller, layer)
+        {
+            NormalAnimation = new FadeAnimation(this, false);
+            BackstackAnimation = new FadeAnimation(this, true);
+
+            // The box is centred on the screen; the title, the text and the buttons sit on it.
+            background = new Bar(ScreenManager);
+            background.TintColor = Color.Black;
+            background.HorizontalAlignment = HorizontalAlignment.Center;
+            background.VerticalAlignment = VerticalAlignment.Center;
+            Controls.Add(background);
+
+            titleBackground = new Bar(ScreenManager);
+            titleBackground.TintColor = ColorCollection.GetBackgroundColor(0);
+            background.Controls.Add(titleBackground);
+
+            titleTextBox = new TextBox(ScreenManager);
+            background.Controls.Add(titleTextBox);
+
+            descriptionTextBox = new Label();
+            background.Controls.Add(descriptionTextBox);
+
+            // Three buttons along the bottom edge; MessageBoxController_PropertyChanged shows as
+            // many as the message has and lays them out.
+            buttons = new List<ButtonItem>();
+            for (int i = 0; i < 3; i++)
+            {
+                var button = new ButtonItem();
+                button.VerticalAlignment = VerticalAlignment.Bottom;
+                button.FillColor = ColorCollection.GetBackgroundColor(i == 0 ? 11 : 0);
+                button.Visible = false;
+                button.Tap += Button_Tap;
+                buttons.Add(button);
+                background.Controls.Add(button);
+            }
+
+            Controller.PropertyChanged += MessageBoxController_ChangedOnDispatcher;
+            BackPressed += MessageBoxScreen_BackPressed;
+        }
 
         private void Button_Tap(object sender, EventArgs e)
         {
@@ -118,9 +158,11 @@ namespace PrinoZa.ModalLayer.Screens
                 }
 
                 float maxTextWidth = width - 4 * Menu.MarginPixels;
-                // Every measurement uses the first button's label, and the largest ratio wins; the
-                // scale is then capped at 1 so labels only shrink.
-                float maxLabelScale = Math.Max(maxTextWidth / buttons[0].Font.MeasureString(buttons[0].Label).X, Math.Max(maxTextWidth / buttons[1].Font.MeasureString(buttons[0].Label).X, maxTextWidth / buttons[2].Font.MeasureString(buttons[0].Label).X));
+                // Each shown button's own label is measured and the smallest ratio wins, so the
+                // longest label fits; the scale is then capped at 1 so labels only shrink.
+                float maxLabelScale = 1;
+                for (int i = 0; i < Controller.Buttons.Count; i++)
+                    maxLabelScale = Math.Min(maxLabelScale, maxTextWidth / buttons[i].SpriteFont.MeasureString(buttons[i].Label).X);
                 for (int i = 0; i < 3; i++)
                     buttons[i].LabelScale = Math.Min(1, maxLabelScale);
             }
@@ -161,7 +203,7 @@ namespace PrinoZa.ModalLayer.Screens
             titleTextBox.Font = Game.Content.Load<SpriteFont>("Fonts/Medium");
             descriptionTextBox.Font = Game.Content.Load<SpriteFont>("Fonts/Medium");
             for (int i = 0; i < buttons.Count; i++)
-                buttons[i].Font = Game.Content.Load<SpriteFont>("Fonts/Medium");
+                buttons[i].SpriteFont = Game.Content.Load<SpriteFont>("Fonts/Medium");
         }
 
         private void MessageBoxController_Changed(object sender, EventArgs args)

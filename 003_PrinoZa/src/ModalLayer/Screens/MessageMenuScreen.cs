@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 using DalviLia.Framework.Forms;
-using DalviLia.Framework.Forms.Layouts;
 using DalviLia.Framework.Threading;
 using PrinoZa.MenuLayer;
 using PrinoZa.Grid;
@@ -26,6 +25,54 @@ namespace PrinoZa.ModalLayer.Screens
         private Label descriptionTextBox;
         private ButtonItem readMoreButton;
         private ButtonItem closeButton;
+
+        public MessageMenuScreen(MessageMenuController controller, Layer layer)
+            : base(controller, layer)
+        {
+            NormalAnimation = new FadeAnimation(this, false);
+            BackstackAnimation = new FadeAnimation(this, true);
+
+            // The box is centred on the screen; everything else sits on it.
+            background = new Bar(ScreenManager);
+            background.TintColor = Color.Black;
+            background.HorizontalAlignment = HorizontalAlignment.Center;
+            background.VerticalAlignment = VerticalAlignment.Center;
+            background.SizeChanged += Background_SizeChanged;
+            Controls.Add(background);
+
+            titleBackground = new Bar(ScreenManager);
+            titleBackground.TintColor = ColorCollection.GetBackgroundColor(0);
+            background.Controls.Add(titleBackground);
+
+            titleTextBox = new TextBox(ScreenManager);
+            background.Controls.Add(titleTextBox);
+
+            // The date is drawn over the lower edge of the title bar.
+            dateTextBox = new TextBox(ScreenManager);
+            dateTextBox.VerticalAlignment = VerticalAlignment.Bottom;
+            background.Controls.Add(dateTextBox);
+
+            descriptionTextBox = new Label();
+            background.Controls.Add(descriptionTextBox);
+
+            closeButton = new ButtonItem();
+            closeButton.VerticalAlignment = VerticalAlignment.Bottom;
+            closeButton.Label = "Close";
+            closeButton.FillColor = ColorCollection.GetBackgroundColor(0);
+            closeButton.Tap += CloseButton_Tap;
+            background.Controls.Add(closeButton);
+
+            readMoreButton = new ButtonItem();
+            readMoreButton.VerticalAlignment = VerticalAlignment.Bottom;
+            readMoreButton.Label = "Read more";
+            readMoreButton.FillColor = ColorCollection.GetBackgroundColor(11);
+            readMoreButton.Visible = false;
+            readMoreButton.Tap += ReadMoreButton_Tap;
+            background.Controls.Add(readMoreButton);
+
+            Controller.PropertyChanged += MessageMenuController_ChangedOnDispatcher;
+            BackPressed += MessageMenuScreen_BackPressed;
+        }
 
         protected virtual void OnBackPressed()
         {
@@ -104,8 +151,8 @@ namespace PrinoZa.ModalLayer.Screens
             // The description uses Small here, unlike the message box which only falls back to
             // Small for long text.
             descriptionTextBox.Font = Game.Content.Load<SpriteFont>("Fonts/Small");
-            readMoreButton.Font = Game.Content.Load<SpriteFont>("Fonts/Medium");
-            closeButton.Font = Game.Content.Load<SpriteFont>("Fonts/Medium");
+            readMoreButton.SpriteFont = Game.Content.Load<SpriteFont>("Fonts/Medium");
+            closeButton.SpriteFont = Game.Content.Load<SpriteFont>("Fonts/Medium");
         }
 
         private void MessageMenuController_Changed(object sender, EventArgs args)

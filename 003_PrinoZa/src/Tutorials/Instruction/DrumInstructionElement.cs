@@ -18,7 +18,7 @@ namespace PrinoZa.Tutorials.Instruction
 		{
 			// Notes must be ordered by PlayPosition, because TakeWhile stops at the first note at
 			// or after endTime.
-			List<Note> notes = sheet.Notes.Where (note => note.Type == NoteType.Normal && note.PlayPosition > startTime).TakeWhile (note => note.PlayPosition < endTime).ToList ();
+			List<Note> notes = sheet.Notes.Where (note => note.Type == NoteType.Drum && note.PlayPosition > startTime).TakeWhile (note => note.PlayPosition < endTime).ToList ();
 
 			// Keyframe at zero so the picture shows at full scale before the first note.
 			Add (1f, TimeSpan.Zero);

@@ -13,7 +13,8 @@ namespace PrinoZa.WebServices
 {
     public class CloudInterface
     {
-        private const string BaseUrl = "https://repo.service.example";
+        // The server's address; PRINOZA_SERVER_URL overrides it.
+        private static readonly string BaseUrl = Environment.GetEnvironmentVariable("PRINOZA_SERVER_URL") ?? "https://repo.service.example";
         public string ApiVersion = "4.1";
         private RestClient restClient;
         public Entities.User User { get; private set; }
@@ -110,7 +111,7 @@ namespace PrinoZa.WebServices
             string entryPoint = "/recommendations/";
             switch (listType)
             {
-                case TopListType.PrinoZaTeam:
+                case TopListType.Featured:
                     entryPoint += "prinozateam";
                     break;
                 case TopListType.BestRated:
@@ -119,7 +120,7 @@ namespace PrinoZa.WebServices
                 case TopListType.MostPlayed:
                     entryPoint += "mostplayed";
                     break;
-                case TopListType.Latest:
+                case TopListType.Recent:
                     entryPoint += "latest";
                     break;
                 default:
@@ -144,7 +145,7 @@ namespace PrinoZa.WebServices
 
             // The server uses 400 here to mean the user lacks coins, so this is checked before
             // AssertResponse, which would only log it and return false.
-            if (response != null && response.StatusCode == 400)
+            if (response != null && (int)response.StatusCode == 400)
             {
                 throw new NotEnoughCoinsException();
             }
@@ -249,8 +250,8 @@ namespace PrinoZa.WebServices
             {
                 // 409 and 400 are turned into exceptions before the generic check; every other
                 // failure still comes back as false.
-                if (response.StatusCode == 409) throw new UsernameTakenException();
-                if (response.StatusCode == 400) throw new ArgumentException();
+                if ((int)response.StatusCode == 409) throw new UsernameTakenException();
+                if ((int)response.StatusCode == 400) throw new ArgumentException();
             }
 
             return AssertResponse(response);
@@ -296,7 +297,7 @@ namespace PrinoZa.WebServices
 
             // A 400 means the store receipt was refused, and it is raised as an exception rather
             // than returned as false.
-            if (response != null && response.StatusCode == 400)
+            if (response != null && (int)response.StatusCode == 400)
             {
                 throw new TransactionRejecedException();
             }
@@ -340,9 +341,9 @@ namespace PrinoZa.WebServices
 
             // 201 means the score was stored; a 200 means the server received it but did not place
             // it.
-            if (response.StatusCode == 201) return LeaderboardResult.Accepted;
+            if ((int)response.StatusCode == 201) return LeaderboardResult.NewHighscore;
 
-            return LeaderboardResult.Refused;
+            return LeaderboardResult.PreviousHighscore;
         }
 
         public async Task<string> CreateReferral()
@@ -368,9 +369,9 @@ namespace PrinoZa.WebServices
 
             // This dereferences response directly. Unlike the earlier checks, there is no null
             // guard here.
-            if (response.StatusCode == 400) return ReferralResult.Invalid;
+            if ((int)response.StatusCode == 400) return ReferralResult.Invalid;
 
-            if (response.StatusCode == 404) return ReferralResult.NotFound;
+            if ((int)response.StatusCode == 404) return ReferralResult.NotFound;
 
             return ReferralResult.ConnectionFailed;
         }
@@ -434,19 +435,19 @@ namespace PrinoZa.WebServices
         {
             // Both 200 and 201 count as success; AddScore relies on this and then separates the
             // two to tell an accepted score from a refused one.
-            if (response.StatusCode == 201 || response.StatusCode == 200)
+            if ((int)response.StatusCode == 201 || (int)response.StatusCode == 200)
             {
                 Logger.WriteLine("[" + caller + "] Success: " + response.StatusCode);
                 return true;
             } 
-            if (response.StatusCode == 408)
+            if ((int)response.StatusCode == 408)
             {
                 Logger.WriteLine("[" + caller + "] Request timeout");
                 return false;
             }
             // A 403 never means "forbidden" to callers here; it always takes the update path, so
             // any endpoint returning 403 will flag the app as outdated.
-            if (response.StatusCode == 403) //update
+            if ((int)response.StatusCode == 403) //update
             {
                 UpToDate = false;
                 // The handler is raised synchronously on the thread that finished the request,

@@ -2,6 +2,7 @@ namespace PrinoZa.WebServices
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Net;
     using System.Net.Http;
     using System.Threading;
@@ -137,9 +138,12 @@ namespace PrinoZa.WebServices
             this.Segments = new List<KeyValuePair<string, string>>();
         }
 
+        /// <summary>
+        /// Values are written in the invariant culture (a double is "0.5" on every phone).
+        /// </summary>
         public void AddParameter<T>(string name, T value)
         {
-            this.Parameters.Add(new KeyValuePair<string, string>(name, value == null ? string.Empty : value.ToString()));
+            this.Parameters.Add(new KeyValuePair<string, string>(name, value == null ? string.Empty : Convert.ToString(value, CultureInfo.InvariantCulture)));
         }
 
         public void AddHeader(string name, string value)

@@ -4,6 +4,7 @@ using System;
 using Microsoft.Xna.Framework;
 using PrinoZa.Entities;
 using DalviLia.Framework.Extensions;
+using DalviLia.Framework.Forms;
 using PrinoZa.GameScreen;
 
 #endregion
@@ -37,7 +38,7 @@ namespace PrinoZa.GameLayer.Screens.Common
 
             switch (State)
             {
-                case State.Entering:
+                case State.Appearing:
                     Single entering = (Single)ElapsedTime.Ticks / AnimationTime.Ticks;
                     Opacity = entering;
                     // Scale starts large and settles: at entering 0 it is 1 + 0.6^-10 / 2, about
@@ -46,7 +47,7 @@ namespace PrinoZa.GameLayer.Screens.Common
                     Position = (1 - entering) * OffPosition + entering * OnPosition;
                     break;
 
-                case State.Fading:
+                case State.Disappearing:
                     Single fading = (Single)ElapsedTime.Ticks / FadeTime.Ticks;
                     Opacity = 1 - fading;
                     break;

@@ -59,20 +59,20 @@ namespace PrinoZa.GameLayer.Screens.Common
             // current state.
             ElapsedTime = TimeSpan.Zero;
             // Off both hides the control and stops its updates.
-            Enabled = State != State.Off;
-            Visible = State != State.Off;
+            Enabled = State != State.Out;
+            Visible = State != State.Out;
         }
         #endregion
 
         #region Visibility
         protected void Show()
         {
-            State = State.Entering;
+            State = State.Appearing;
         }
 
         public void Hide()
         {
-            State = State.Off;
+            State = State.Out;
         }
         #endregion
         #region Constructors
@@ -111,23 +111,23 @@ namespace PrinoZa.GameLayer.Screens.Common
             base.Update(gameTime);
 
             //only do this if we're visible
-            if (State != State.Off)
+            if (State != State.Out)
                 ElapsedTime += gameTime.ElapsedGameTime;
 
             //animating in
-            if (State == State.Entering && ElapsedTime >= AnimationTime)
+            if (State == State.Appearing && ElapsedTime >= AnimationTime)
             {
-                State = State.On;
+                State = State.In;
             }
             //animating, but with the wait
-            else if (State == State.On && ElapsedTime >= WaitTime)
+            else if (State == State.In && ElapsedTime >= WaitTime)
             {
-                State = State.Fading;
+                State = State.Disappearing;
             }
             //fading out
-            else if (State == State.Fading && ElapsedTime >= FadeTime)
+            else if (State == State.Disappearing && ElapsedTime >= FadeTime)
             {
-                State = State.Off;
+                State = State.Out;
             }
         }
         #endregion

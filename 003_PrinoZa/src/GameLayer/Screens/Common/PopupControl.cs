@@ -31,7 +31,7 @@ namespace PrinoZa.GameLayer.Screens.Common
 
             switch (State)
             {
-                case State.Entering:
+                case State.Appearing:
                     Single entering = (Single)ElapsedTime.Ticks / AnimationTime.Ticks;
                     Opacity = entering;
                     // Scale holds at MinScale for the first half, then rises with the sixth power;
@@ -40,13 +40,13 @@ namespace PrinoZa.GameLayer.Screens.Common
                     Position = (1 - entering) * OffPosition + entering * OnPosition;
                     break;
 
-                case State.On:
+                case State.In:
                     Opacity = 1;
                     Scale = MaxScale;
                     Position = OnPosition;
                     break;
 
-                case State.Fading:
+                case State.Disappearing:
                     // Fading runs from 1 at the start of the fade to 0 after FadeTime.
                     Single fading = (Single)ElapsedTime.Ticks / FadeTime.Ticks;
                     Opacity = 1 - fading;
@@ -54,7 +54,7 @@ namespace PrinoZa.GameLayer.Screens.Common
                     Position = OnPosition;
                     break;
 
-                case State.Off:
+                case State.Out:
                     Opacity = 0;
                     Scale = MaxScale;
                     Position = OnPosition;

@@ -49,7 +49,7 @@ namespace PrinoZa.GameLayer.Screens.Editor
             Controls.Add(addDrumButton);
 
             //Add note button
-            addNoteButton = new ParticleAdder(EditorOverlay, NoteType.Note) { TintColor = new Color(228, 0, 255) };
+            addNoteButton = new ParticleAdder(EditorOverlay, NoteType.Guitar) { TintColor = new Color(228, 0, 255) };
             Controls.Add(addNoteButton);
 
             //Left trash can

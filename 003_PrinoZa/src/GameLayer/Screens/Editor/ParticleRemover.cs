@@ -120,7 +120,7 @@ namespace PrinoZa.GameLayer.Screens.Editor
             {
                 trash.BackgroundImage = trashActiveSprite;
                 drumParticle.Visible = Point.Note.Type == NoteType.Drum;
-                polygonParticle.Visible = Point.Note.Type == NoteType.Note;
+                polygonParticle.Visible = Point.Note.Type == NoteType.Guitar;
                 textBox.Visible = false;
             }
 

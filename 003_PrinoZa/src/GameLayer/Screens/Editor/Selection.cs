@@ -247,9 +247,17 @@ namespace PrinoZa.GameLayer.Screens.Editor
                 oldNote.Sheet.Notes.Remove(oldNote);
             }
 
-            //Change selection
-            End = End + offset;
-            Start = Start + offset;
+            //Change selection; the end leading the move is set first, so the ends never cross
+            if (offset < TimeSpan.Zero)
+            {
+                Start = Start + offset;
+                End = End + offset;
+            }
+            else
+            {
+                End = End + offset;
+                Start = Start + offset;
+            }
 
             //Stop log
             Sheet.Log.End();
@@ -260,7 +268,7 @@ namespace PrinoZa.GameLayer.Screens.Editor
             // A reused probe note, remade when the sheet changes, so it is not allocated on every
             // lookup.
             if (temp == null || temp.Sheet != Sheet)
-                temp = new Note(Sheet, NoteType.Note, false, TimeSpan.Zero, 0f);
+                temp = new Note(Sheet, NoteType.Guitar, false, TimeSpan.Zero, 0f);
             temp.Points[0].PlayPosition = playPosition;
 
             // Binary-search style IndexOf returns the complement of the insertion point when no

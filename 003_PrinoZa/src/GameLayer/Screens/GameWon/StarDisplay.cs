@@ -79,7 +79,7 @@ namespace PrinoZa.GameLayer.Screens.GameWon
         {
             int index = starPopups.IndexOf(sender as StarPopup);
 
-            if (starPopups[index].State == State.Shown)
+            if (starPopups[index].State == State.In)
             {
                 // With a star count of 3, stars 0 and 1 start the next one and star 2 completes
                 // the task.

@@ -61,11 +61,11 @@ namespace PrinoZa.GameLayer.Screens.GameWon
         
         public void Show()
         {
-            State = State.Showing;
+            State = State.Appearing;
         }
         public void Hide()
         {
-            State = State.Hidden;
+            State = State.Out;
         }
 
         private void StarPopup_StateChanged(object sender, EventArgs e)
@@ -73,10 +73,10 @@ namespace PrinoZa.GameLayer.Screens.GameWon
             // Every state change restarts the timer, so each phase measures its own duration from
             // zero.
             elapsedTime = TimeSpan.Zero;
-            Enabled = !(State == State.Hidden);
-            Visible = !(State == State.Hidden);
+            Enabled = !(State == State.Out);
+            Visible = !(State == State.Out);
 
-            if (State == State.Shown)
+            if (State == State.In)
             {
                 // On landing, the final look is set exactly, so rounding in the last animated
                 // frame does not leave the star slightly off.
@@ -90,21 +90,21 @@ namespace PrinoZa.GameLayer.Screens.GameWon
         {
             base.Update(gameTime);
 
-            if (State == State.Showing || State == State.Hiding)
+            if (State == State.Appearing || State == State.Disappearing)
                 elapsedTime += gameTime.ElapsedGameTime;
 
             // The state switch happens before the drawing step below, so the frame that finishes
             // the animation shows the landed star.
-            if (State == State.Showing && elapsedTime >= animationTime)
+            if (State == State.Appearing && elapsedTime >= animationTime)
             {
-                State = State.Shown;
+                State = State.In;
             }
-            else if (State == State.Hiding && elapsedTime >= fadeTime)
+            else if (State == State.Disappearing && elapsedTime >= fadeTime)
             {
-                State = State.Hidden;
+                State = State.Out;
             }
 
-            if (State == State.Showing)
+            if (State == State.Appearing)
             {
                 float percent = (float)elapsedTime.Ticks / (float)animationTime.Ticks;
                 Opacity = percent;
@@ -115,7 +115,7 @@ namespace PrinoZa.GameLayer.Screens.GameWon
                 // 0 to 1.
                 Position = ((1f - percent) * OffPosition) + (percent * OnPosition);
             }
-            else if (State == State.Hiding)
+            else if (State == State.Disappearing)
             {
                 float percent = (float)elapsedTime.Ticks / (float)fadeTime.Ticks;
                 Opacity = 1f - percent;

@@ -3,7 +3,6 @@ namespace PrinoZa.GameLayer.Screens.ScoreSystem
 	using System;
 	using DalviLia.Framework.Forms;
 	using DalviLia.Framework.Graphics;
-	using DalviLia.Framework.Math;
 	using Microsoft.Xna.Framework;
 	using Microsoft.Xna.Framework.Graphics;
 

@@ -71,15 +71,15 @@ namespace PrinoZa.GameLayer.Screens.ScoreSystem
 		public void Show()
 		{
 			// Replaying a visible adder does not restart its animation.
-			if (State == State.Hidden)
+			if (State == State.Out)
 			{
-				State = State.ShowingForward;
+				State = State.Appearing;
 			}
 		}
 
 		public void Hide()
 		{
-			State = State.Hidden;
+			State = State.Out;
 		}
 
 		public void Play(int score, Color color)
@@ -97,8 +97,8 @@ namespace PrinoZa.GameLayer.Screens.ScoreSystem
 		{
 			// Every state change restarts the timer, so each phase is timed from its own start.
 			this.elapsedTime = TimeSpan.Zero;
-			this.Enabled = (State != State.Hidden);
-			this.Visible = (State != State.Hidden);
+			this.Enabled = (State != State.Out);
+			this.Visible = (State != State.Out);
 		}
 		#endregion
 
@@ -107,23 +107,23 @@ namespace PrinoZa.GameLayer.Screens.ScoreSystem
 		{
 			base.Update(gameTime);
 
-			if (State != State.Hidden)
+			if (State != State.Out)
 			{
 				this.elapsedTime += gameTime.ElapsedGameTime;
 			}
 
 			// The phases run ShowingForward for 300 ms, then ShowedForward for 100 ms, then
 			// Hidden.
-			if (this.State == State.ShowingForward && this.elapsedTime >= this.animationTime)
+			if (this.State == State.Appearing && this.elapsedTime >= this.animationTime)
 			{
-				State = State.ShowedForward;
+				State = State.In;
 			}
-			else if (State == State.ShowedForward && this.elapsedTime >= this.fadeTime)
+			else if (State == State.In && this.elapsedTime >= this.fadeTime)
 			{
-				State = State.Hidden;
+				State = State.Out;
 			}
 
-			if (State == State.ShowingForward)
+			if (State == State.Appearing)
 			{
 				float part = (float)this.elapsedTime.Ticks / (float)animationTime.Ticks;
 
@@ -132,7 +132,7 @@ namespace PrinoZa.GameLayer.Screens.ScoreSystem
 				// Opacity fades from 1 to 0.5 while moving, then from 0.5 to 0 while it rests.
 				Opacity = 1 - part / 2;
 			}
-			else if (State == State.ShowedForward)
+			else if (State == State.In)
 			{
 				Position = EndPosition;
 

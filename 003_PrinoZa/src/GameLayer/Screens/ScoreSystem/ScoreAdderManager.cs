@@ -73,11 +73,11 @@ namespace PrinoZa.GameLayer.Screens.ScoreSystem
 
 			// Points count on arrival, before the fade, so the score box updates while the adder
 			// is still fading.
-			if (scoreAdder.State == State.ShowedForward)
+			if (scoreAdder.State == State.In)
 			{
 				Finished(this, new ScoreEventArgs(scoreAdder.Score));
 			}
-			else if (scoreAdder.State == State.Hidden)
+			else if (scoreAdder.State == State.Out)
 			{
 				// Hidden adders leave the control list and go back to the pool for reuse.
 				this.Controls.Remove(scoreAdder);

@@ -4,8 +4,6 @@ using System;
 using System.Linq.Expressions;
 using DalviLia.Framework.Forms;
 using DalviLia.Framework.Graphics;
-using DalviLia.Framework.Utility.Extensions;
-using DalviLia.Framework.Validation;
 using DalviLia.Framework.Web;
 
 namespace PrinoZa.MenuLayer.Controllers.Corners

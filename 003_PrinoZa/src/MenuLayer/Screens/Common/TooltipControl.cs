@@ -32,9 +32,22 @@ namespace PrinoZa.MenuLayer.Screens.Common
             }
             set
             {
-                textBox.Text = value;
+                if (textBox.Text != value)
+                {
+                    textBox.Text = value;
+
+                    if (TooltipChanged != null)
+                    {
+                        TooltipChanged(this, System.EventArgs.Empty);
+                    }
+                }
             }
         }
+
+        /// <summary>
+        ///     Occurs when the tooltip's text changes.
+        /// </summary>
+        public event System.EventHandler TooltipChanged;
 
         /// <summary>
         ///     Constructs a new instance of the <see cref="TooltipControl" /> class.

@@ -1,12 +1,9 @@
 using Microsoft.Xna.Framework;
 using DalviLia.Framework;
-using DalviLia.Framework.Extensions.Drawing;
 using DalviLia.Framework.Graphics;
 using PrinoZa.MenuLayer.Controllers.Corners;
 using DalviLia.Framework.Input.Touch;
-using DalviLia.Framework.Extensions.TimeSpan;
 using DalviLia.Framework.Forms;
-using DalviLia.Framework.Screens;
 using DalviLia.Framework.Threading;
 
 namespace PrinoZa.MenuLayer.Screens.Corner

@@ -1,11 +1,8 @@
 using Microsoft.Xna.Framework;
 using System;
 using DalviLia.Framework;
-using DalviLia.Framework.Screens;
 using DalviLia.Framework.Forms;
-using DalviLia.Framework.Extensions.Drawing;
 using DalviLia.Framework.Graphics;
-using DalviLia.Framework.Graphics.Effects;
 using PrinoZa.MenuLayer.Controllers.Corners;
 using DalviLia.Framework.Input.Touch;
 

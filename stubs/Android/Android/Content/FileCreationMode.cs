@@ -1,0 +1,14 @@
+// Stand-in for Android's Context file modes (Xamarin's Android.Content.FileCreationMode).
+using System;
+
+namespace Android.Content
+{
+    [Flags]
+    public enum FileCreationMode
+    {
+        Private = 0,
+        WorldReadable = 1,
+        WorldWriteable = 2,
+        Append = 32768,
+    }
+}

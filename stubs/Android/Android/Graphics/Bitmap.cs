@@ -1,0 +1,33 @@
+// Stand-in for Android's android.graphics.Bitmap: a width x height block of ARGB pixels.
+using System;
+
+namespace Android.Graphics
+{
+    public partial class Bitmap
+    {
+        public enum Config { Argb8888 }
+
+        private readonly int[] pixels;
+
+        private Bitmap(int[] pixels, int width, int height)
+        {
+            this.pixels = pixels;
+            Width = width;
+            Height = height;
+        }
+
+        public int Width { get; private set; }
+        public int Height { get; private set; }
+
+        public static Bitmap CreateBitmap(int[] colors, int width, int height, Config config)
+        {
+            return new Bitmap((int[])colors.Clone(), width, height);
+        }
+
+        public void GetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
+        {
+            for (int row = 0; row < height; row++)
+                Array.Copy(this.pixels, (y + row) * Width + x, pixels, offset + row * stride, width);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Android's android.util.DisplayMetrics.
+namespace Android.Util
+{
+    public partial class DisplayMetrics
+    {
+        public int WidthPixels;
+        public int HeightPixels;
+        public float Density;
+        public int DensityDpi;
+    }
+}

@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using DalviLia.Framework.Forms;
+using DalviLia.Framework.Input;
+using DalviLia.Framework.Threading;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
+using Xunit;
+
+namespace Framework.Tests
+{
+    public class ScreenManagerTests
+    {
+        private class TestScreen : Screen
+        {
+            public TestScreen(Layer layer) : base(layer)
+            {
+                NormalAnimation = new ScreenAnimation(this);
+                BackstackAnimation = new ScreenAnimation(this, true);
+            }
+
+            protected override void OnResolutionChanged()
+            {
+                base.OnResolutionChanged();
+                Size = ScreenManager.Resolution;
+            }
+        }
+
+        private static ScreenManager Create(Size content)
+        {
+            var input = new InputManager(new Dispatcher(HeadlessGame.Instance));
+            input.GestureListener.EnabledGestures = GestureType.Tap;
+            return new ScreenManager(input, null, content);
+        }
+
+        [Fact]
+        public void ContentIsScaledToTheDisplayWidth()
+        {
+            var manager = Create(new Size(800, 480));
+            manager.Initialize();
+            Assert.Equal(1f, manager.Scale);
+            Assert.Equal(new Size(800, 480), manager.Resolution);
+
+            // A 1600-wide layout on the 800x480 display is drawn at half size.
+            manager = Create(new Size(1600, 960));
+            manager.Initialize();
+            Assert.Equal(0.5f, manager.Scale);
+            Assert.Equal(new Size(1600, 960), manager.Resolution);
+        }
+
+        [Fact]
+        public void ATapReachesTheControlUnderThePointer()
+        {
+            var manager = Create(new Size(800, 480));
+            var screen = new TestScreen(new Layer(manager.Layer));
+            var left = new Control(manager) { AutoSize = false, Size = new Size(100, 50), Position = new Vector2(100, 100), Selectable = true };
+            var right = new Control(manager) { AutoSize = false, Size = new Size(100, 50), Position = new Vector2(500, 100), Selectable = true };
+            screen.Controls.Add(left);
+            screen.Controls.Add(right);
+            var taps = new List<Control>();
+            left.Tap += (sender, e) => taps.Add(left);
+            right.Tap += (sender, e) => taps.Add(right);
+            manager.Initialize();
+            screen.Navigate();
+            for (int frame = 0; frame < 60; frame++)
+                manager.Update(HeadlessGame.At(frame / 60.0));
+
+            System.Console.Error.WriteLine($"DBG current={screen.Layer.Current == screen} next={screen.Layer.Next} lvis={screen.Layer.Visible} mlcur={manager.Layer.Current} mlnext={manager.Layer.Next} sel={screen.Selectable} vis={screen.Visible} en={screen.Enabled} col={screen.Color} rvis={right.Visible} ren={right.Enabled} rcol={right.Color} rtap={right.Tappable} in={right.InBoundsAtPoint(new Vector2(550,120))} ovl={manager.OverlayLayer.Current} ovlnext={manager.OverlayLayer.Next}");
+            manager.InputManager.Touch += (s, e) => System.Console.Error.WriteLine("DBG touch " + e.Touch.State);
+            manager.InputManager.Update(HeadlessGame.At(2));
+            HeadlessGame.Mouse(manager.InputManager, true, 550, 120);
+            manager.InputManager.Update(HeadlessGame.At(2.1));
+            HeadlessGame.Mouse(manager.InputManager, false, 550, 120);
+
+            Assert.Equal(new[] { right }, taps);
+        }
+    }
+}
