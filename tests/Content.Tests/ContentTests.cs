@@ -191,13 +191,17 @@ namespace Content.Tests
 		}
 	}
 
-	/// <summary>A plain MonoGame game with a graphics device and no window on screen.</summary>
+	/// <summary>
+	/// The game as its activity creates it (PrinoZa on the 800x480 screen), with a graphics
+	/// device and no window on screen; it is not run, only its ContentManager is used.
+	/// </summary>
 	public sealed class HeadlessGame : IDisposable
 	{
 		[DllImport("libc", SetLastError = true)]
 		private static extern int setenv(string name, string value, int overwrite);
 
-		private readonly Game game;
+		private readonly PrinoZa.PrinoZa game;
+		private readonly string home;
 
 		public ContentManager Content { get { return game.Content; } }
 		public GraphicsDevice GraphicsDevice { get { return game.GraphicsDevice; } }
@@ -208,16 +212,16 @@ namespace Content.Tests
 			// does not change on Linux.
 			setenv("SDL_VIDEODRIVER", "offscreen", 0);
 			setenv("ALSOFT_DRIVERS", "null", 0);
+			// Whatever the game saves goes to a fresh folder (its files folder is the working
+			// directory here); content is found beside the program whatever the working directory.
+			home = Path.Combine(Path.GetTempPath(), "prinoza-content-tests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(home);
+			Environment.CurrentDirectory = home;
 
-			// Until 003 builds this stands in for the game: the same ContentManager root as
-			// PrinoZa's constructor sets for the 800x480 screen ("Content/" + "480p").
-			// The album's reader asks DeviceInfo about the screen, which asks the activity that
-			// hosts the game, as on the phone.
-			if (Game.Activity == null) Game.Activity = new AndroidGameActivity();
-			game = new Game();
-			var graphics = new GraphicsDeviceManager(game) { PreferredBackBufferWidth = 800, PreferredBackBufferHeight = 480 };
-			((IGraphicsDeviceManager)graphics).CreateDevice();
-			game.Content.RootDirectory = "Content/480p";
+			Game.Activity = new PrinoZa.PrinoZaActivity();
+			// The constructor picks the art pack from the screen and sets Content.RootDirectory.
+			game = new PrinoZa.PrinoZa();
+			((IGraphicsDeviceManager)game.Services.GetService(typeof(IGraphicsDeviceManager))).CreateDevice();
 		}
 
 		public object Load(Type type, string name)
@@ -228,6 +232,7 @@ namespace Content.Tests
 		public void Dispose()
 		{
 			game.Dispose();
+			try { Directory.Delete(home, true); } catch (IOException) { }
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using PrinoZa.Entities;
 using Xunit;
@@ -108,7 +109,7 @@ namespace Core.Tests
 
             sheet.Log.Undo();
             Assert.Equal(new[] { 1.0, 3.0 }, ControlSeconds(note));
-            Assert.False(sheet.Points.Contains(middle)); // by reference: DoesNotContain compares play positions
+            Assert.DoesNotContain(middle, sheet.Points, ReferenceEqualityComparer.Instance);
 
             sheet.Log.Redo();
             Assert.Equal(new[] { 1.0, 2.0, 3.0 }, ControlSeconds(note));

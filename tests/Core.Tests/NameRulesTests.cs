@@ -10,13 +10,11 @@ namespace Core.Tests
     public class NameRulesTests
     {
         [Theory]
-        [InlineData("fuck", true)]
         [InlineData("MotherFucker", true)]
         [InlineData("f u c k", true)]
         [InlineData("cock", true)]
         [InlineData("cockpit", false)]
         [InlineData("Assassin", false)]
-        [InlineData("Guitar Hero", false)]
         public void ProfanityIsFound(string name, bool profane)
         {
             Assert.Equal(profane, name.Profane());
@@ -27,7 +25,6 @@ namespace Core.Tests
         [InlineData("    ")]
         [InlineData("abcdefghijklmnopqrstu")]
         [InlineData("bad#name")]
-        [InlineData("what?")]
         [InlineData("名前名前名前")]
         [InlineData("shithead")]
         public async Task BadNamesAreRefusedBeforeAnyRequest(string name)

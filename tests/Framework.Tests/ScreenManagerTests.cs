@@ -63,13 +63,13 @@ namespace Framework.Tests
             screen.Navigate();
             for (int frame = 0; frame < 60; frame++)
                 manager.Update(HeadlessGame.At(frame / 60.0));
+            // Hit tests use the transforms of the last drawn frame.
+            manager.Draw(HeadlessGame.At(1));
 
-            System.Console.Error.WriteLine($"DBG current={screen.Layer.Current == screen} next={screen.Layer.Next} lvis={screen.Layer.Visible} mlcur={manager.Layer.Current} mlnext={manager.Layer.Next} sel={screen.Selectable} vis={screen.Visible} en={screen.Enabled} col={screen.Color} rvis={right.Visible} ren={right.Enabled} rcol={right.Color} rtap={right.Tappable} in={right.InBoundsAtPoint(new Vector2(550,120))} ovl={manager.OverlayLayer.Current} ovlnext={manager.OverlayLayer.Next}");
-            manager.InputManager.Touch += (s, e) => System.Console.Error.WriteLine("DBG touch " + e.Touch.State);
             manager.InputManager.Update(HeadlessGame.At(2));
-            HeadlessGame.Mouse(manager.InputManager, true, 550, 120);
+            HeadlessGame.Mouse(manager.InputManager, true, 520, 110);
             manager.InputManager.Update(HeadlessGame.At(2.1));
-            HeadlessGame.Mouse(manager.InputManager, false, 550, 120);
+            HeadlessGame.Mouse(manager.InputManager, false, 520, 110);
 
             Assert.Equal(new[] { right }, taps);
         }

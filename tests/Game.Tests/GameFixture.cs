@@ -1,23 +1,48 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
+using System.Threading.Tasks;
+using Android.Content;
+using DalviLia.Framework.Input;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
+using PrinoZa.Entities;
+using PrinoZa.GameScreen;
 using PrinoZa.Server;
 using Xunit;
 
 namespace Game.Tests
 {
+    /// <summary>The game's activity, recording the other apps' activities the game starts.</summary>
+    public class RecordingActivity : PrinoZa.PrinoZaActivity
+    {
+        public List<Intent> Started { get; } = new List<Intent>();
+
+        public override void StartActivityForResult(Intent intent, int requestCode)
+        {
+            Started.Add(intent);
+            base.StartActivityForResult(intent, requestCode);
+        }
+    }
+
     /// <summary>
     /// The whole game as the activity starts it (PrinoZa on the 800x480 screen), headless, with the
-    /// stand-in server on a free port; frames are run by the tests at the real clock's pace.
+    /// stand-in server on a free port. The tests run its frames at the real clock's pace (the
+    /// song player advances by the clock) and touch the screen through its input manager.
     /// </summary>
     public sealed class GameFixture : IDisposable
     {
+        private static readonly MethodInfo OnTouchEvent = typeof(InputManager).GetMethod("OnTouchEvent", BindingFlags.NonPublic | BindingFlags.Instance);
+
         public GameFixture()
         {
-            Environment.SetEnvironmentVariable("SDL_VIDEODRIVER", "offscreen");
-            Environment.SetEnvironmentVariable("ALSOFT_DRIVERS", "null");
+            // Set in the process's own environment too, where SDL and OpenAL read them.
+            SetEnvironment("SDL_VIDEODRIVER", "offscreen");
+            SetEnvironment("ALSOFT_DRIVERS", "null");
             // Saved data goes to a fresh folder (the app's files folder is the home folder).
             Home = Path.Combine(Path.GetTempPath(), "prinoza-game-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Home);
@@ -27,27 +52,47 @@ namespace Game.Tests
             Server.Start();
             Environment.SetEnvironmentVariable("PRINOZA_SERVER_URL", Server.BaseUrl);
 
-            Activity = new PrinoZa.PrinoZaActivity();
+            Activity = new RecordingActivity();
             Microsoft.Xna.Framework.Game.Activity = Activity;
             PrinoZa = new PrinoZa.PrinoZa();
             RunUntil(() => PrinoZa.Menu.Layer.Visible || PrinoZa.Agreement.Layer.Visible, 30000);
         }
 
+        [DllImport("libc", EntryPoint = "setenv")]
+        private static extern int NativeSetEnv(string name, string value, int overwrite);
+
+        private static void SetEnvironment(string name, string value)
+        {
+            Environment.SetEnvironmentVariable(name, value);
+            NativeSetEnv(name, value, 1);
+        }
+
         public string Home { get; private set; }
         public StandInServer Server { get; private set; }
-        public PrinoZa.PrinoZaActivity Activity { get; private set; }
+        public RecordingActivity Activity { get; private set; }
         public PrinoZa.PrinoZa PrinoZa { get; private set; }
+
+        /// <summary>Set while a test expects the error report dialog.</summary>
+        public bool ErrorExpected { get; set; }
 
         public PrinoZa.GameLayer.Game Game
         {
             get { return PrinoZa.Game; }
         }
 
-        /// <summary>Runs one frame, then sleeps what is left of 16 ms.</summary>
+        public TimeSpan Now
+        {
+            get { return Game.EmitterScreen.CurrentTime; }
+        }
+
+        /// <summary>Runs one frame, then sleeps what is left of 16 ms; a reported error fails the test.</summary>
         public void Frame()
         {
             var watch = Stopwatch.StartNew();
             PrinoZa.RunOneFrame();
+            var box = PrinoZa.Modal.MessageBoxController;
+            if (!ErrorExpected && box.Visible && box.Title != null && box.Title.StartsWith("Ooops"))
+                throw new Xunit.Sdk.XunitException("The game reported an error:\n" + global::PrinoZa.Logger.GetLog());
             var left = 16 - (int)watch.ElapsedMilliseconds;
             if (left > 0)
                 Thread.Sleep(left);
@@ -68,6 +113,75 @@ namespace Game.Tests
                 Assert.True(watch.ElapsedMilliseconds < timeoutMilliseconds, "timed out");
                 Frame();
             }
+        }
+
+        public T Wait<T>(Task<T> task, int timeoutMilliseconds = 10000)
+        {
+            RunUntil(() => task.IsCompleted, timeoutMilliseconds);
+            return task.Result;
+        }
+
+        public void Wait(Task task, int timeoutMilliseconds = 10000)
+        {
+            RunUntil(() => task.IsCompleted, timeoutMilliseconds);
+            task.Wait();
+        }
+
+        /// <summary>A song of the test content (Content/480p/Test), as the song menu hands it on.</summary>
+        public static SongDescription Song(string name, int seconds)
+        {
+            return new SongDescription("Artist", "Title " + name, "Album", TimeSpan.FromSeconds(seconds), "Test/" + name);
+        }
+
+        /// <summary>Starts a run as the difficulty menu and the editor menus do.</summary>
+        public void Play(SheetDescription sheetDescription, SongDescription song, GameMode mode, Difficulty difficulty)
+        {
+            Wait(Game.Play(sheetDescription, song, mode, difficulty));
+        }
+
+        /// <summary>A finger on the touchscreen, at a screen position.</summary>
+        public void Touch(int id, TouchLocationState state, Vector2 position)
+        {
+            OnTouchEvent.Invoke(PrinoZa.ScreenManager.InputManager, new object[] { new TouchLocation(id, state, position) });
+        }
+
+        public void Tap(Vector2 position)
+        {
+            Touch(7, TouchLocationState.Pressed, position);
+            Frame();
+            Touch(7, TouchLocationState.Released, position);
+            Frame();
+        }
+
+        /// <summary>The screen position of the end-zone arc at a pitch, where a note of that pitch arrives.</summary>
+        public Vector2 ArcPosition(float pitch)
+        {
+            var interpolation = Game.EndZoneScreen.Interpolation;
+            return Game.EmitterScreen.CursorManager.PointToScreen(interpolation.ToPosition(interpolation.ToAngle(pitch)));
+        }
+
+        /// <summary>Holds a finger on the arc at the pitch from just before a time to just after another.</summary>
+        public void Hold(float pitch, TimeSpan from, TimeSpan to)
+        {
+            RunUntil(() => Now >= from - TimeSpan.FromMilliseconds(60), 20000);
+            Touch(1, TouchLocationState.Pressed, ArcPosition(pitch));
+            RunUntil(() => Now >= to + TimeSpan.FromMilliseconds(60), 20000);
+            Touch(1, TouchLocationState.Released, ArcPosition(pitch));
+            Frame();
+        }
+
+        /// <summary>Leaves the game for the menu, as Back on the results screen does.</summary>
+        public void BackToMenu()
+        {
+            if (Game.Layer.Visible)
+            {
+                Game.Pause();
+                Game.Stop();
+                Game.Release();
+                Game.Layer.Hide();
+                PrinoZa.Menu.Layer.Show();
+            }
+            RunFor(100);
         }
 
         public void Dispose()

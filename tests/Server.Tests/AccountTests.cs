@@ -39,7 +39,7 @@ namespace PrinoZa.Server.Tests
         [Fact]
         public async Task ChangeNameRefusesATakenName()
         {
-            var first = Device.CheckedIn();
+            var first = await Device.CheckedIn();
             string name = "Tester" + new Random().Next(10000000, 99999999);
 
             await first.Repository.ChangeName(name);
@@ -47,7 +47,7 @@ namespace PrinoZa.Server.Tests
             Assert.Equal(name, first.User.Name);
             Assert.Equal(name, first.OnServer.Name);
 
-            var second = Device.CheckedIn();
+            var second = await Device.CheckedIn();
             await Assert.ThrowsAsync<UsernameTakenException>(() => second.Repository.ChangeName(name.ToUpperInvariant()));
             Assert.NotEqual(name.ToUpperInvariant(), second.User.Name);
         }
@@ -55,7 +55,7 @@ namespace PrinoZa.Server.Tests
         [Fact]
         public async Task DailyBonusIsGivenOnceADay()
         {
-            var device = Device.CheckedIn();
+            var device = await Device.CheckedIn();
 
             Assert.True(await device.Repository.TryFulfillDailyBonus());
             Assert.Equal(55, device.Repository.Monetization.Coins);
@@ -79,7 +79,7 @@ namespace PrinoZa.Server.Tests
         [Fact]
         public async Task ReferralCodeIsMadeOnceAndAnotherUsersCodeIsEnteredOnce()
         {
-            var inviter = Device.CheckedIn();
+            var inviter = await Device.CheckedIn();
             Assert.True(await inviter.Repository.GetReferralCode());
             string code = inviter.Repository.Monetization.ReferralCode;
             Assert.False(string.IsNullOrEmpty(code));
@@ -89,7 +89,7 @@ namespace PrinoZa.Server.Tests
             // One's own code is caught before any request.
             await Assert.ThrowsAsync<ArgumentException>(() => inviter.Repository.EnterReferralCode(code.ToLowerInvariant()));
 
-            var invited = Device.CheckedIn();
+            var invited = await Device.CheckedIn();
             await Assert.ThrowsAsync<ArgumentException>(() => invited.Repository.EnterReferralCode("NOSUCH"));
 
             Assert.True(await invited.Repository.EnterReferralCode(code));
@@ -101,6 +101,27 @@ namespace PrinoZa.Server.Tests
             // A second code for the same user is refused (400: "You cannot use this referral code").
             await Assert.ThrowsAsync<ArgumentException>(() => invited.Repository.EnterReferralCode(code));
             Assert.Equal(40, invited.OnServer.Coins);
+        }
+
+        [Fact]
+        public async Task FacebookLoginLinksTheUserAndOffersItOnAnotherDevice()
+        {
+            string token = "token-" + Guid.NewGuid().ToString("N");
+            var first = await Device.CheckedIn();
+            var linked = await first.Repository.FacebookLogin(token, false);
+            Assert.Equal(first.User.Id, linked.UserId);
+
+            var second = await Device.CheckedIn();
+            var offered = await second.Repository.FacebookLogin(token, false);
+            Assert.Equal(first.User.Id, offered.UserId);
+            Assert.Equal(first.User.Name, offered.Nickname);
+            Assert.Equal(30, offered.Coins);
+
+            // Forced, the account moves to the second device's user.
+            var moved = await second.Repository.FacebookLogin(token, true);
+            Assert.Equal(second.User.Id, moved.UserId);
+            Assert.True(await second.Repository.CheckIn());
+            Assert.True(second.User.FacebookConnected);
         }
 
         [Fact]

@@ -26,10 +26,10 @@ namespace PrinoZa.Server.Tests
         {
             // The other device reads the local sheets before the upload (the tests share one
             // storage folder, a real second device would not have the author's files).
-            var player = Device.CheckedIn();
+            var player = await Device.CheckedIn();
             await player.Repository.SheetRepository.AssertLoaded();
 
-            var author = Device.CheckedIn();
+            var author = await Device.CheckedIn();
             var uploaded = NewSheet(125);
             Assert.True(await author.Repository.UploadSheet(uploaded));
             Assert.True(uploaded.Uploaded);
@@ -61,7 +61,7 @@ namespace PrinoZa.Server.Tests
         [Fact]
         public async Task BuyingASheetTakesItsPriceAndIsRefusedWithoutEnoughCoins()
         {
-            var device = Device.CheckedIn();
+            var device = await Device.CheckedIn();
             var first = await device.Repository.CloudInterface.GetSheetAsync(StandIn.TeamSheet1);
             var second = await device.Repository.CloudInterface.GetSheetAsync(StandIn.TeamSheet2);
             Assert.Equal(20, device.Repository.Monetization.GetSheetPrice(first));
@@ -81,7 +81,7 @@ namespace PrinoZa.Server.Tests
         [Fact]
         public async Task RatingASheetBringsBackTheNewAverage()
         {
-            var device = Device.CheckedIn();
+            var device = await Device.CheckedIn();
             var sheet = await device.Repository.CloudInterface.GetSheetAsync(StandIn.TeamSheet2);
             int count = sheet.RatingCount;
 
@@ -96,7 +96,7 @@ namespace PrinoZa.Server.Tests
         [Fact]
         public async Task ScoresArePostedAndTheLeaderboardIsRead()
         {
-            var device = Device.CheckedIn();
+            var device = await Device.CheckedIn();
             var sheet = await device.Repository.CloudInterface.GetSheetAsync(StandIn.TeamSheet1);
             var leaderboard = device.Repository.LeaderboardRepository;
 
@@ -113,7 +113,7 @@ namespace PrinoZa.Server.Tests
         [Fact]
         public async Task PlaysAreCounted()
         {
-            var device = Device.CheckedIn();
+            var device = await Device.CheckedIn();
             var sheet = await device.Repository.CloudInterface.GetSheetAsync(StandIn.TeamSheet1);
 
             Assert.True(await device.Repository.CreatePlay(sheet, 5000, 12, 0.5, 1.0, TimeSpan.Zero, Difficulty.Beginner));

@@ -15,7 +15,7 @@ namespace PrinoZa.Server.Tests
         [Fact]
         public async Task TheFourTopListsAreRead()
         {
-            var device = Device.CheckedIn();
+            var device = await Device.CheckedIn();
 
             var team = await device.Repository.GetTopSheets(TopListType.Featured, true);
             var best = await device.Repository.GetTopSheets(TopListType.BestRated, true);
@@ -67,6 +67,8 @@ namespace PrinoZa.Server.Tests
             var builtIn = new SongDescription("Northbound", "Mile Marker", "Long Roads", TimeSpan.FromSeconds(232), "Collection1/Song1");
             var other = new SongDescription("Nobody Known", "Nothing Alike", "Long Roads", TimeSpan.FromSeconds(90), "Collection1/Song2");
             var device = new Device(new Album("Northbound", "Long Roads", new List<SongDescription> { builtIn, other }, null));
+            // A fresh start: the song caches the other tests' devices left in the shared storage go.
+            device.Repository.SongRepository.DeleteCache();
 
             await device.Repository.SongRepository.AssertLoaded(true);
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using DalviLia.Framework;
 using DalviLia.Framework.IO;
 using DalviLia.Framework.Store;
@@ -91,10 +92,10 @@ namespace PrinoZa.Server.Tests
             Repository = new CloudRepository(User, () => builtInAlbums, (message, progress, cancel) => { }, message => { lock (Finished) Finished.Add(message); }, () => { });
         }
 
-        public static Device CheckedIn()
+        public static async Task<Device> CheckedIn()
         {
             var device = new Device();
-            Assert.True(device.Repository.CheckIn().Result);
+            Assert.True(await device.Repository.CheckIn());
             return device;
         }
 

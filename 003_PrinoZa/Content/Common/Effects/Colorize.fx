@@ -18,7 +18,7 @@ float4 MainPS(float4 position : SV_POSITION, float4 color : COLOR0, float2 texCo
 {
 	float4 pixel = tex2D(TextureSampler, texCoord) * color;
 	float brightness = dot(pixel.rgb, Luma);
-	float3 tinted = Color * brightness * pixel.a;
+	float3 tinted = Color * brightness;
 	return float4(lerp(pixel.rgb, tinted, Interpolation), pixel.a);
 }
 
