@@ -36,17 +36,20 @@ namespace PrinoZa.Host
         }
 
         /// <summary>
-        /// Android gives each app a private files folder, which .NET names SpecialFolder.Personal
-        /// (HOME on Linux). PRINOZA_DATA_DIR, when set, is that folder for this process.
+        /// Android gives each app a private files folder, which Xamarin names SpecialFolder.Personal
+        /// and 008's storage keeps its files under. On Linux .NET reads that folder from
+        /// XDG_DOCUMENTS_DIR (else ~/Documents if it exists, else the working directory), so the
+        /// host sets it for this process: PRINOZA_DATA_DIR, else ~/.local/share/PrinoZa.
         /// </summary>
         public static void UseDataDir()
         {
             string dir = Environment.GetEnvironmentVariable(DataDirVariable);
             if (string.IsNullOrEmpty(dir))
-                return;
+                dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "PrinoZa");
             dir = Path.GetFullPath(dir);
             Directory.CreateDirectory(dir);
-            Environment.SetEnvironmentVariable("HOME", dir);
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", dir);
+            Console.WriteLine("[host] app data in " + dir);
         }
 
         /// <summary>
@@ -119,9 +122,6 @@ namespace PrinoZa.Host
                     input.IsMouseEnabled = true;
                     input.IsMouseVisible = true;
                 }
- input.GestureListener.Gesture += (s, e) => Console.WriteLine("[h8debug] gesture " + e.Gesture.GestureType + " " + e.Gesture.Position + " d " + e.Gesture.Delta);
-                Console.WriteLine("[h8debug] mouse " + input.IsMouseEnabled + " touch " + input.IsTouchPanelEnabled);
-                input.Touch += (s, e) => { if (e.Touch.State == Microsoft.Xna.Framework.Input.Touch.TouchLocationState.Pressed) { var m = typeof(DalviLia.Framework.Forms.ScreenManager).GetMethod("GetSelected", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new[] { typeof(Vector2), typeof(bool) }, null); Console.WriteLine("[h8debug] press " + e.Touch.Position + " tap=" + m.Invoke(game.ScreenManager, new object[] { e.Touch.Position, true }) + " drag=" + m.Invoke(game.ScreenManager, new object[] { e.Touch.Position, false })); } };
             });
         }
 

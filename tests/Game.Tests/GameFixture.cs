@@ -153,6 +153,12 @@ namespace Game.Tests
             Frame();
         }
 
+        /// <summary>Taps the middle of a control.</summary>
+        public void TapControl(DalviLia.Framework.Forms.Control control)
+        {
+            Tap(control.PointToScreen(new Vector2(control.Size.Width / 2f, control.Size.Height / 2f)));
+        }
+
         /// <summary>The screen position of the end-zone arc at a pitch, where a note of that pitch arrives.</summary>
         public Vector2 ArcPosition(float pitch)
         {
@@ -165,9 +171,20 @@ namespace Game.Tests
         {
             RunUntil(() => Now >= from - TimeSpan.FromMilliseconds(60), 20000);
             Touch(1, TouchLocationState.Pressed, ArcPosition(pitch));
+            Frame();
+            if (Game.EmitterScreen.CursorManager.Cursors.Count == 0)
+                throw new Xunit.Sdk.XunitException("No cursor: " + Describe(PrinoZa.ScreenManager.Layer, ""));
             RunUntil(() => Now >= to + TimeSpan.FromMilliseconds(60), 20000);
             Touch(1, TouchLocationState.Released, ArcPosition(pitch));
             Frame();
+        }
+
+        public static string Describe(DalviLia.Framework.Forms.Layer layer, string indent)
+        {
+            var text = indent + "layer visible=" + layer.Visible + " current=" + (layer.Current == null ? "-" : layer.Current.GetType().Name + "/" + layer.Current.Selectable) + " next=" + (layer.Next == null ? "-" : layer.Next.GetType().Name) + "\n";
+            foreach (var child in layer.Layers)
+                text += Describe(child, indent + "  ");
+            return text;
         }
 
         /// <summary>Leaves the game for the menu, as Back on the results screen does.</summary>

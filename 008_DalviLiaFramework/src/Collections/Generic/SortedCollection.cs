@@ -5,7 +5,8 @@ namespace DalviLia.Framework.Collections.Generic {
     /// <summary>
     /// A list kept in the order of T's comparison. Items that compare equal are all kept, in the
     /// order they were added; Remove, Contains and IndexOf find that very instance among them
-    /// (for a value type, an equal value).
+    /// (for a value type, an equal value). Without a match IndexOf returns the complement of the
+    /// index of the first item that does not come before item, as a binary search does.
     /// </summary>
     public class SortedCollection<T> : ICollection<T> {
         private readonly List<T> items = new List<T>();
@@ -60,7 +61,7 @@ namespace DalviLia.Framework.Collections.Generic {
                     return i;
                 }
             }
-            return -1;
+            return ~Bound(item, false);
         }
 
         public bool Contains(T item) {
