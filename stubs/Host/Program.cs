@@ -2,7 +2,7 @@
 // [Activity(MainLauncher = true)] (SplashActivity), calls its OnCreate and runs the main looper's
 // Handler queue; the splash's StartActivity(typeof(PrinoZaActivity)) creates the game activity,
 // whose OnCreate creates the game and runs it until its window is closed.
-// The phone's touchscreen is the mouse pointer here (see Touchscreen), its Back key is Escape
+// The phone's touchscreen is the mouse pointer here (see Phone), its Back key is Escape
 // (008's Screen reads Keys.Escape as Back). Before that the host starts the stand-in server
 // (stubs/Server) in this process and points the app's outside addresses at it.
 using System;
@@ -13,7 +13,6 @@ using System.Threading;
 using Android.App;
 using Android.OS;
 using DalviLia.Framework.Threading;
-using Microsoft.Xna.Framework;
 using PrinoZa.Server;
 
 namespace PrinoZa.Host
@@ -97,7 +96,7 @@ namespace PrinoZa.Host
                 var attribute = t.GetCustomAttribute<ActivityAttribute>();
                 return attribute != null && attribute.MainLauncher;
             });
-            Touchscreen.AttachToNextGame();
+            Phone.AttachToNextGame();
             var activity = (Activity)Activator.CreateInstance(main);
             new Instrumentation().CallActivityOnCreate(activity, null);
             Looper.Loop();
@@ -105,12 +104,18 @@ namespace PrinoZa.Host
     }
 
     /// <summary>
-    /// A phone has a touchscreen, which MonoGame reports as a connected TouchPanel; 008's
-    /// InputManager then reads it. This machine has none, and DesktopGL does not turn the mouse
-    /// into touches, so once the game runs its InputManager's mouse path (the mouse pointer as
-    /// virtual touch id -1) is turned on when no touch panel is connected, and the pointer shown.
+    /// What the phone does around the running game that DesktopGL does not.
+    /// - A phone has a touchscreen, which MonoGame reports as a connected TouchPanel; 008's
+    ///   InputManager then reads it. This machine has none, and DesktopGL does not turn the mouse
+    ///   into touches, so when no touch panel is connected the InputManager's mouse path (the
+    ///   pointer as virtual touch id -1) is turned on and the pointer shown.
+    /// - On the phone Game.Exit only moves the app to the back (MonoGame for Android calls
+    ///   MoveTaskToBack) and Android pauses the activity, which MonoGame turns into
+    ///   Game.OnDeactivated, where the game saves. DesktopGL ends its loop without deactivating
+    ///   (so does closing the window), so the game is deactivated as it exits, through MonoGame's
+    ///   platform IsActive (internal: set by reflection), as the phone's pause would.
     /// </summary>
-    public static class Touchscreen
+    public static class Phone
     {
         public static void AttachToNextGame()
         {
@@ -122,7 +127,14 @@ namespace PrinoZa.Host
                     input.IsMouseEnabled = true;
                     input.IsMouseVisible = true;
                 }
+                game.Exiting += (sender, e) => Deactivate(game);
             });
+        }
+
+        private static void Deactivate(Microsoft.Xna.Framework.Game game)
+        {
+            object platform = typeof(Microsoft.Xna.Framework.Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+            platform.GetType().GetProperty("IsActive").SetValue(platform, false);
         }
 
         /// <summary>
