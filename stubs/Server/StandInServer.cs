@@ -397,7 +397,8 @@ namespace PrinoZa.Server
         {
             int limit;
             if (!int.TryParse(limitText, out limit) || limit <= 0) limit = 50;
-            string[] words = (term ?? "").Split(new[] { ' ', '+' }, StringSplitOptions.RemoveEmptyEntries);
+            // Punctuation alone (the " - " between artist and title) is no word, as in the store.
+            string[] words = (term ?? "").Split(new[] { ' ', '+' }, StringSplitOptions.RemoveEmptyEntries).Where(w => w.Any(char.IsLetterOrDigit)).ToArray();
             var results = State.Songs.Values
                 .Where(s => words.Length > 0 && words.All(w =>
                     (s.Artist ?? "").Contains(w, StringComparison.OrdinalIgnoreCase) ||

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -46,6 +47,19 @@ namespace Menu.Tests
     {
         private static readonly MethodInfo OnTouchEvent = typeof(InputManager).GetMethod("OnTouchEvent", BindingFlags.NonPublic | BindingFlags.Instance);
 
+        /// <summary>
+        /// MonoGame's queue of work that other threads hand to the game's thread (textures made
+        /// while loading off the game thread). Game.Run empties it after every frame; RunOneFrame
+        /// does not, so Frame does.
+        /// </summary>
+        private static readonly MethodInfo RunQueuedWork = typeof(Microsoft.Xna.Framework.Game).Assembly.GetType("Microsoft.Xna.Framework.Threading").GetMethod("Run", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
+
+        /// <summary>
+        /// MonoGame's record of the game's thread. xunit may run the tests of the collection on
+        /// different threads, so the thread that runs a frame is made the game's thread.
+        /// </summary>
+        private static readonly FieldInfo GameThreadId = typeof(Microsoft.Xna.Framework.Game).Assembly.GetType("Microsoft.Xna.Framework.Threading").GetFields(BindingFlags.NonPublic | BindingFlags.Static).First(f => f.FieldType == typeof(int) && f.Name.ToLowerInvariant().Contains("mainthreadid"));
+
         [DllImport("libc", EntryPoint = "setenv")]
         private static extern int SetEnv(string name, string value, int overwrite);
 
@@ -63,8 +77,11 @@ namespace Menu.Tests
             Home = Path.Combine(Path.GetTempPath(), "prinoza-menu-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Home);
             Set("HOME", Home);
+            // The app's storage folders are made in the working directory (see notes/monogame.md).
+            Directory.SetCurrentDirectory(Home);
 
             Server = new StandInServer();
+            SeedBuiltInAlbum(Server.State);
             Server.Start();
             Set("PRINOZA_SERVER_URL", Server.BaseUrl);
             Set("PRINOZA_MUSIC_STORE_URL", Server.BaseUrl + "/");
@@ -83,6 +100,61 @@ namespace Menu.Tests
             RunUntil(() => Box.Visible, 10000);
             Box.OnPress(1);
             RunUntil(() => Menu.MenuLayer.Current == Menu.MainMenuScreen && !Box.Visible, 10000);
+        }
+
+        public static readonly string[] BuiltInTitles = { "Placeholder One", "Placeholder Two", "Placeholder Three" };
+
+        /// <summary>Sheets of the first built-in song on the server, one per bucket of the sheet list.</summary>
+        public static readonly (string Name, bool Featured, float Rating, int Votes)[] BucketSheets =
+        {
+            ("Featured", true, 4.8f, 20),
+            ("Perfect", false, 4.5f, 12),
+            ("Good", false, 3.8f, 10),
+            ("Average", false, 3.2f, 10),
+            ("Poor", false, 2.0f, 10)
+        };
+
+        /// <summary>
+        /// The server knows the songs of the game's built-in album (Content/Placeholders.txt), so
+        /// matchmaking pairs them; the first one has a sheet for every bucket of the sheet list.
+        /// </summary>
+        private static void SeedBuiltInAlbum(global::PrinoZa.Server.State state)
+        {
+            var date = new DateTime(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            var team = state.GetOrCreateUser(Seed.TeamUserId);
+            for (int i = 0; i < BuiltInTitles.Length; i++)
+            {
+                var song = state.AddSong(new Guid("00000000-0000-4000-8000-0000000009" + (i + 1).ToString("00")), "PrinoZa", BuiltInTitles[i], "Collection 1", TimeSpan.FromSeconds(20 + 5 * i), date);
+                // The others get one sheet each.
+                for (int j = 0; j < (i == 0 ? BucketSheets.Length : 1); j++)
+                {
+                    var id = new Guid("00000000-0000-4000-8000-000000000" + (8 - i) + (j + 1).ToString("00"));
+                    state.Sheets[id] = new SheetRecord
+                    {
+                        Id = id,
+                        SongId = song.Id,
+                        AuthorId = team.Id,
+                        AuthorName = team.Name,
+                        Featured = BucketSheets[j].Featured,
+                        Free = true,
+                        Created = date.AddDays(j),
+                        SeedRating = BucketSheets[j].Rating,
+                        SeedRatingCount = BucketSheets[j].Votes,
+                        GzipSheet = global::PrinoZa.Server.State.BuildSheet(new[] { (0, new[] { (TimeSpan.FromSeconds(2), 0) }), (0, new[] { (TimeSpan.FromSeconds(16), 1) }) })
+                    };
+                }
+            }
+        }
+
+        /// <summary>A song of the built-in album as the song repository holds it.</summary>
+        public global::PrinoZa.Entities.SongDescription BuiltInSong(string title)
+        {
+            Wait(Menu.Repository.SongRepository.AssertLoaded(true), 30000);
+            foreach (var album in Menu.Repository.SongRepository.Albums)
+                foreach (var song in album.Songs)
+                    if (song.Title == title)
+                        return song;
+            throw new InvalidOperationException("no built-in song " + title + " in " + string.Join(", ", System.Linq.Enumerable.SelectMany(Menu.Repository.SongRepository.Albums, a => a.Songs).Select(s => s.Artist + "/" + s.Title + "/" + s.MatchingSongs.Count)));
         }
 
         public string Home { get; private set; }
@@ -104,7 +176,9 @@ namespace Menu.Tests
         public void Frame()
         {
             var watch = Stopwatch.StartNew();
+            GameThreadId.SetValue(null, Environment.CurrentManagedThreadId);
             PrinoZa.RunOneFrame();
+            RunQueuedWork.Invoke(null, null);
             if (Box.Visible && Box.Title != null && Box.Title.StartsWith("Ooops"))
                 throw new Xunit.Sdk.XunitException("The game reported an error:\n" + global::PrinoZa.Logger.GetLog());
             var left = 16 - (int)watch.ElapsedMilliseconds;
@@ -124,7 +198,7 @@ namespace Menu.Tests
             var watch = Stopwatch.StartNew();
             while (!condition())
             {
-                Assert.True(watch.ElapsedMilliseconds < timeoutMilliseconds, "timed out");
+                Assert.True(watch.ElapsedMilliseconds < timeoutMilliseconds, "timed out on " + Menu.MenuLayer.Current + (Box.Visible ? ", message box: " + Box.Title : "") + (PrinoZa.Modal.LoadingScreenController.Visible ? ", loading: " + PrinoZa.Modal.LoadingScreenController.Text : "") + ", modal: " + PrinoZa.Modal.MessageLayer.Current + " " + PrinoZa.Modal.LoadingLayer.Current);
                 Frame();
             }
         }
@@ -142,19 +216,47 @@ namespace Menu.Tests
         }
 
         /// <summary>A tap of the finger on the middle of a control, at its place on the screen.</summary>
+        /// <summary>Waits until no loading screen or message covers the menus (they take the taps).</summary>
+        public void Settle(int timeoutMilliseconds = 15000)
+        {
+            RunUntil(() =>
+            {
+                // The message of the day pops up once the settings load; it is closed as its
+                // Close button does.
+                var modal = PrinoZa.Modal;
+                if (modal.MessageLayer.Current == modal.MessageMenuScreen && modal.MessageLayer.Next == null)
+                    modal.MessageMenuScreen.NavigatePrevious();
+                return modal.LoadingLayer.Current == null && PrinoZa.Modal.LoadingLayer.Next == null
+                    && modal.MessageLayer.Current == null && modal.MessageLayer.Next == null;
+            }, timeoutMilliseconds);
+        }
+
+        /// <summary>Taps a control of the menus, once nothing covers them.</summary>
         public void Tap(Control control)
         {
+            Settle();
+            TapOnTop(control);
+        }
+
+        /// <summary>Taps a control at once (a control of the loading screen or a message).</summary>
+        public void TapOnTop(Control control)
+        {
             var position = control.PointToScreen(new Vector2(control.Size.Width / 2f, control.Size.Height / 2f));
-            OnTouchEvent.Invoke(PrinoZa.ScreenManager.InputManager, new object[] { new TouchLocation(7, TouchLocationState.Pressed, position) });
+            // Every tap is a new finger, as on the touchscreen.
+            int id = ++touchId;
+            OnTouchEvent.Invoke(PrinoZa.ScreenManager.InputManager, new object[] { new TouchLocation(id, TouchLocationState.Pressed, position) });
             Frame();
-            OnTouchEvent.Invoke(PrinoZa.ScreenManager.InputManager, new object[] { new TouchLocation(7, TouchLocationState.Released, position) });
+            OnTouchEvent.Invoke(PrinoZa.ScreenManager.InputManager, new object[] { new TouchLocation(id, TouchLocationState.Released, position) });
             Frame();
         }
+
+        private int touchId = 100;
 
         /// <summary>Navigates the menu layer to a screen and waits until it is shown and settled.</summary>
         public void Show(Screen screen)
         {
-            screen.Navigate();
+            if (Menu.MenuLayer.Current != screen)
+                screen.Navigate();
             RunUntil(() => Menu.MenuLayer.Current == screen && Menu.MenuLayer.Next == null);
         }
 
@@ -175,7 +277,8 @@ namespace Menu.Tests
 
         public void Dispose()
         {
-            PrinoZa.Dispose();
+            // The game is left to the end of the process: its textures may still be waited for by
+            // loads on other threads.
             Server.Dispose();
         }
     }
