@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
@@ -38,15 +40,62 @@ namespace Game.Tests
     {
         private static readonly MethodInfo OnTouchEvent = typeof(InputManager).GetMethod("OnTouchEvent", BindingFlags.NonPublic | BindingFlags.Instance);
 
+        private readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+        private readonly Thread thread;
+
+        /// <summary>
+        /// The game lives on one thread of its own (MonoGame's and OpenGL's UI thread), where
+        /// Do runs the tests' steps.
+        /// </summary>
         public GameFixture()
+        {
+            thread = new Thread(() =>
+            {
+                foreach (var action in work.GetConsumingEnumerable())
+                    action();
+            });
+            thread.IsBackground = true;
+            thread.Start();
+            Do(Start);
+        }
+
+        /// <summary>Runs the action on the game's thread and waits for it.</summary>
+        public void Do(Action action)
+        {
+            Exception error = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                work.Add(() =>
+                {
+                    try
+                    {
+                        action();
+                    }
+                    catch (Exception ex)
+                    {
+                        error = ex;
+                    }
+                    finally
+                    {
+                        done.Set();
+                    }
+                });
+                done.Wait();
+            }
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        private void Start()
         {
             // Set in the process's own environment too, where SDL and OpenAL read them.
             SetEnvironment("SDL_VIDEODRIVER", "offscreen");
             SetEnvironment("ALSOFT_DRIVERS", "null");
-            // Saved data goes to a fresh folder (the app's files folder is the home folder).
+            // Saved data goes to a fresh folder: the app's files folder is the documents folder
+            // (HOME/Documents).
             Home = Path.Combine(Path.GetTempPath(), "prinoza-game-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Home);
-            Environment.SetEnvironmentVariable("HOME", Home);
+            Directory.CreateDirectory(Path.Combine(Home, "Documents"));
+            SetEnvironment("HOME", Home);
 
             Server = new StandInServer();
             Server.Start();
@@ -56,6 +105,7 @@ namespace Game.Tests
             Microsoft.Xna.Framework.Game.Activity = Activity;
             PrinoZa = new PrinoZa.PrinoZa();
             RunUntil(() => PrinoZa.Menu.Layer.Visible || PrinoZa.Agreement.Layer.Visible, 30000);
+            BackToMenu();
         }
 
         [DllImport("libc", EntryPoint = "setenv")]
@@ -173,38 +223,41 @@ namespace Game.Tests
             Touch(1, TouchLocationState.Pressed, ArcPosition(pitch));
             Frame();
             if (Game.EmitterScreen.CursorManager.Cursors.Count == 0)
-                throw new Xunit.Sdk.XunitException("No cursor: " + Describe(PrinoZa.ScreenManager.Layer, ""));
+                throw new Xunit.Sdk.XunitException("The touch made no cursor (message box: " + PrinoZa.Modal.MessageBoxController.Title + ")");
             RunUntil(() => Now >= to + TimeSpan.FromMilliseconds(60), 20000);
             Touch(1, TouchLocationState.Released, ArcPosition(pitch));
             Frame();
         }
 
-        public static string Describe(DalviLia.Framework.Forms.Layer layer, string indent)
+        /// <summary>Runs frames until the screen is the current one of its layer.</summary>
+        public void WaitForScreen(DalviLia.Framework.Forms.Screen screen)
         {
-            var text = indent + "layer visible=" + layer.Visible + " current=" + (layer.Current == null ? "-" : layer.Current.GetType().Name + "/" + layer.Current.Selectable) + " next=" + (layer.Next == null ? "-" : layer.Next.GetType().Name) + "\n";
-            foreach (var child in layer.Layers)
-                text += Describe(child, indent + "  ");
-            return text;
+            RunUntil(() => screen.Layer.Current == screen && screen.Layer.Next == null, 3000);
         }
 
-        /// <summary>Leaves the game for the menu, as Back on the results screen does.</summary>
+        /// <summary>Quits a run and goes back to the menu, as Quit and Back on the results screen do.</summary>
         public void BackToMenu()
         {
             if (Game.Layer.Visible)
             {
-                Game.Pause();
-                Game.Stop();
-                Game.Release();
+                if (Game.GameState != GameState.Stopped && Game.GameState != GameState.Ended)
+                    Game.Stop();
                 Game.Layer.Hide();
                 PrinoZa.Menu.Layer.Show();
             }
-            RunFor(100);
+            RunFor(300);
+            // The menu offers the tutorial until it has been played: "No".
+            if (PrinoZa.Modal.MessageBoxController.Visible)
+                PrinoZa.Modal.MessageBoxController.Hide();
+            RunFor(300);
         }
 
         public void Dispose()
         {
-            PrinoZa.Dispose();
+            Do(() => PrinoZa.Dispose());
+            work.CompleteAdding();
             Server.Dispose();
+            Directory.Delete(Home, true);
         }
     }
 

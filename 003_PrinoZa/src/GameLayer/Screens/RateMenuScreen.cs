@@ -33,14 +33,13 @@ namespace PrinoZa.GameLayer.Screens
 			NormalAnimation = new FadeAnimation(this, false);
 			BackstackAnimation = new FadeAnimation(this, true);
 
-			// Tapping beside the dialog closes it, the same as Back.
-			Tap += Background_Tap;
-
 			background = new Bar(ScreenManager);
 			background.TintColor = Color.Black;
 			background.Opacity = 0.85f;
 			background.HorizontalAlignment = HorizontalAlignment.Center;
 			background.VerticalAlignment = VerticalAlignment.Center;
+			background.Selectable = true;
+			background.Tap += Background_Tap;
 			Controls.Add(background);
 
 			titleBackground = new Bar(ScreenManager);
