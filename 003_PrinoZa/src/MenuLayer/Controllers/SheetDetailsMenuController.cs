@@ -191,14 +191,12 @@ namespace PrinoZa.MenuLayer.Controllers
                             }
                         }
 
-                        // The round trip through Save and Load replaces the sheet with a separate
-                        // copy, so edits no longer touch the published instance. The field is
-                        // written directly here, and the property is then reassigned with the same
-                        // object.
-                        sheetDescription.Sheet = Sheet.Load(SheetDescription.Sheet.Save(), false);
-                        // Assigning the same instance back is a no-op because the setter returns
-                        // early when the value is unchanged, so no change notification fires here.
-                        SheetDescription = sheetDescription;
+                        // The copy is a new sheet of the same song and delay, with its own id and
+                        // not uploaded; the round trip through Save and Load gives it its own notes,
+                        // so the published sheet stays as it is. The details then show the copy.
+                        var copy = new SheetDescription(SheetDescription.SongBase, SheetDescription.Delay, SheetDescription.AuthorName);
+                        copy.Sheet = Sheet.Load(SheetDescription.Sheet.Save(), false);
+                        SheetDescription = copy;
 
                         // The copy is saved before the editor opens, so it exists locally even if
                         // StartEdit returns early.
