@@ -90,11 +90,38 @@ namespace Menu.Tests
             lock (fixture.Server.State.Lock)
                 Assert.True(fixture.Server.State.Sheets.ContainsKey(own.Id));
 
+            // Editing the uploaded sheet makes a new sheet, which the editor opens; the uploaded
+            // one stays as it was.
+            var edit = controller.OnEditSelected();
+            Assert.Equal("Edit sheet", fixture.Answer(0));
+            fixture.Wait(edit, 30000);
+            var copy = controller.SheetDescription;
+            Assert.NotEqual(own.Id, copy.Id);
+            Assert.Same(copy, fixture.PrinoZa.Game.SheetDescription);
+            Assert.True(own.Uploaded);
+            Assert.False(copy.Uploaded);
+            Assert.NotSame(own.Sheet, copy.Sheet);
+            fixture.PrinoZa.Game.Stop();
+            fixture.PrinoZa.Game.Layer.Hide();
+            menu.Layer.Show();
+            fixture.RunFor(300);
+            if (fixture.Box.Visible)
+                fixture.Box.Hide();
+            var local = fixture.Wait(menu.Repository.SheetRepository.GetLocalSheetDescriptions(song));
+            Assert.True(local.ContainsKey(own.Id) && local.ContainsKey(copy.Id));
+            upload = controller.OnUploadSelected();
+            Assert.Equal("Upload sheet?", fixture.Answer(0));
+            fixture.Wait(upload, 30000);
+            fixture.Settle();
+            lock (fixture.Server.State.Lock)
+                Assert.True(fixture.Server.State.Sheets.ContainsKey(copy.Id));
+
             var delete = controller.OnDeleteSelected();
             Assert.Equal("Delete sheet", fixture.Answer(0));
             fixture.Wait(delete);
-            var local = fixture.Wait(menu.Repository.SheetRepository.GetLocalSheetDescriptions(song));
-            Assert.False(local.ContainsKey(own.Id));
+            local = fixture.Wait(menu.Repository.SheetRepository.GetLocalSheetDescriptions(song));
+            Assert.False(local.ContainsKey(copy.Id));
+            fixture.Wait(menu.Repository.SheetRepository.RemoveLocalSheet(own));
             Assert.Null(controller.SheetDescription);
             fixture.RunUntil(() => menu.MenuLayer.Current != menu.SheetDetailsMenuScreen && menu.MenuLayer.Next == null);
 
