@@ -36,8 +36,8 @@ namespace Framework.Tests
         [Fact]
         public async Task PurchaseGivesAReceiptOnlyWhenTheStoreSellsAndConsumablesAreConsumed()
         {
-            BillingService.Catalog["coins100"] = new SkuDetails { Sku = "coins100", Title = "100 coins (PrinoZa)", Description = "100 coins", Price = "$0.99" };
-            IAPManager.SetProducts(new Dictionary<string, InAppProductType> { { "coins100", InAppProductType.Consumable }, { "fanpack", InAppProductType.Durable } }, "PrinoZa");
+            // The store does not sell the social bonus.
+            IAPManager.SetProducts(new Dictionary<string, InAppProductType> { { "coins100", InAppProductType.Consumable }, { "facebooklike", InAppProductType.Durable } }, "PrinoZa");
 
             var products = await IAPManager.GetProducts();
             Assert.Equal("100 coins", Assert.Single(products).Name);

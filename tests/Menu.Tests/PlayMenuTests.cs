@@ -98,7 +98,6 @@ namespace Menu.Tests
             controller.SheetDescription = new SheetDescription(controller.SongDescription);
             fixture.Show(menu.DifficultyMenuScreen);
             Assert.False(controller.DifficultyUnlocked);
-            BillingService.Catalog["difficulty"] = new SkuDetails { Sku = "difficulty", Type = "inapp", Title = "Difficulty (PrinoZa)", Description = "Hard and Expert", Price = "$0.99" };
             try
             {
                 // Hard while locked goes to the purchase, which the store's user cancels.
@@ -122,7 +121,6 @@ namespace Menu.Tests
             finally
             {
                 BillingService.ApprovePurchases = false;
-                BillingService.Catalog.Remove("difficulty");
             }
         }
 

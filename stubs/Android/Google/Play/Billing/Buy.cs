@@ -1,5 +1,5 @@
 // Stand-in for the Google Play in-app billing service (Google.Play.Billing). The store answers
-// unpaid: it lists only the products put in Catalog, and Buy answers "user canceled" (1) unless
+// unpaid: it lists the products in Catalog, and Buy answers "user canceled" (1) unless
 // ApprovePurchases is set (by a test), so nothing is ever bought unless a test's own call says so.
 using System;
 using System.Collections.Generic;
