@@ -75,51 +75,51 @@ namespace Menu.Tests
         }
 
         [Fact]
-        public void StoreListsProductsPaysTheDailyBonusOnceAndLeavesAPurchaseUnpaid()
+        public void StoreListsProductsPaysTheDailyBonusAndTheLikeOnceAndLeavesAPurchaseUnpaid()
         {
             var menu = fixture.Menu;
             var controller = menu.CoinMenuController;
-            foreach (var id in new[] { "coins100", "coins1000", "fanpack" })
-                BillingService.Catalog[id] = new SkuDetails { Sku = id, Type = "inapp", Title = id + " (PrinoZa)", Description = id, Price = "$1.99" };
-            try
-            {
-                controller.Invalidate();
-                fixture.Show(menu.CoinMenuScreen);
-                fixture.Wait(controller.AssertLoaded(true), 30000);
-                fixture.Settle();
-                fixture.RunFor(100);
+            controller.Invalidate();
+            fixture.Show(menu.CoinMenuScreen);
+            fixture.Wait(controller.AssertLoaded(true), 30000);
+            fixture.Settle();
+            fixture.RunFor(100);
 
-                // fanpack first; every listed product and the restore item in the second section.
-                Assert.Equal(LoadState.LoadedOnline, controller.LoadState);
-                Assert.Equal("fanpack", controller.InAppProducts[0].ProductId);
-                Assert.Equal(new[] { "coins100", "coins1000", "fanpack" }, controller.InAppProducts.Select(p => p.ProductId).OrderBy(p => p));
-                Assert.Equal(4, menu.CoinMenuScreen.Grid.Sections[1].Count);
+            // fanpack first; the seven products the store lists and the restore item in the second section.
+            Assert.Equal(LoadState.LoadedOnline, controller.LoadState);
+            Assert.Equal("fanpack", controller.InAppProducts[0].ProductId);
+            Assert.Equal(new[] { "coins100", "coins1000", "coins300", "coins500", "difficulty", "doubler", "fanpack" }, controller.InAppProducts.Select(p => p.ProductId).OrderBy(p => p, StringComparer.Ordinal));
+            Assert.Equal(8, menu.CoinMenuScreen.Grid.Sections[1].Count);
 
-                // The daily bonus pays once a day and sets the reminder for the next one.
-                int coins = menu.Repository.Monetization.Coins;
-                Assert.True(controller.DailyBonusReady);
-                fixture.Wait(controller.OnDailyBonusSelected());
-                fixture.Settle();
-                Assert.Equal(coins + controller.DailyBonusAmount, menu.Repository.Monetization.Coins);
-                Assert.False(controller.DailyBonusReady);
-                var alarm = Assert.Single(Android.App.AlarmManager.Instance.Alarms);
-                Assert.Equal(Android.App.AlarmManager.IntervalDay, alarm.IntervalMillis);
-                fixture.Wait(controller.OnDailyBonusSelected());
-                Assert.Equal(coins + controller.DailyBonusAmount, menu.Repository.Monetization.Coins);
+            // The daily bonus pays once a day and sets the reminder for the next one.
+            int coins = menu.Repository.Monetization.Coins;
+            Assert.True(controller.DailyBonusReady);
+            fixture.Wait(controller.OnDailyBonusSelected());
+            fixture.Settle();
+            Assert.Equal(coins + controller.DailyBonusAmount, menu.Repository.Monetization.Coins);
+            Assert.False(controller.DailyBonusReady);
+            var alarm = Assert.Single(Android.App.AlarmManager.Instance.Alarms);
+            Assert.Equal(Android.App.AlarmManager.IntervalDay, alarm.IntervalMillis);
+            fixture.Wait(controller.OnDailyBonusSelected());
+            Assert.Equal(coins + controller.DailyBonusAmount, menu.Repository.Monetization.Coins);
 
-                // A purchase the store's user cancels pays nothing.
-                coins = menu.Repository.Monetization.Coins;
-                fixture.Wait(controller.OnProductSelected(controller.InAppProducts.Single(p => p.ProductId == "coins100")));
-                fixture.Settle();
-                Assert.Equal(coins, menu.Repository.Monetization.Coins);
-                var buy = FlurryAgent.Events.Last(e => e.Name == "Buy product");
-                Assert.Equal(new[] { "Product ID=coins100", "Purchased=False" }, buy.Parameters.Select(p => p.ToString()));
-            }
-            finally
-            {
-                foreach (var id in new[] { "coins100", "coins1000", "fanpack" })
-                    BillingService.Catalog.Remove(id);
-            }
+            // The Like opens the page; coming back to the game pays the bonus, once.
+            coins = menu.Repository.Monetization.Coins;
+            controller.OnFacebookBonusSelected();
+            fixture.RunUntil(() => controller.FacebookBonusClaimed, 15000);
+            int liked = menu.Repository.Monetization.Coins;
+            Assert.True(liked > coins);
+            controller.OnFacebookBonusSelected();
+            fixture.RunFor(500);
+            Assert.Equal(liked, menu.Repository.Monetization.Coins);
+
+            // A purchase the store's user cancels pays nothing.
+            coins = menu.Repository.Monetization.Coins;
+            fixture.Wait(controller.OnProductSelected(controller.InAppProducts.Single(p => p.ProductId == "coins100")));
+            fixture.Settle();
+            Assert.Equal(coins, menu.Repository.Monetization.Coins);
+            var buy = FlurryAgent.Events.Last(e => e.Name == "Buy product");
+            Assert.Equal(new[] { "Product ID=coins100", "Purchased=False" }, buy.Parameters.Select(p => p.ToString()));
         }
     }
 }

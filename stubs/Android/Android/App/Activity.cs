@@ -1,7 +1,8 @@
 // Stand-in for Android's android.app.Activity: the lifecycle calls the app overrides and the start
 // of other apps' activities. Another app's activity is the OS's part: its intent is printed to the
 // log and it answers Canceled at once, except the Facebook app's login activity, which answers Ok
-// with an access token.
+// with an access token. Around it this activity is paused and, as the user comes back, gets the
+// result and is resumed, as Android does.
 using System;
 using Android.Content;
 using Android.OS;
@@ -24,6 +25,7 @@ namespace Android.App
         public virtual void StartActivityForResult(Intent intent, int requestCode)
         {
             Console.WriteLine("[Android] StartActivityForResult " + requestCode + " " + intent);
+            OnPause();
             if ("com.facebook.katana/com.facebook.katana.ProxyAuth".Equals(intent.Component))
             {
                 var data = new Intent();
@@ -34,6 +36,7 @@ namespace Android.App
             {
                 OnActivityResult(requestCode, Result.Canceled, null);
             }
+            OnResume();
         }
     }
 }
