@@ -1,6 +1,6 @@
 // Stand-in for the game's server, the music store search (iTunes Search API form), the image proxy
 // and the analytics collector: one plain HTTP server on 127.0.0.1 that answers every request the
-// client makes (notes/core.md C) in the shape the client reads. State is in memory only.
+// client makes (CloudInterface, LeaderboardRepository, the caches) in the shape the client reads. State is in memory only.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;

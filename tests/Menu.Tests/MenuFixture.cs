@@ -77,7 +77,7 @@ namespace Menu.Tests
             Home = Path.Combine(Path.GetTempPath(), "prinoza-menu-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Home);
             Set("HOME", Home);
-            // The app's storage folders are made in the working directory (see notes/monogame.md).
+            // The app's storage folders are made in the working directory (SpecialFolder.Personal is "" on Linux).
             Directory.SetCurrentDirectory(Home);
 
             Server = new StandInServer();
