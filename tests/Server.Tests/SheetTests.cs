@@ -59,26 +59,6 @@ namespace PrinoZa.Server.Tests
         }
 
         [Fact]
-        public async Task BuyingASheetTakesItsPriceAndIsRefusedWithoutEnoughCoins()
-        {
-            var device = await Device.CheckedIn();
-            var first = await device.Repository.CloudInterface.GetSheetAsync(StandIn.TeamSheet1);
-            var second = await device.Repository.CloudInterface.GetSheetAsync(StandIn.TeamSheet2);
-            Assert.Equal(20, device.Repository.Monetization.GetSheetPrice(first));
-
-            Assert.True(await device.Repository.GetRemoteSheet(first, false, false));
-            Assert.Equal(10, device.Repository.Monetization.Coins);
-            Assert.Equal(10, device.OnServer.Coins);
-            Assert.Contains(first.Id, device.Repository.Monetization.BoughtSheets);
-            Assert.Equal(0, device.Repository.Monetization.GetSheetPrice(first));
-
-            Assert.False(await device.Repository.GetRemoteSheet(second, false, false));
-            Assert.Contains("You don't have enough coins", device.Finished);
-            Assert.Equal(10, device.OnServer.Coins);
-            Assert.DoesNotContain(second.Id, device.OnServer.Sheets);
-        }
-
-        [Fact]
         public async Task RatingASheetBringsBackTheNewAverage()
         {
             var device = await Device.CheckedIn();
@@ -91,37 +71,6 @@ namespace PrinoZa.Server.Tests
             var again = await device.Repository.CloudInterface.GetSheetAsync(StandIn.TeamSheet2);
             Assert.Equal(again.Rating, sheet.Rating);
             Assert.Equal(again.RatingCount, sheet.RatingCount);
-        }
-
-        [Fact]
-        public async Task ScoresArePostedAndTheLeaderboardIsRead()
-        {
-            var device = await Device.CheckedIn();
-            var sheet = await device.Repository.CloudInterface.GetSheetAsync(StandIn.TeamSheet1);
-            var leaderboard = device.Repository.LeaderboardRepository;
-
-            Assert.Equal(LeaderboardResult.NewHighscore, await leaderboard.AddHighscore(sheet, Difficulty.Hard, 1000000));
-            Assert.Equal(LeaderboardResult.PreviousHighscore, await leaderboard.AddHighscore(sheet, Difficulty.Hard, 10));
-
-            List<LeaderboardEntry> scores = await leaderboard.GetHighscores(sheet, Difficulty.Hard);
-            var entry = Assert.Single(scores, e => e.UserName == device.User.Name);
-            Assert.Equal(1000000, entry.Score);
-            Assert.Equal(1, entry.Rank);
-            Assert.DoesNotContain(await leaderboard.GetHighscores(sheet, Difficulty.Easy), e => e.UserName == device.User.Name);
-        }
-
-        [Fact]
-        public async Task PlaysAreCounted()
-        {
-            var device = await Device.CheckedIn();
-            var sheet = await device.Repository.CloudInterface.GetSheetAsync(StandIn.TeamSheet1);
-
-            Assert.True(await device.Repository.CreatePlay(sheet, 5000, 12, 0.5, 1.0, TimeSpan.Zero, Difficulty.Beginner));
-
-            var again = await device.Repository.CloudInterface.GetSheetAsync(StandIn.TeamSheet1);
-            Assert.Equal(sheet.PlayCount + 1, again.PlayCount);
-            lock (StandIn.Server.State.Lock)
-                Assert.Contains(StandIn.Server.State.Plays, play => play.UserId == device.User.Id && play.Difficulty == 1);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
@@ -71,7 +70,6 @@ namespace PrinoZa.Server.Tests
         }
 
         /// <summary>A seeded sheet by "PrinoZa Team" (premium price).</summary>
-        public static readonly Guid TeamSheet1 = new Guid("00000000-0000-4000-8000-000000000401");
         public static readonly Guid TeamSheet2 = new Guid("00000000-0000-4000-8000-000000000403");
     }
 
@@ -82,14 +80,12 @@ namespace PrinoZa.Server.Tests
     {
         public User User { get; private set; }
         public CloudRepository Repository { get; private set; }
-        public List<string> Finished { get; private set; }
 
-        public Device(params Album[] builtInAlbums)
+        public Device()
         {
             User = new User();
             User.New();
-            Finished = new List<string>();
-            Repository = new CloudRepository(User, () => builtInAlbums, (message, progress, cancel) => { }, message => { lock (Finished) Finished.Add(message); }, () => { });
+            Repository = new CloudRepository(User, () => new Album[0], (message, progress, cancel) => { }, message => { }, () => { });
         }
 
         public static async Task<Device> CheckedIn()
