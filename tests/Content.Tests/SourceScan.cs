@@ -87,12 +87,7 @@ namespace Content.Tests
 
 		public static IEnumerable<string> Matches(string pattern)
 		{
-			return MatchObjects(pattern).Select(m => m.Groups[1].Value).Distinct();
-		}
-
-		public static IEnumerable<Match> MatchObjects(string pattern)
-		{
-			return SourceFiles().SelectMany(file => Regex.Matches(File.ReadAllText(file), pattern).Cast<Match>());
+			return SourceFiles().SelectMany(file => Regex.Matches(File.ReadAllText(file), pattern).Cast<Match>()).Select(m => m.Groups[1].Value).Distinct();
 		}
 
 		/// <summary>The text up to the parenthesis that closes the call.</summary>
@@ -112,45 +107,6 @@ namespace Content.Tests
 			// Set by Content.Tests.csproj at build time.
 			return typeof(SourceScan).Assembly.GetCustomAttributes(typeof(System.Reflection.AssemblyMetadataAttribute), false)
 				.Cast<System.Reflection.AssemblyMetadataAttribute>().First(a => a.Key == "RepositoryRoot").Value;
-		}
-	}
-
-	/// <summary>The length an MP4 file gives in its movie header (moov/mvhd).</summary>
-	internal static class Mp4
-	{
-		public static TimeSpan Duration(byte[] file)
-		{
-			int moov = Find(file, 0, file.Length, "moov");
-			int mvhd = Find(file, moov + 8, moov + (int)U32(file, moov), "mvhd");
-			int p = mvhd + 8;
-			byte version = file[p];
-			ulong scale, duration;
-			if (version == 1)
-			{
-				scale = U32(file, p + 20);
-				duration = ((ulong)U32(file, p + 24) << 32) | U32(file, p + 28);
-			}
-			else
-			{
-				scale = U32(file, p + 12);
-				duration = U32(file, p + 16);
-			}
-			return TimeSpan.FromTicks((long)(duration * (ulong)TimeSpan.TicksPerSecond / scale));
-		}
-
-		private static int Find(byte[] file, int start, int end, string type)
-		{
-			for (int p = start; p + 8 <= end; p += (int)U32(file, p))
-			{
-				if (System.Text.Encoding.ASCII.GetString(file, p + 4, 4) == type) return p;
-				if (U32(file, p) < 8) break;
-			}
-			throw new InvalidDataException("no " + type + " box");
-		}
-
-		private static uint U32(byte[] b, int p)
-		{
-			return (uint)(b[p] << 24 | b[p + 1] << 16 | b[p + 2] << 8 | b[p + 3]);
 		}
 	}
 }
