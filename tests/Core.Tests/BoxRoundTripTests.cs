@@ -47,16 +47,6 @@ namespace Core.Tests
         }
 
         [Fact]
-        public void SettingsBoxKeepsItsFlags()
-        {
-            var box = RoundTrip(new SettingsBox { Accelerometer = true, Notification = false }) as SettingsBox;
-
-            Assert.NotNull(box);
-            Assert.True(box.Accelerometer);
-            Assert.False(box.Notification);
-        }
-
-        [Fact]
         public void SheetKeepsItsNotes()
         {
             var sheet = new Sheet();

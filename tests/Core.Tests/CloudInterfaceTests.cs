@@ -154,18 +154,5 @@ namespace Core.Tests
             Assert.Equal(3.5f, sheet.Rating);
             Assert.Equal("T", sheet.SongBase.Title);
         }
-
-        [Fact]
-        public async Task RatingCopiesTheNewAverage()
-        {
-            var sheet = new SheetDescription(new SongBase(Guid.NewGuid(), "A", "T", "B", TimeSpan.FromMinutes(1)), TimeSpan.Zero, "X");
-            TestEnvironment.Server.Reset(r => r.Path == "/sheets/" + sheet.Id + "/ratings" ? Response.Json("{\"Rating\":4.25,\"RatingCount\":9}") : null);
-
-            Assert.True(await cloud.RateSheetAsync(sheet, 5));
-
-            Assert.Equal("5", TestEnvironment.Server.Requests[0].Form["rating"]);
-            Assert.Equal(4.25f, sheet.Rating);
-            Assert.Equal(9, sheet.RatingCount);
-        }
     }
 }

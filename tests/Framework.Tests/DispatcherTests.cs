@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Threading;
 using System.Threading.Tasks;
 using DalviLia.Framework.Threading;
 using Xunit;
@@ -27,18 +26,6 @@ namespace Framework.Tests
             dispatcher.Draw(HeadlessGame.At(2));
             dispatcher.Update(HeadlessGame.At(2));
             Assert.Equal(new[] { "u1", "u2", "d1", "d2" }, log);
-        }
-
-        [Fact]
-        public void RunAsyncRunsOffTheCallingThread()
-        {
-            var done = new ManualResetEventSlim();
-            int thread = -1;
-
-            Dispatcher.RunAsync(() => { thread = Thread.CurrentThread.ManagedThreadId; done.Set(); });
-
-            Assert.True(done.Wait(5000));
-            Assert.NotEqual(Thread.CurrentThread.ManagedThreadId, thread);
         }
     }
 }

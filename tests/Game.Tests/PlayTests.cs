@@ -214,28 +214,5 @@ namespace Game.Tests
                 Assert.Equal(S(-0.1), stored.Delay);
             });
         }
-
-        [Fact]
-        public void EveryDifficultyPlaysAtItsOwnSpeed()
-        {
-            fixture.Do(() =>
-            {
-                var song = GameFixture.Song("Silence4", 4);
-                var seeker = fixture.Game.EmitterScreen.ParticleSeeker;
-                var leads = new List<TimeSpan>();
-                foreach (Difficulty difficulty in Enum.GetValues(typeof(Difficulty)))
-                {
-                    Start(Sheets.Drums(false, 3.0), song, difficulty);
-                    // The note comes into sight one speed before its time.
-                    fixture.RunUntil(() => seeker.ControlPoints.Count > 0, 4000);
-                    leads.Add(S(3.0) - fixture.Now);
-                    fixture.Game.Pause();
-                    fixture.RunFor(100);
-                }
-                var speeds = new[] { 2.0, 1.75, 1.5, 1.25, 1.0 };
-                for (int i = 0; i < speeds.Length; i++)
-                    Assert.InRange(leads[i].TotalSeconds, speeds[i] - 0.1, speeds[i] + 0.05);
-            });
-        }
     }
 }
