@@ -30,7 +30,8 @@ namespace Menu.Tests
             {
                 fixture.Show(main);
                 fixture.Tap(tile);
-                fixture.RunUntil(() => menu.MenuLayer.Current == screen);
+                fixture.RunUntil(() => menu.MenuLayer.Next == null);
+                Assert.Same(screen, menu.MenuLayer.Current);
             }
             fixture.Show(main);
         }
