@@ -105,17 +105,6 @@ namespace PrinoZa
 			}
 		}
 
-		/// <summary>
-		/// Completes when every hit reported so far has been sent (or has failed).
-		/// </summary>
-		public static Task Flush()
-		{
-			lock (sync)
-			{
-				return pending;
-			}
-		}
-
 		private static async Task Send(string url, List<KeyValuePair<string, string>> parameters)
 		{
 			try

@@ -49,9 +49,11 @@ namespace Menu.Tests
             controller.OnFeaturedSongSelected(featured);
             fixture.RunUntil(() => menu.MenuLayer.Current == menu.SheetListMenuScreen);
             Assert.Same(featured, menu.SheetListMenuController.SongDescription);
-            fixture.Wait(global::PrinoZa.GoogleAnalytics.Flush());
-            lock (fixture.Server.State.Lock)
-                Assert.Contains(fixture.Server.State.AnalyticsHits, hit => hit.Contains("tid=" + featured.AnalyticsId) && hit.Contains("Song+selected+for+play"));
+            fixture.RunUntil(() =>
+            {
+                lock (fixture.Server.State.Lock)
+                    return fixture.Server.State.AnalyticsHits.Any(hit => hit.Contains("tid=" + featured.AnalyticsId) && hit.Contains("Song+selected+for+play"));
+            });
         }
 
         [Fact]
