@@ -5,8 +5,6 @@ namespace Android.Graphics
 {
     public partial class Bitmap
     {
-        public enum Config { Argb8888 }
-
         private readonly int[] pixels;
 
         private Bitmap(int[] pixels, int width, int height)
@@ -18,11 +16,6 @@ namespace Android.Graphics
 
         public int Width { get; private set; }
         public int Height { get; private set; }
-
-        public static Bitmap CreateBitmap(int[] colors, int width, int height, Config config)
-        {
-            return new Bitmap((int[])colors.Clone(), width, height);
-        }
 
         public void GetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
         {

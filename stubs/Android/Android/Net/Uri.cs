@@ -13,8 +13,6 @@ namespace Android.Net
 
         public static Uri FromFile(Java.IO.File file) { return new Uri("file://" + file.AbsolutePath); }
 
-        public string Scheme { get { int i = uriString.IndexOf(':'); return i < 0 ? null : uriString.Substring(0, i); } }
-
         public override string ToString() { return uriString; }
     }
 }

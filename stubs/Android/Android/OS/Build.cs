@@ -9,7 +9,6 @@ namespace Android.OS
         public static partial class VERSION
         {
             public static string Release { get { return "4.4"; } }
-            public static int SdkInt { get { return 19; } }
         }
     }
 }

@@ -11,8 +11,6 @@ namespace Android.OS
 
         internal void Put(string key, object value) { values[key] = value; }
 
-        public void PutString(string key, string value) { values[key] = value; }
-
         public string GetString(string key)
         {
             object value;
@@ -20,8 +18,6 @@ namespace Android.OS
         }
 
         public bool ContainsKey(string key) { return values.ContainsKey(key); }
-
-        public ICollection<string> KeySet() { return values.Keys; }
 
         public override string ToString()
         {

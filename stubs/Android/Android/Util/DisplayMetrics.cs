@@ -5,7 +5,6 @@ namespace Android.Util
     {
         public int WidthPixels;
         public int HeightPixels;
-        public float Density;
         public int DensityDpi;
     }
 }

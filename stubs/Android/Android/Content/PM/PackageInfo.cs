@@ -5,6 +5,5 @@ namespace Android.Content.PM
     {
         public string PackageName;
         public string VersionName;
-        public int VersionCode;
     }
 }

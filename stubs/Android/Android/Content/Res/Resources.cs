@@ -7,6 +7,6 @@ namespace Android.Content.Res
     {
         public static Resources System { get; } = new Resources();
 
-        public virtual DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics { WidthPixels = 800, HeightPixels = 480, Density = 1f, DensityDpi = 160 };
+        public virtual DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics { WidthPixels = 800, HeightPixels = 480, DensityDpi = 160 };
     }
 }

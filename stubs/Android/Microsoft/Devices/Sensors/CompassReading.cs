@@ -5,8 +5,6 @@ namespace Microsoft.Devices.Sensors
 {
     public partial struct CompassReading : ISensorReading
     {
-        public double HeadingAccuracy { get; set; }
-        public double MagneticHeading { get; set; }
         public double TrueHeading { get; set; }
         public DateTimeOffset Timestamp { get; set; }
     }
