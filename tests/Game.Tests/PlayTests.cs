@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Microsoft.Xna.Framework.Graphics;
 using PrinoZa.Entities;
 using PrinoZa.GameScreen;
 using Xunit;
@@ -123,6 +124,18 @@ namespace Game.Tests
                     fixture.Hold(0, S(time), S(time));
                 Assert.Equal(0.5f, score.StarScore, 3);
                 Assert.True(score.StarScoreActivateable);
+
+                // The charge shows through the bar's frame: its fill area starts at (22, 84).
+                var device = fixture.PrinoZa.GraphicsDevice;
+                using (var target = new RenderTarget2D(device, 800, 480))
+                {
+                    device.SetRenderTarget(target);
+                    fixture.PrinoZa.ScreenManager.Render();
+                    device.SetRenderTarget(null);
+                    var pixel = new Microsoft.Xna.Framework.Color[1];
+                    target.GetData(0, new Microsoft.Xna.Framework.Rectangle(30, 97, 1, 1), pixel, 0, 1);
+                    Assert.True(pixel[0].B > pixel[0].R + 64, "star bar at (30, 97): " + pixel[0]);
+                }
 
                 // The star bar of the score overlay (top left) turns it on.
                 fixture.Tap(new Microsoft.Xna.Framework.Vector2(45, 95));

@@ -43,7 +43,8 @@ namespace ContentGen
 					switch (f[0])
 					{
 						case "texture":
-							xnb = Texture(Size(f[2]), f.Length > 3 ? f[3] : null, f[1]);
+							// texture NAME WxH [#rrggbb [X,Y,W,H]]: the rectangle is left transparent.
+							xnb = Texture(Size(f[2]), f.Length > 3 ? f[3] : null, f[1], f.Length > 4 ? f[4] : null);
 							break;
 						case "sound":
 							xnb = Sound(double.Parse(f[2], CultureInfo.InvariantCulture));
@@ -139,9 +140,13 @@ namespace ContentGen
 			w.Write((byte)v);
 		}
 
-		/// <summary>Texture2DReader data: SurfaceFormat.Color, width, height, one level of RGBA bytes.</summary>
-		static void TextureData(BinaryWriter w, int width, int height, uint rgb)
+		/// <summary>
+		/// Texture2DReader data: SurfaceFormat.Color, width, height, one level of RGBA bytes; the
+		/// pixels inside hole ("X,Y,W,H", if given) are transparent.
+		/// </summary>
+		static void TextureData(BinaryWriter w, int width, int height, uint rgb, string hole = null)
 		{
+			int[] r = hole == null ? new int[4] : Array.ConvertAll(hole.Split(','), int.Parse);
 			w.Write(0); // SurfaceFormat.Color
 			w.Write(width);
 			w.Write(height);
@@ -150,12 +155,14 @@ namespace ContentGen
 			byte[] pixel = { (byte)(rgb >> 16), (byte)(rgb >> 8), (byte)rgb, 255 };
 			byte[] row = new byte[width * 4];
 			for (int x = 0; x < width; x++) Buffer.BlockCopy(pixel, 0, row, x * 4, 4);
-			for (int y = 0; y < height; y++) w.Write(row);
+			byte[] holed = (byte[])row.Clone();
+			Array.Clear(holed, r[0] * 4, r[2] * 4);
+			for (int y = 0; y < height; y++) w.Write(y >= r[1] && y < r[1] + r[3] ? holed : row);
 		}
 
-		static byte[] Texture((int W, int H) size, string hex, string name)
+		static byte[] Texture((int W, int H) size, string hex, string name, string hole)
 		{
-			return Xnb(new[] { Texture2DReader }, w => TextureData(w, size.W, size.H, Colour(hex, name)));
+			return Xnb(new[] { Texture2DReader }, w => TextureData(w, size.W, size.H, Colour(hex, name), hole));
 		}
 
 		/// <summary>SoundEffectReader data: a PCM WAVEFORMATEX (mono, 22050 Hz, 16 bit), silent samples, no loop, duration.</summary>
