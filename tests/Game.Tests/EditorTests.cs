@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using DalviLia.Framework.Forms;
+using Microsoft.Xna.Framework;
 using PrinoZa.Entities;
+using PrinoZa.GameLayer.Screens.Editor;
 using PrinoZa.GameScreen;
 using Xunit;
 
@@ -103,6 +107,37 @@ namespace Game.Tests
                 description.Sheet = null;
                 Assert.True(fixture.PrinoZa.Menu.Repository.SheetRepository.LoadLocalSheet(description));
                 Assert.Equal(saved, description.Sheet.Notes.Select(note => note.PlayPosition).ToList());
+            });
+        }
+
+        [Fact]
+        public void EachToolbarButtonTakesTheTapsOnItsIcon()
+        {
+            fixture.Do(() =>
+            {
+                var song = GameFixture.Song("Silence8", 8);
+                fixture.Play(new SheetDescription(song), song, GameMode.Editing, Difficulty.Expert);
+                fixture.RunUntil(() => fixture.PrinoZa.Modal.MessageBoxController.Visible, 2000);
+                fixture.PrinoZa.Modal.MessageBoxController.OnPress(2);
+                fixture.RunFor(500);
+
+                // Undo and Redo stand in the row under Rewind and Forward.
+                var labels = new[] { "Undo", "Redo", "Rewind", "Forward" };
+                var tapped = new List<string>();
+                var buttons = fixture.Game.EditorOverlay.NoteManager.Controls.OfType<SelectorButton>().Where(b => labels.Contains(b.Label)).ToList();
+                foreach (var button in buttons)
+                    button.Tap += (sender, e) => tapped.Add(button.Label);
+                foreach (var button in buttons)
+                {
+                    var icon = button.Controls.OfType<PictureBox>().Single().Controls.OfType<PictureBox>().Single();
+                    // Taps apart by more than a double tap's 300 ms.
+                    foreach (var y in new[] { 1, icon.Size.Height - 1 })
+                    {
+                        fixture.Tap(icon.PointToScreen(new Vector2(icon.Size.Width / 2f, y)));
+                        fixture.RunFor(350);
+                    }
+                }
+                Assert.Equal(buttons.SelectMany(b => new[] { b.Label, b.Label }), tapped);
             });
         }
     }
