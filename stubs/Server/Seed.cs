@@ -110,22 +110,38 @@ namespace PrinoZa.Server
         }
 
         /// <summary>
-        /// A note every 0.75 s from 2 s to 3 s before the end: mostly single-point drum notes, every
-        /// fourth a guitar note sliding across two points.
+        /// A sheet as the game's editor and upload make one: a note every 0.75 s from 2 s to 3 s
+        /// before the end, mostly drum notes at pitch 0 (where the editor puts them and where the
+        /// game hits them), every fourth a line note held 0.5 s at one pitch (two points, as
+        /// recording writes a finger held still). One 3 s drum roll (a note every 0.25 s) per 30 s
+        /// of song after the first bears the star score, as StarScoreGenerator marks the densest
+        /// 3 s on upload: a song over a minute can fill the star bar.
         /// </summary>
         static byte[] Notes(TimeSpan duration)
         {
             var notes = new List<(int, (TimeSpan, int)[])>();
+            var rolls = new List<double>();
+            double end = duration.TotalSeconds - 3;
             int index = 0;
-            for (double t = 2; t < duration.TotalSeconds - 3; t += 0.75, index++)
+            // The generator counts its regions from the last note, which lies in the last 0.75 s before end.
+            for (double t = 2; t < end; index++)
             {
+                if (rolls.Count < (int)end / 30 - 1 && t >= 30 * (rolls.Count + 1))
+                {
+                    rolls.Add(t);
+                    for (int i = 0; i < 12; i++)
+                        notes.Add((0, new[] { (TimeSpan.FromSeconds(t + i * 0.25), 0) }));
+                    t += 3;
+                    continue;
+                }
                 int pitch = index % 9 - 4;
                 if (index % 4 == 3)
-                    notes.Add((1, new[] { (TimeSpan.FromSeconds(t), pitch), (TimeSpan.FromSeconds(t + 0.5), -pitch) }));
+                    notes.Add((1, new[] { (TimeSpan.FromSeconds(t), pitch), (TimeSpan.FromSeconds(t + 0.5), pitch) }));
                 else
-                    notes.Add((0, new[] { (TimeSpan.FromSeconds(t), pitch) }));
+                    notes.Add((0, new[] { (TimeSpan.FromSeconds(t), 0) }));
+                t += 0.75;
             }
-            return State.BuildSheet(notes);
+            return State.BuildSheet(notes, position => rolls.Exists(t => position.TotalSeconds >= t && position.TotalSeconds < t + 3));
         }
     }
 }

@@ -497,9 +497,10 @@ namespace PrinoZa.Server
         }
 
         /// <summary>
-        /// Writes a sheet in the client's box format: "shit" v0 with one "note" v0 per note.
+        /// Writes a sheet in the client's box format: "shit" v0 with one "note" v0 per note; a note
+        /// bears the star score when starScore says so of its first point's position.
         /// </summary>
-        public static byte[] BuildSheet(IEnumerable<(int noteType, (TimeSpan position, int pitch)[] points)> notes)
+        public static byte[] BuildSheet(IEnumerable<(int noteType, (TimeSpan position, int pitch)[] points)> notes, Predicate<TimeSpan> starScore = null)
         {
             var output = new MemoryStream();
             var sheet = new List<byte[]>();
@@ -510,7 +511,7 @@ namespace PrinoZa.Server
                 box.Write(Encoding.ASCII.GetBytes("note"), 0, 4);
                 WriteUInt32(box, 0);
                 WriteUInt32(box, (uint)note.noteType);
-                box.WriteByte(0);
+                box.WriteByte(starScore != null && starScore(note.points[0].position) ? (byte)1 : (byte)0);
                 WriteUInt32(box, (uint)note.points.Length);
                 foreach (var point in note.points)
                 {
