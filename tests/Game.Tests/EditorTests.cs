@@ -118,7 +118,8 @@ namespace Game.Tests
                 var song = GameFixture.Song("Silence8", 8);
                 fixture.Play(new SheetDescription(song), song, GameMode.Editing, Difficulty.Expert);
                 fixture.RunUntil(() => fixture.PrinoZa.Modal.MessageBoxController.Visible, 2000);
-                fixture.PrinoZa.Modal.MessageBoxController.OnPress(2);
+                // "Later": the tutorial is offered again.
+                fixture.PrinoZa.Modal.MessageBoxController.OnPress(1);
                 fixture.RunFor(500);
 
                 // Undo and Redo stand in the row under Rewind and Forward.
