@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using DalviLia.Framework.IO;
+using Microsoft.Xna.Framework.Graphics;
 using PrinoZa.Entities;
 using PrinoZa.GameScreen;
 using Xunit;
@@ -85,6 +89,27 @@ namespace Game.Tests
     
 
         [Fact]
+        public void EveryNoteOfTheServersFreeSheetCanBeHit()
+        {
+            fixture.Do(() =>
+            {
+                // The stand-in server's free featured sheet, its first seconds on the 8 s test song.
+                var bytes = new MemoryStream();
+                lock (fixture.Server.State.Lock)
+                    using (var gzip = new GZipStream(new MemoryStream(fixture.Server.State.Sheets.Values.Single(s => s.Free).GzipSheet), CompressionMode.Decompress))
+                        gzip.CopyTo(bytes);
+                bytes.Position = 0;
+                var sheet = Sheet.Load(Box.ReadBox(bytes), false);
+                Start(sheet, GameFixture.Song("Silence8", 8), Difficulty.Beginner);
+
+                var notes = sheet.Notes.Where(note => note.Points.Last().PlayPosition < S(7.8)).ToList();
+                foreach (var note in notes)
+                    fixture.Hold(note.Points[0].Pitch, note.PlayPosition, note.Points.Last().PlayPosition);
+                Assert.Equal(notes.Count, fixture.Game.ScoreSystemController.HitCount);
+            });
+        }
+
+        [Fact]
         public void MissingNotesUntilHealthRunsOutLosesTheRun()
         {
             fixture.Do(() =>
@@ -123,6 +148,18 @@ namespace Game.Tests
                     fixture.Hold(0, S(time), S(time));
                 Assert.Equal(0.5f, score.StarScore, 3);
                 Assert.True(score.StarScoreActivateable);
+
+                // The charge shows through the bar's frame: its fill area starts at (22, 84).
+                var device = fixture.PrinoZa.GraphicsDevice;
+                using (var target = new RenderTarget2D(device, 800, 480))
+                {
+                    device.SetRenderTarget(target);
+                    fixture.PrinoZa.ScreenManager.Render();
+                    device.SetRenderTarget(null);
+                    var pixel = new Microsoft.Xna.Framework.Color[1];
+                    target.GetData(0, new Microsoft.Xna.Framework.Rectangle(30, 97, 1, 1), pixel, 0, 1);
+                    Assert.True(pixel[0].B > pixel[0].R + 64, "star bar at (30, 97): " + pixel[0]);
+                }
 
                 // The star bar of the score overlay (top left) turns it on.
                 fixture.Tap(new Microsoft.Xna.Framework.Vector2(45, 95));
