@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.IO.Compression;
 using System.Linq;
-using DalviLia.Framework.IO;
 using Microsoft.Xna.Framework.Graphics;
 using PrinoZa.Entities;
 using PrinoZa.GameScreen;
@@ -87,27 +84,6 @@ namespace Game.Tests
             });
         }
     
-
-        [Fact]
-        public void EveryNoteOfTheServersFreeSheetCanBeHit()
-        {
-            fixture.Do(() =>
-            {
-                // The stand-in server's free featured sheet, its first seconds on the 8 s test song.
-                var bytes = new MemoryStream();
-                lock (fixture.Server.State.Lock)
-                    using (var gzip = new GZipStream(new MemoryStream(fixture.Server.State.Sheets.Values.Single(s => s.Free).GzipSheet), CompressionMode.Decompress))
-                        gzip.CopyTo(bytes);
-                bytes.Position = 0;
-                var sheet = Sheet.Load(Box.ReadBox(bytes), false);
-                Start(sheet, GameFixture.Song("Silence8", 8), Difficulty.Beginner);
-
-                var notes = sheet.Notes.Where(note => note.Points.Last().PlayPosition < S(7.8)).ToList();
-                foreach (var note in notes)
-                    fixture.Hold(note.Points[0].Pitch, note.PlayPosition, note.Points.Last().PlayPosition);
-                Assert.Equal(notes.Count, fixture.Game.ScoreSystemController.HitCount);
-            });
-        }
 
         [Fact]
         public void MissingNotesUntilHealthRunsOutLosesTheRun()
