@@ -89,6 +89,7 @@ namespace DalviLia.Framework.Forms
 		public Label()
 		{
 			FontChanged += UpdateSize;
+			MaxLinesChanged += UpdateSize;
 			MaxWidthChanged += UpdateSize;
 			TextChanged += UpdateSize;
 		}
@@ -153,9 +154,11 @@ namespace DalviLia.Framework.Forms
 					// With no whitespace on this line, only the overflowing character is dropped
 					// and the loop retries it on the next line; otherwise everything after the
 					// last whitespace goes.
-					int charactersOverflow = (lastWhitespace < lineStart ? 0 : i - lastWhitespace) + 1;
+					// A single character wider than the line is kept on its own line instead.
+					bool keepCharacter = lastWhitespace < lineStart && i == lineStart && currentLine != MaxLines;
+					int charactersOverflow = keepCharacter ? 0 : (lastWhitespace < lineStart ? 0 : i - lastWhitespace) + 1;
 					stringBuilder.Remove(stringBuilder.Length - charactersOverflow, charactersOverflow);
-					i = lastWhitespace < lineStart ? i - 1 : lastWhitespace;
+					i = keepCharacter ? i : (lastWhitespace < lineStart ? i - 1 : lastWhitespace);
 
 					if (currentLine == MaxLines)
 					{
