@@ -66,7 +66,7 @@ namespace PrinoZa.Entities
             Content = new ContentManager(Game.Services);
             Content.RootDirectory = Game.Content.RootDirectory;
 
-            // Both handlers are attached in the constructor and never detached here.
+            // Both handlers are attached in the constructor, detached on Release and re-attached on Play.
             Game.Activated += Game_Activated;
             Game.Deactivated += Game_Deactivated;
         }
@@ -118,11 +118,17 @@ namespace PrinoZa.Entities
 
         public virtual void Play(SongDescription song)
         {
+            Game.Activated -= Game_Activated;
+            Game.Deactivated -= Game_Deactivated;
+            Game.Activated += Game_Activated;
+            Game.Deactivated += Game_Deactivated;
             SongDescription = song;
         }
 
         public virtual void Release()
         {
+            Game.Activated -= Game_Activated;
+            Game.Deactivated -= Game_Deactivated;
             SongDescription = null;
         }
 
