@@ -108,7 +108,7 @@ namespace PrinoZa.GameLayer.Controllers
 		{
 			get
 			{
-				return true;
+				return this.Game.MediaPlayer != null;
 			}
 		}
 
@@ -286,8 +286,8 @@ namespace PrinoZa.GameLayer.Controllers
 				return;
 			}
 
-			// RestartSelectable is always true, so this runs whenever called and needs a media
-			// player present.
+			// RestartSelectable is true only while a media player exists, so one is present
+			// here.
 			this.Game.MediaPlayer.Restart();
 		}
 
@@ -303,9 +303,8 @@ namespace PrinoZa.GameLayer.Controllers
 
 		public void OnSelectionStartTimeSelected()
 		{
-			// Jumps only when a start mark exists and the player can seek; it also needs a media
-			// player present.
-			if (this.Game.MediaPlayer.CanSeek && this.Selection.Start.HasValue)
+			// Jumps only when a start mark exists and a media player is there and can seek.
+			if (this.CanSeek && this.Selection.Start.HasValue)
 			{
 				this.Game.MediaPlayer.PlayPosition = this.Selection.Start.Value;
 			}
@@ -323,7 +322,7 @@ namespace PrinoZa.GameLayer.Controllers
 
 		public void OnSelectionEndTimeSelected()
 		{
-			if (this.Game.MediaPlayer.CanSeek && this.Selection.End.HasValue)
+			if (this.CanSeek && this.Selection.End.HasValue)
 			{
 				this.Game.MediaPlayer.PlayPosition = this.Selection.End.Value;
 			}
