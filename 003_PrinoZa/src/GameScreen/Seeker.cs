@@ -136,7 +136,7 @@ namespace PrinoZa.GameScreen
             if (CanSeek)
             {
                 from = Math.Max(from, prevStartIndex);
-                to = Math.Max(to, prevEndIndex);
+                to = Math.Min(to, endIndex);
             }
 
             // Each item is emitted once when its time enters the window [CurrentTime - Interval,
