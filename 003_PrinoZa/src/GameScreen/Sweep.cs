@@ -47,7 +47,7 @@ namespace PrinoZa.GameScreen
 			elapsed += gameTime.ElapsedGameTime;
 			float after = (float)elapsed.Ticks / duration.Ticks * 13;
 
-			for (int i = (int)Math.Floor (before); i < after; ++i)
+			for (int i = (int)Math.Ceiling (before); i < Math.Min (after, 13); ++i)
 			{
 				// A true direction sweeps from pitch 6 down to -6, and false sweeps from -6 up to
 				// 6.
