@@ -40,9 +40,9 @@ namespace PrinoZa.Grid
 			MoreItem = moreItem;
 			StartingColumns = startingColumns;
 			PageColumns = pageColumns;
-			allItems = items;
 			AllItemsChanged += ExpandableGridSection_AllItemsChanged;
 			MoreItem.Selected += MoreItem_Selected;
+			AllItems = items;
 		}
 
 		void ExpandableGridSection_AllItemsChanged(object sender, EventArgs e)
@@ -62,8 +62,8 @@ namespace PrinoZa.Grid
 				var heightInclusive = 0;
 				// Before the header view exists the row count is 0, so the first page computes to
 				// -1 items and only MoreItem is shown.
-				if (Header.View != null)
-					heightInclusive = (Header.View.Parent as DalviLia.Framework.Forms.Grid).GetEstimatedRowCount(Header, MoreItem);
+				if (Header != null && Header.View != null && Header.View.Parent is DalviLia.Framework.Forms.Grid)
+					heightInclusive = ((DalviLia.Framework.Forms.Grid)Header.View.Parent).GetEstimatedRowCount(Header, MoreItem);
 				removeLastIndex = StartingColumns * heightInclusive - 1;
 			}
 
@@ -73,8 +73,8 @@ namespace PrinoZa.Grid
 		private void MoreItem_Selected (object sender, System.EventArgs eventArgs)
 		{
 			var heightInclusive = 0;
-			if (Header.View != null)
-				heightInclusive = (Header.View.Parent as DalviLia.Framework.Forms.Grid).GetEstimatedRowCount(Header, MoreItem);
+			if (Header != null && Header.View != null && Header.View.Parent is DalviLia.Framework.Forms.Grid)
+				heightInclusive = ((DalviLia.Framework.Forms.Grid)Header.View.Parent).GetEstimatedRowCount(Header, MoreItem);
 			// Adds PageColumns full columns of items, e.g. 4 columns of 3 rows adds 12.
 			ShowMore(PageColumns * heightInclusive);
 		}
