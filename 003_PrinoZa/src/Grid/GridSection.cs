@@ -105,7 +105,7 @@ namespace PrinoZa.Grid
                 {
                     // The cap applies only after the header view is placed in a Grid; before that
                     // all items count.
-                    if (Header.View != null && Header.View.Parent is DalviLia.Framework.Forms.Grid)
+                    if (Header != null && Header.View != null && Header.View.Parent is DalviLia.Framework.Forms.Grid)
                     {
                         int rowCount = (Header.View.Parent as DalviLia.Framework.Forms.Grid).GetEstimatedRowCount(Header, MoreItem);
                         // Example: 4 columns times 3 rows shows at most 12 of 20 items, the
