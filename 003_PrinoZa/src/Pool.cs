@@ -41,8 +41,8 @@ namespace PrinoZa
 		public T Get()
 		{
 			// New items are created only while the queue is short; for example Capacity 1 with 3
-			// queued gives max(1 - 1, 0) = 0.
-			int maxItemCount = Math.Max(Capacity - (queue.Count - 1) / 2, 0);
+			// queued gives max(1 - 3, 0) = 0.
+			int maxItemCount = Math.Max(Capacity - queue.Count, 0);
 			for (int i = 0; i < maxItemCount; i++)
 			{
 				T item = factory();
