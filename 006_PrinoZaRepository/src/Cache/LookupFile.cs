@@ -193,8 +193,8 @@ namespace PrinoZa.Repository.Cache
                 lookupDictionary.Clear();
             }
 
-            // Loaded is left unchanged, so a later Add on a loaded lookup appends to files that no
-            // longer have a header.
+            // The lookup is marked unloaded, so Load or New must recreate the files before Add.
+            Loaded = false;
             timeStamp = DateTime.MinValue;
         }
 
