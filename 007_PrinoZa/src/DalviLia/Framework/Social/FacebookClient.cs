@@ -98,10 +98,9 @@ namespace DalviLia.Framework.Social
 			string token = null;
 			string error = null;
 
-			if (intent != null)
+			if (intent != null && intent.Extras != null)
 			{
-				// Intent.Extras is read without a null check; the token takes precedence over any
-				// error extra returned alongside it.
+				// The token takes precedence over any error extra returned alongside it.
 				token = intent.Extras.GetString("access_token");
 				error = intent.Extras.GetString("error");
 			}
@@ -207,7 +206,7 @@ namespace DalviLia.Framework.Social
 
 			// The limit is checked only between pages, so the result can exceed it by up to one
 			// page; for example, a limit of 30 with pages of 25 returns 50.
-			var next = friends.Paging.Next;
+			var next = friends.Paging != null ? friends.Paging.Next : null;
 
 			while (data.Count < limit && next != null)
 			{
@@ -221,7 +220,7 @@ namespace DalviLia.Framework.Social
 
 				data.AddRange (friends.Data);
 
-				next = friends.Paging.Next;
+				next = friends.Paging != null ? friends.Paging.Next : null;
 			}
 
 			return data.Select (user => new FacebookUser() {
