@@ -77,7 +77,7 @@ namespace PrinoZa.WebServices
                 registeredWaitHandle = ThreadPool.RegisterWaitForSingleObject(waitHandle, (state, timedOut) =>
                 {
                     // Release the handle
-                    registeredWaitHandle.Unregister(state as WaitHandle);
+                    registeredWaitHandle?.Unregister(state as WaitHandle);
 
                     // The request is aborted only when the wait timed out and no response has
                     // arrived yet; a response that arrived late is left to finish.
@@ -147,7 +147,7 @@ namespace PrinoZa.WebServices
                 registeredWaitHandle = ThreadPool.RegisterWaitForSingleObject(waitHandle, (state, timedOut) =>
                 {
                      // Release the handle
-                     registeredWaitHandle.Unregister(state as WaitHandle);
+                     registeredWaitHandle?.Unregister(state as WaitHandle);
 
                     if (timedOut && !handler.WebRequest.HaveResponse)
                     {
