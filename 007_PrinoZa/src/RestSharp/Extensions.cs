@@ -80,7 +80,11 @@ namespace RestSharp {
                 // executeOnlyOnce set to true, the callback runs once.
                 registeredWaitHandle = ThreadPool.RegisterWaitForSingleObject(waitHandle, (state, timedOut) =>
                 {
-                    registeredWaitHandle.Unregister(state as WaitHandle);
+                    var registered = registeredWaitHandle;
+                    if (registered != null)
+                    {
+                        registered.Unregister(state as WaitHandle);
+                    }
                     // The request is aborted on timeout only if no response has begun to arrive.
                     if (timedOut && !handler.WebRequest.HaveResponse)
                     {
@@ -147,7 +151,11 @@ namespace RestSharp {
                 RegisteredWaitHandle registeredWaitHandle = null;
                 registeredWaitHandle = ThreadPool.RegisterWaitForSingleObject(waitHandle, (state, timedOut) =>
                 {
-                    registeredWaitHandle.Unregister(state as WaitHandle);
+                    var registered = registeredWaitHandle;
+                    if (registered != null)
+                    {
+                        registered.Unregister(state as WaitHandle);
+                    }
                     if (timedOut && !handler.WebRequest.HaveResponse)
                     {
                         handler.Abort();
