@@ -187,6 +187,11 @@ namespace DalviLia.Framework.Forms
 
             float height = resultPosition * totalHeight;
 
+            if (this.Header == null)
+            {
+                return;
+            }
+
             this.Size = new Size(this.Header.Size.Width, (int)(this.Header.Size.Height + height));
 
             this.Header.Position = new Vector2(this.Header.Position.X, 0);
