@@ -65,6 +65,7 @@ namespace DalviLia.Framework.Forms
         {
             FontChanged += UpdateSize;
             MaxWidthChanged += UpdateSize;
+            MaxLinesChanged += UpdateSize;
             TextChanged += UpdateSize;
         }
 
@@ -106,12 +107,14 @@ namespace DalviLia.Framework.Forms
                 if (Text[i] == '\r' || Text[i] == '\n' || stringWidth > MaxWidth)
                 {
                     // Without a break point in this line only the overflowing character is
-                    // dropped; otherwise everything after the break point is dropped.
-                    int length = (space < start ? 0 : i - space) + 1;
+                    // dropped, unless it is alone on a line that is not the last; otherwise
+                    // everything after the break point is dropped.
+                    bool alone = space < start && i == start && lines != MaxLines;
+                    int length = alone ? 0 : (space < start ? 0 : i - space) + 1;
                     stringBuilder.Remove(stringBuilder.Length - length, length);
                     // Continues from the break point, or re-reads the overflowing character on the
                     // next line.
-                    i = (space < start) ? i - 1 : space;
+                    i = (space < start) ? (alone ? i : i - 1) : space;
                     if (lines == MaxLines)
                     {
                         stringBuilder.Append(Ending);
