@@ -279,8 +279,13 @@ namespace DalviLia.Framework.Forms
 
                 if (Current != null)
                 {
+                    // A forward Navigate pushed Current and hid it with its backstack animation.
+                    bool forward = screenStack.Count > 0 && screenStack.Peek() == Current;
+                    if (forward)
+                        screenStack.Pop();
+
                     if (currentActiveAnimation == null)
-                        currentActiveAnimation = Current.NormalAnimation;
+                        currentActiveAnimation = forward ? Current.BackstackAnimation : Current.NormalAnimation;
 
                     currentActiveAnimation.Show();
 
