@@ -96,12 +96,12 @@ namespace DalviLia.Framework.Forms
             // Milliseconds is the 0–999 component of the timer, not its total.
             if (timer.Milliseconds > 500)
             {
-                while (logoPictureBox.Opacity == 1f && callbackIndex < Callbacks.Count && callbackIndex <= t)
+                while (logoPictureBox.Opacity == 1f && callbackIndex < Callbacks.Count && t >= 0 && callbackIndex < (Callbacks.Count * (t + 1) + Logos.Count - 1) / Logos.Count)
                 {
                     stopWatch.Start();
-                    // Callbacks are shared out evenly by integer division, and run only while the
-                    // logo is fully opaque. Example: 6 callbacks and 3 logos run 2 per logo.
-                    while (callbackIndex < (Callbacks.Count / Logos.Count) * (t + 1))
+                    // Callbacks are shared out evenly, rounded up, and run only while the logo is
+                    // fully opaque. Example: 6 callbacks and 3 logos run 2 per logo; 4 run 2, 1, 1.
+                    while (callbackIndex < (Callbacks.Count * (t + 1) + Logos.Count - 1) / Logos.Count)
                     {
                         Callbacks[callbackIndex++].Invoke();
                     }
