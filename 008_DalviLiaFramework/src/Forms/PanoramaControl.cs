@@ -50,7 +50,7 @@ namespace DalviLia.Framework.Forms
         public float Percent
         {
             // 0 on the first item and 1 on the last. Offset -480 with range 960 gives 0.5.
-            get { return -itemPosition.X / itemRange; }
+            get { return itemRange > 0 ? -itemPosition.X / itemRange : 0; }
         }
 
         #endregion
@@ -149,7 +149,7 @@ namespace DalviLia.Framework.Forms
 
             // Background movement per pixel of item movement. Example: texture 1200 wide, control
             // 480 wide, item range 960 gives (1200 - 480) / 960 = 0.75.
-            texturePositionScale = textureRange / itemRange;
+            texturePositionScale = itemRange > 0 ? textureRange / itemRange : 0;
         }
 
         private void FreeDragHandler(object sender, GestureEventArgs e)
