@@ -27,8 +27,9 @@ namespace DalviLia.Framework.Forms
 
     public void Shake(TimeSpan duration)
     {
-      // Sets the starting delta for the next Update, which subtracts it from the owner's position.
-      previousDelta = Owner.Position;
+      // Removes any offset still applied, so the next Update starts from the owner's resting position.
+      Owner.Position = Owner.Position - previousDelta;
+      previousDelta = Vector2.Zero;
       this.duration = duration;
       elapsedTime = TimeSpan.Zero;
     }
