@@ -42,10 +42,11 @@ namespace DalviLia.Framework.Graphics
             {
                 // When reloading into an existing animation, frames already present are passed to
                 // the reader for reuse and extra frames are appended. Frames past textureCount
-                // stay in the list.
+                // are removed from the list after the loop.
                 if (i < existingInstance.textures.Count) existingInstance.textures[i] = input.ReadObject(existingInstance.textures[i]);
                 else existingInstance.textures.Add(input.ReadObject<Texture2D>());
             }
+            if (existingInstance.textures.Count > textureCount) existingInstance.textures.RemoveRange(textureCount, existingInstance.textures.Count - textureCount);
 
             // Total length is frame duration times frame count; for example, 40 ms by 12 frames
             // gives 480 ms.
