@@ -17,7 +17,7 @@ namespace DalviLia.Framework.IO
         public static ushort ReadUInt16(this Stream stream)
         {
             byte[] value = new byte[2];
-            stream.Read(value, 0, value.Length);
+            stream.ReadExactly(value, 0, value.Length);
             Array.Reverse(value);
 
             return BitConverter.ToUInt16(value, 0);
@@ -26,7 +26,7 @@ namespace DalviLia.Framework.IO
         public static uint ReadUInt32(this Stream stream)
         {
             byte[] value = new byte[4];
-            stream.Read(value, 0, value.Length);
+            stream.ReadExactly(value, 0, value.Length);
             Array.Reverse(value);
 
             return BitConverter.ToUInt32(value, 0);
@@ -35,7 +35,7 @@ namespace DalviLia.Framework.IO
         public static ulong ReadUInt64(this Stream stream)
         {
             byte[] value = new byte[8];
-            stream.Read(value, 0, value.Length);
+            stream.ReadExactly(value, 0, value.Length);
             Array.Reverse(value);
 
             return BitConverter.ToUInt64(value, 0);
@@ -49,7 +49,7 @@ namespace DalviLia.Framework.IO
         public static short ReadInt16(this Stream stream)
         {
             byte[] value = new byte[2];
-            stream.Read(value, 0, value.Length);
+            stream.ReadExactly(value, 0, value.Length);
             Array.Reverse(value);
 
             return BitConverter.ToInt16(value, 0);
@@ -58,7 +58,7 @@ namespace DalviLia.Framework.IO
         public static int ReadInt32(this Stream stream)
         {
             byte[] value = new byte[4];
-            stream.Read(value, 0, value.Length);
+            stream.ReadExactly(value, 0, value.Length);
             Array.Reverse(value);
 
             return BitConverter.ToInt32(value, 0);
@@ -67,7 +67,7 @@ namespace DalviLia.Framework.IO
         public static long ReadInt64(this Stream stream)
         {
             byte[] value = new byte[8];
-            stream.Read(value, 0, value.Length);
+            stream.ReadExactly(value, 0, value.Length);
             Array.Reverse(value);
 
             return BitConverter.ToInt64(value, 0);
@@ -76,7 +76,7 @@ namespace DalviLia.Framework.IO
         public static float ReadSingle(this Stream stream)
         {
             byte[] value = new byte[4];
-            stream.Read(value, 0, value.Length);
+            stream.ReadExactly(value, 0, value.Length);
             Array.Reverse(value);
 
             return BitConverter.ToSingle(value, 0);
@@ -85,7 +85,7 @@ namespace DalviLia.Framework.IO
         public static double ReadDouble(this Stream stream)
         {
             byte[] value = new byte[8];
-            stream.Read(value, 0, value.Length);
+            stream.ReadExactly(value, 0, value.Length);
             Array.Reverse(value);
 
             return BitConverter.ToDouble(value, 0);
@@ -134,7 +134,7 @@ namespace DalviLia.Framework.IO
             byte[] value = new byte[16];
             // Guid bytes are taken in the Guid's own byte order without reversal, matching
             // WriteGuid.
-            stream.Read(value, 0, value.Length);
+            stream.ReadExactly(value, 0, value.Length);
 
             return new Guid(value);
         }
