@@ -98,11 +98,11 @@ namespace DalviLia.Framework.Storage
 		}
 
 		/// <summary>
-		/// The regex is unanchored, so "*.txt" also matches "a.txt.bak"; '?' matches zero or one
-		/// character.
+		/// The regex is anchored to the whole name, so "*.txt" does not match "a.txt.bak"; '?' matches
+		/// exactly one character.
 		/// </summary>
 		protected Regex CreateRegex(string pattern) {
-			return new Regex(Regex.Escape(pattern).Replace("\\*", ".*").Replace("\\?", ".?"));
+			return new Regex("^" + Regex.Escape(pattern).Replace("\\*", ".*").Replace("\\?", ".") + "$");
 		}
 	}
 }
