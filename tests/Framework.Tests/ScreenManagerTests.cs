@@ -73,5 +73,31 @@ namespace Framework.Tests
 
             Assert.Equal(new[] { right }, taps);
         }
+
+        [Fact]
+        public void BackDuringANavigationLeavesNothingBehindTheFirstScreen()
+        {
+            var manager = Create(new Size(800, 480));
+            var layer = new Layer(manager.Layer);
+            var first = new TestScreen(layer);
+            var second = new TestScreen(layer);
+            manager.Initialize();
+            first.Navigate();
+            for (int frame = 0; frame < 60; frame++)
+                manager.Update(HeadlessGame.At(frame / 60.0));
+
+            // Back before the second screen has come in reverses the navigation.
+            second.Navigate();
+            layer.NavigatePrevious();
+            for (int frame = 60; frame < 120; frame++)
+                manager.Update(HeadlessGame.At(frame / 60.0));
+            Assert.Same(first, layer.Current);
+
+            // Nothing is behind the first screen, so Back hides it.
+            layer.NavigatePrevious();
+            for (int frame = 120; frame < 180; frame++)
+                manager.Update(HeadlessGame.At(frame / 60.0));
+            Assert.Null(layer.Current);
+        }
     }
 }

@@ -227,5 +227,25 @@ namespace Game.Tests
                 Assert.Equal(S(-0.1), stored.Delay);
             });
         }
+
+        private class Reusable : PrinoZa.IReusable
+        {
+            public event EventHandler Finished;
+
+            public void Finish()
+            {
+                Finished(this, EventArgs.Empty);
+            }
+        }
+
+        [Fact]
+        public void TheParticlePoolHandsFinishedItemsOutAgain()
+        {
+            int created = 0;
+            var pool = new PrinoZa.Pool<Reusable>(() => { created++; return new Reusable(); }, 2);
+            for (int i = 0; i < 5; i++)
+                pool.Get().Finish();
+            Assert.Equal(2, created);
+        }
     }
 }
