@@ -1,5 +1,5 @@
-// Stand-in for ExoPlayer library classes (the early-2015 "1.1.0" line) that the binding in 001
-// names but does not contain: data holders and bases of 001's own classes, as far as 001 uses
+// Stand-in for ExoPlayer library classes (the early-2015 "1.1.0" line) that the binding in ExoPlayer/
+// names but does not contain: data holders and bases of the binding's own classes, as far as it uses
 // them. They hold no Java object (there is no Java VM here).
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,7 @@
 // Handler queue; the splash's StartActivity(typeof(PrinoZaActivity)) creates the game activity,
 // whose OnCreate creates the game and runs it until its window is closed.
 // The phone's touchscreen is the mouse pointer here (see Phone), its Back key is Escape
-// (008's Screen reads Keys.Escape as Back). Before that the host starts the stand-in server
+// (DalviLia.Framework's Screen reads Keys.Escape as Back). Before that the host starts the stand-in server
 // (stubs/Server) in this process and points the app's outside addresses at it.
 using System;
 using System.IO;
@@ -36,7 +36,7 @@ namespace PrinoZa.Host
 
         /// <summary>
         /// Android gives each app a private files folder, which Xamarin names SpecialFolder.Personal
-        /// and 008's storage keeps its files under. On Linux .NET reads that folder from
+        /// and DalviLia.Framework's storage keeps its files under. On Linux .NET reads that folder from
         /// XDG_DOCUMENTS_DIR (else ~/Documents if it exists, else the working directory), so the
         /// host sets it for this process: PRINOZA_DATA_DIR, else ~/.local/share/PrinoZa.
         /// </summary>
@@ -105,7 +105,7 @@ namespace PrinoZa.Host
 
     /// <summary>
     /// What the phone does around the running game that DesktopGL does not.
-    /// - A phone has a touchscreen, which MonoGame reports as a connected TouchPanel; 008's
+    /// - A phone has a touchscreen, which MonoGame reports as a connected TouchPanel; DalviLia.Framework's
     ///   InputManager then reads it. This machine has none, and DesktopGL does not turn the mouse
     ///   into touches, so when no touch panel is connected the InputManager's mouse path (the
     ///   pointer as virtual touch id -1) is turned on and the pointer shown.

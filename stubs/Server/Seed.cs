@@ -70,7 +70,7 @@ namespace PrinoZa.Server
                 ("Northbound", "Long Roads", "Rest Stop Radio", 174),
                 ("Clockwork Finch", "Gears", "Tin Wings", 211),
                 ("Clockwork Finch", "Gears", "Spring Loaded", 198),
-                // The songs of the game's built-in album (003_PrinoZa/Content/Placeholders.txt).
+                // The songs of the game's built-in album (PrinoZa/Content/Placeholders.txt).
                 ("PrinoZa", "Collection 1", "Placeholder One", 20),
                 ("PrinoZa", "Collection 1", "Placeholder Two", 25),
                 ("PrinoZa", "Collection 1", "Placeholder Three", 30)

@@ -32,12 +32,12 @@ namespace Content.Tests
 
 		private static List<(string Name, Type Type)> names;
 
-		/// <summary>The game's source files: 003 (less its unbuilt Forms copies) and 008.</summary>
+		/// <summary>The game's source files: PrinoZa (less its unbuilt Forms copies) and DalviLia.Framework.</summary>
 		public static IEnumerable<string> SourceFiles()
 		{
 			string root = RepositoryRoot();
-			string forms = Path.Combine(root, "003_PrinoZa", "src", "DalviLia", "Framework", "Forms");
-			return new[] { "003_PrinoZa/src", "008_DalviLiaFramework/src" }
+			string forms = Path.Combine(root, "PrinoZa", "src", "DalviLia", "Framework", "Forms");
+			return new[] { "PrinoZa/src", "DalviLia.Framework/src" }
 				.SelectMany(dir => Directory.EnumerateFiles(Path.Combine(root, dir), "*.cs", SearchOption.AllDirectories))
 				.Where(file => !file.StartsWith(forms));
 		}

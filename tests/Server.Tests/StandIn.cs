@@ -52,7 +52,7 @@ namespace PrinoZa.Server.Tests
             // What Android gives the game: its activity (DeviceInfo reads the screen from it).
             Game.Activity = new AndroidGameActivity();
 
-            // The box types the game registers at its start (003 PrinoZa.cs).
+            // The box types the game registers at its start (PrinoZa/src/PrinoZa.cs).
             Box.RegisterType("shit".ToUInt32(), typeof(SheetBox));
             Box.RegisterType("note".ToUInt32(), typeof(NoteBox));
             Box.RegisterType("desc".ToUInt32(), typeof(DescriptionBox));

@@ -30,7 +30,7 @@ namespace Start.Tests
         /// <remarks>
         /// Both starts run in this one process, as when Android creates the activity again in a
         /// process it kept. State that is static per process survives into the second game (e.g.
-        /// 008 Layer's static RasterizerState stays bound to the first game's graphics device, so
+        /// DalviLia.Framework's Layer's static RasterizerState stays bound to the first game's graphics device, so
         /// the second game's draws fail and report errors); this test reads only the second
         /// game's state, not its drawing.
         /// </remarks>

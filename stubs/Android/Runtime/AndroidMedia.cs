@@ -1,5 +1,5 @@
 // Stand-in for Android's android.media codec types (MediaCodec, MediaFormat, MediaExtractor,
-// MediaCrypto, MediaDrm) as far as the ExoPlayer binding (001) names them. Type names only:
+// MediaCrypto, MediaDrm) as far as the ExoPlayer binding names them. Type names only:
 // the stand-in player in stubs/ExoPlayer decodes nothing.
 using System;
 using Android.Runtime;

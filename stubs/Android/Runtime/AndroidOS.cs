@@ -1,7 +1,7 @@
 // Stand-in for Android's android.os.Handler, Looper and Message: one main looper whose queue of
 // posted callbacks the host program runs (Looper.Loop) in place of the OS's main thread loop.
 // Also android.view.View/SurfaceView as Java objects (the rest of View is in Game/ActivityWindow.cs)
-// and android.util.AttributeSet, which the ExoPlayer binding (001) names.
+// and android.util.AttributeSet, which the ExoPlayer binding names.
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -1,5 +1,5 @@
 // Stand-in for the Xamarin.Android runtime (Mono.Android's Android.Runtime namespace): the
-// binding attributes, JNI handle types and JNIEnv members that the ExoPlayer binding (001) calls.
+// binding attributes, JNI handle types and JNIEnv members that the ExoPlayer binding calls.
 // There is no Java VM here: every JNIEnv call throws; nothing on the song path makes one.
 using System;
 using System.Collections;
