@@ -9,7 +9,7 @@ namespace Com.Google.Android.Exoplayer.Chunk {
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.google.android.exoplayer.chunk']/class[@name='ChunkSampleSource']/field[@name='DEFAULT_MIN_LOADABLE_RETRY_COUNT']"
 		[Register ("DEFAULT_MIN_LOADABLE_RETRY_COUNT")]
-		public const int DefaultMinLoadableRetryCount = (int) 3;
+		public const int DefaultMinLoadableRetryCount = 3;
 
 		/// <summary>
 		/// Holds the class reference that FindClass fills in on first use; class_ref reuses it
@@ -1379,19 +1379,19 @@ namespace Com.Google.Android.Exoplayer.Chunk {
 		public static class InterfaceConsts {
 
 			[Register ("DISCONTINUITY_READ")]
-			public const int DiscontinuityRead = (int) -5;
+			public const int DiscontinuityRead = -5;
 
 			[Register ("END_OF_STREAM")]
-			public const int EndOfStream = (int) -1;
+			public const int EndOfStream = -1;
 
 			[Register ("FORMAT_READ")]
-			public const int FormatRead = (int) -4;
+			public const int FormatRead = -4;
 
 			[Register ("NOTHING_READ")]
-			public const int NothingRead = (int) -2;
+			public const int NothingRead = -2;
 
 			[Register ("SAMPLE_READ")]
-			public const int SampleRead = (int) -3;
+			public const int SampleRead = -3;
 		}
 	}
 }

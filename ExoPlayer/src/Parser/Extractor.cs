@@ -10,27 +10,27 @@ namespace Com.Google.Android.Exoplayer.Parser {
 	public abstract class Extractor {
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.google.android.exoplayer.parser']/class[@name='Extractor']/field[@name='RESULT_END_OF_STREAM']"
 		[Register ("RESULT_END_OF_STREAM")]
-		public const int ResultEndOfStream = (int) 2;
+		public const int ResultEndOfStream = 2;
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.google.android.exoplayer.parser']/class[@name='Extractor']/field[@name='RESULT_NEED_MORE_DATA']"
 		[Register ("RESULT_NEED_MORE_DATA")]
-		public const int ResultNeedMoreData = (int) 1;
+		public const int ResultNeedMoreData = 1;
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.google.android.exoplayer.parser']/class[@name='Extractor']/field[@name='RESULT_NEED_SAMPLE_HOLDER']"
 		[Register ("RESULT_NEED_SAMPLE_HOLDER")]
-		public const int ResultNeedSampleHolder = (int) 32;
+		public const int ResultNeedSampleHolder = 32;
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.google.android.exoplayer.parser']/class[@name='Extractor']/field[@name='RESULT_READ_INDEX']"
 		[Register ("RESULT_READ_INDEX")]
-		public const int ResultReadIndex = (int) 16;
+		public const int ResultReadIndex = 16;
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.google.android.exoplayer.parser']/class[@name='Extractor']/field[@name='RESULT_READ_INIT']"
 		[Register ("RESULT_READ_INIT")]
-		public const int ResultReadInit = (int) 8;
+		public const int ResultReadInit = 8;
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.google.android.exoplayer.parser']/class[@name='Extractor']/field[@name='RESULT_READ_SAMPLE']"
 		[Register ("RESULT_READ_SAMPLE")]
-		public const int ResultReadSample = (int) 4;
+		public const int ResultReadSample = 4;
 
 		/// <summary>
 		/// The constructor is internal, so only this assembly can derive from the class, which

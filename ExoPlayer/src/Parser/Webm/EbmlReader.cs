@@ -12,63 +12,63 @@ namespace Com.Google.Android.Exoplayer.Parser.Webm
 		/// READ_RESULT_CONTINUE
 		/// </java-name>
 		[Register ("READ_RESULT_CONTINUE")]
-		public const int ReadResultContinue = (int)0;
+		public const int ReadResultContinue = 0;
 
 
 		/// <java-name>
 		/// READ_RESULT_END_OF_STREAM
 		/// </java-name>
 		[Register ("READ_RESULT_END_OF_STREAM")]
-		public const int ReadResultEndOfStream = (int)2;
+		public const int ReadResultEndOfStream = 2;
 
 
 		/// <java-name>
 		/// READ_RESULT_NEED_MORE_DATA
 		/// </java-name>
 		[Register ("READ_RESULT_NEED_MORE_DATA")]
-		public const int ReadResultNeedMoreData = (int)1;
+		public const int ReadResultNeedMoreData = 1;
 
 
 		/// <java-name>
 		/// TYPE_BINARY
 		/// </java-name>
 		[Register ("TYPE_BINARY")]
-		public const int TypeBinary = (int)4;
+		public const int TypeBinary = 4;
 
 
 		/// <java-name>
 		/// TYPE_FLOAT
 		/// </java-name>
 		[Register ("TYPE_FLOAT")]
-		public const int TypeFloat = (int)5;
+		public const int TypeFloat = 5;
 
 
 		/// <java-name>
 		/// TYPE_MASTER
 		/// </java-name>
 		[Register ("TYPE_MASTER")]
-		public const int TypeMaster = (int)1;
+		public const int TypeMaster = 1;
 
 
 		/// <java-name>
 		/// TYPE_STRING
 		/// </java-name>
 		[Register ("TYPE_STRING")]
-		public const int TypeString = (int)3;
+		public const int TypeString = 3;
 
 
 		/// <java-name>
 		/// TYPE_UNKNOWN
 		/// </java-name>
 		[Register ("TYPE_UNKNOWN")]
-		public const int TypeUnknown = (int)0;
+		public const int TypeUnknown = 0;
 
 
 		/// <java-name>
 		/// TYPE_UNSIGNED_INT
 		/// </java-name>
 		[Register ("TYPE_UNSIGNED_INT")]
-		public const int TypeUnsignedInt = (int)2;
+		public const int TypeUnsignedInt = 2;
 
 		/// <summary>
 		/// The internal constructor keeps types outside this assembly from deriving from
