@@ -19,9 +19,9 @@ namespace PrinoZa.MenuLayer.Controllers
         public async Tasks.Task AssertLoaded(bool online = false)
         {
             // An online call reloads even when already loaded.
-            if (LoadState == LoadState.Loaded && !online)
+            if (LoadState == LoadState.LoadedOnline && !online)
                 return;
-            if (LoadState == LoadState.Busy)
+            if (LoadState == LoadState.Loading)
                 return;
 
             lock (lockObject)
@@ -45,7 +45,7 @@ namespace PrinoZa.MenuLayer.Controllers
             LoadState = LoadState.NotLoaded;
         }
 
-        protected abstract Task<LoadState> Load(bool online);
+        protected abstract override Task<LoadState> Load(bool online);
 
 
         private LoadState loadState;
